@@ -5,13 +5,13 @@ internal class GameDressUICategoryStepData{
 	// ---------------------------------------------------------------------------
 
 	public GameDressUICategoryStepData(){
-		LastStepDressedSlotInfo = new CocoDressSlotItemInfo();
+		LastStepDressedSlotInfo = new TallenorDressSlotItemInfo();
 		LastStepDressedSlotInfo.slotMaskCode = 0;
 		// One layer mask byte per slot, so slot indices run 0 to 31, matching the bits of
 		// slotMaskCode.
 		LastStepDressedSlotInfo.slotLayerMaskCodes = new byte[32];
 
-		AvailableIconItemDatas = new System.Collections.Generic.Dictionary<CocoUIDressCategoryData , System.Collections.Generic.List<CocoDressIconCategoryItemData> >();
+		AvailableIconItemDatas = new System.Collections.Generic.Dictionary<TallenorUIDressCategoryData , System.Collections.Generic.List<TallenorDressIconCategoryItemData> >();
 
 	}// end constructor()
 
@@ -19,15 +19,15 @@ internal class GameDressUICategoryStepData{
 	// Section: Properties
 	// ---------------------------------------------------------------------------
 	
-	private CocoDressSlotItemInfo LastStepDressedSlotInfo { get; set; }
+	private TallenorDressSlotItemInfo LastStepDressedSlotInfo { get; set; }
 
 	// ---------------------------------------------------------------------------
 	// Section: Core Methods for IconItemDatas
 	// ---------------------------------------------------------------------------
-	private System.Collections.Generic.Dictionary<CocoUIDressCategoryData , System.Collections.Generic.List<CocoDressIconCategoryItemData> > 
+	private System.Collections.Generic.Dictionary<TallenorUIDressCategoryData , System.Collections.Generic.List<TallenorDressIconCategoryItemData> > 
 		AvailableIconItemDatas { get; set; }
 	
-	public void AddAvailableIconItemDatas(CocoUIDressCategoryData pUICategoryData , System.Collections.Generic.List<CocoDressIconCategoryItemData> pIconItemDatas ){
+	public void AddAvailableIconItemDatas(TallenorUIDressCategoryData pUICategoryData , System.Collections.Generic.List<TallenorDressIconCategoryItemData> pIconItemDatas ){
 		if( pUICategoryData == null ){
 			return;
 		}
@@ -47,7 +47,7 @@ internal class GameDressUICategoryStepData{
 		}
 	}
 	
-	public System.Collections.Generic.List<CocoDressIconCategoryItemData> GetAvailableIconItemDatas(CocoUIDressCategoryData pUICategoryData){			
+	public System.Collections.Generic.List<TallenorDressIconCategoryItemData> GetAvailableIconItemDatas(TallenorUIDressCategoryData pUICategoryData){			
 		if( AvailableIconItemDatas.ContainsKey(pUICategoryData) == false ){
 			return null;
 		}
@@ -56,7 +56,7 @@ internal class GameDressUICategoryStepData{
 	}
 
 
-	public System.Collections.Generic.List<CocoUIDressCategoryData> AvailableUICategoryDatas{
+	public System.Collections.Generic.List<TallenorUIDressCategoryData> AvailableUICategoryDatas{
 		get{
 			if( HasAvailableIconItemData == false ){
 				// Returns null, not an empty list, when no category has items, so callers must
@@ -65,7 +65,7 @@ internal class GameDressUICategoryStepData{
 			}
 
 			// Copies the keys so callers can change the list without touching the dictionary.
-			return new System.Collections.Generic.List<CocoUIDressCategoryData>( AvailableIconItemDatas.Keys );
+			return new System.Collections.Generic.List<TallenorUIDressCategoryData>( AvailableIconItemDatas.Keys );
 		}
 	}
 
@@ -78,21 +78,21 @@ internal class GameDressUICategoryStepData{
 	// Section: Methods for Handling SlotInfo
 	// ---------------------------------------------------------------------------
 
-	public void AddDressedSlotInfo(CocoDressSlotItemInfo pOtherSlotInfo){
+	public void AddDressedSlotInfo(TallenorDressSlotItemInfo pOtherSlotInfo){
 		// Merges into the stored info; later compatibility checks run against everything added so
 		// far.
 		LastStepDressedSlotInfo.AddSlotItemInfo(pOtherSlotInfo);
 	}
 
-	public bool IsCompatibleWithCategoryData(CocoDressCategoryItemPackData pCategoryData){
+	public bool IsCompatibleWithCategoryData(TallenorDressCategoryItemPackData pCategoryData){
 		return LastStepDressedSlotInfo.IsCompatible( pCategoryData.LinkedSlotItemInfo );
 	}
 	
-	public bool IsCompatibleWithIconItemData(CocoDressIconCategoryItemData pItemData){
+	public bool IsCompatibleWithIconItemData(TallenorDressIconCategoryItemData pItemData){
 		return LastStepDressedSlotInfo.IsCompatible( pItemData.linkedSlotItemInfo );
 	}
 
-	public CocoDressSlotItemInfo DressedSlotInfo{
+	public TallenorDressSlotItemInfo DressedSlotInfo{
 		get{
 			// With no category registered, the slots stored through AddDressedSlotInfo are
 			// returned as they are; otherwise they play no part in the result.
@@ -100,10 +100,10 @@ internal class GameDressUICategoryStepData{
 				return LastStepDressedSlotInfo;
 			}
 
-			CocoDressSlotItemInfo totalInfo = null;
-			CocoDressController pController = CocoDressController.SharedController;
-			foreach(CocoUIDressCategoryData loopData in AvailableIconItemDatas.Keys){
-				CocoDressSlotItemInfo loopUIInfo = pController.CollectDressedUICategorySlotInfo(loopData);
+			TallenorDressSlotItemInfo totalInfo = null;
+			TallenorDressController pController = TallenorDressController.SharedController;
+			foreach(TallenorUIDressCategoryData loopData in AvailableIconItemDatas.Keys){
+				TallenorDressSlotItemInfo loopUIInfo = pController.CollectDressedUICategorySlotInfo(loopData);
 				if(totalInfo == null){
 					// The first category's info becomes the accumulator, so later categories are
 					// merged into that object itself rather than into a fresh copy.

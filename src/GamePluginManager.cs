@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using CocoCommon.EmbeddedAdvertising;
+using TallenorCommon.EmbeddedAdvertising;
 
 public class GamePluginManager : MonoBehaviour 
 {	
@@ -80,7 +80,7 @@ public class GamePluginManager : MonoBehaviour
 	
 	private void Start()
 	{
-		indicatorMaskTexture = Resources.Load(CocoGlobalDefs.ResourceName_TextureWhite, typeof(Texture2D)) as Texture2D;
+		indicatorMaskTexture = Resources.Load(TallenorGlobalDefs.ResourceName_TextureWhite, typeof(Texture2D)) as Texture2D;
 		
 		mIndicatorMaskArea.Set(0, 0, Screen.width, Screen.height);
 		
@@ -208,13 +208,13 @@ public class GamePluginManager : MonoBehaviour
 	{
 		get
 		{
-			if (CocoPlatformSpecialSettings.IsHighResolutionDevice)
+			if (TallenorPlatformSpecialSettings.IsHighResolutionDevice)
 			{
 				return 0.5f;
 			}
-			if (CocoPlatformSpecialSettings.IsLowEndDevice
+			if (TallenorPlatformSpecialSettings.IsLowEndDevice
 				&&
-				!CocoPlatformSpecialSettings.IsLowResolutionDevice)
+				!TallenorPlatformSpecialSettings.IsLowResolutionDevice)
 			{
 				return 0.5f;
 			}
@@ -287,8 +287,8 @@ public class GamePluginManager : MonoBehaviour
 		
 		InitLanguage();		
 		
-		CocoAdController.InitAd("http://studio.example/unity_more_apps/index.json");
-		CocoAdController.SharedController.transform.parent = transform;
+		TallenorAdController.InitAd("http://studio.example/unity_more_apps/index.json");
+		TallenorAdController.SharedController.transform.parent = transform;
 		
 		if (Application.platform != RuntimePlatform.OSXEditor
 			&&
@@ -740,7 +740,7 @@ public class GamePluginManager : MonoBehaviour
 		ShowPromptMessage(_tMsg, 1.5f);
 	}
 	
-	public IEnumerator PhotoAlbumPickImage(Vector2 pPosition, System.Action<CocoTextureRefData> pPhotoAlbumImagePicked)
+	public IEnumerator PhotoAlbumPickImage(Vector2 pPosition, System.Action<TallenorTextureRefData> pPhotoAlbumImagePicked)
 	{
 		mProcessResult = ProcessResult.None;
 		mProcessResultInfo = string.Empty;
@@ -770,10 +770,10 @@ public class GamePluginManager : MonoBehaviour
 		EtceteraAndroidManager.albumChooserPathSucceededEvent -= PhotoAlbumChooserSucceededEvent;
 		EtceteraAndroidManager.albumChooserCancelledEvent -= PhotoAlbumChooserCancelledEvent;
 		
-		CocoTextureRefData _tPickedTextureData = null;
+		TallenorTextureRefData _tPickedTextureData = null;
 		if (mProcessResult == ProcessResult.ProcessSucceed)
 		{
-			_tPickedTextureData = new CocoTextureRefData(CocoPlatformSpecialSettings.LocalPathProtocalHeader
+			_tPickedTextureData = new TallenorTextureRefData(TallenorPlatformSpecialSettings.LocalPathProtocalHeader
 				+ mPickedImagePath, -1);
 		}
 		if (pPhotoAlbumImagePicked != null)
@@ -892,7 +892,7 @@ public class GamePluginManager : MonoBehaviour
 			AmazonIAPManager.itemDataRequestFinishedEvent += StoreKitAmazonItemDataRequestFinishedEvent;
 			AmazonIAPManager.itemDataRequestFailedEvent += StoreKitAmazonItemDataRequestFailedEvent;
 			
-			List<CocoStoreProductItemData> _tProductDatas = GameData.SharedData.StoreProductDatas;
+			List<TallenorStoreProductItemData> _tProductDatas = GameData.SharedData.StoreProductDatas;
 			string[] _tProductIds = new string[_tProductDatas.Count];
 			for (int _tI = 0, _tCount = _tProductIds.Length; _tI < _tCount; _tI++)
 			{
@@ -918,7 +918,7 @@ public class GamePluginManager : MonoBehaviour
 				_tHashtable.Add ("smallIconUrl", "http://");
 				_tHashtable.Add ("title", "TEST");
 				var _tAvailableItems = new List<AmazonItem>();
-				foreach (CocoStoreProductItemData _tProductItem in _tProductDatas)
+				foreach (TallenorStoreProductItemData _tProductItem in _tProductDatas)
 				{
 					_tHashtable["sku"] = _tProductItem.BundleId;
 					_tAvailableItems.Add(new AmazonItem(_tHashtable));
@@ -937,7 +937,7 @@ public class GamePluginManager : MonoBehaviour
 			GoogleIABCustomAndroid.queryInventorySucceededEvent += StoreKitGoogleQueryInventorySucceededEvent;
 			GoogleIABCustomAndroid.queryInventoryFailedEvent += StoreKitGoogleQueryInventoryFailedEvent;
 			
-			List<CocoStoreProductItemData> _tProductDatas = GameData.SharedData.StoreProductDatas;
+			List<TallenorStoreProductItemData> _tProductDatas = GameData.SharedData.StoreProductDatas;
 			string[] _tProductIds = new string[_tProductDatas.Count];
 			for (int _tI = 0, _tCount = _tProductIds.Length; _tI < _tCount; _tI++)
 			{
@@ -957,7 +957,7 @@ public class GamePluginManager : MonoBehaviour
 				yield return new WaitForSeconds(1.0f);
 				string _tItemJson = "[|||]inapp[|||]0.99[|||]TEST[|||]test";
 				var _tItemInfos = new List<GoogleIABCustomSkuInfo>();
-				foreach (CocoStoreProductItemData _tProductItem in _tProductDatas)
+				foreach (TallenorStoreProductItemData _tProductItem in _tProductDatas)
 				{
 					var _tItemInfo = GoogleIABCustomSkuInfo.SkuInfoFromString(_tProductItem.BundleId + _tItemJson);
 					if (_tItemInfo != null)
@@ -1118,14 +1118,14 @@ public class GamePluginManager : MonoBehaviour
 	private void StoreKitUpdateProductItemDatas()
 	{
 		int _tUpdatedItemCount = 0;
-		List<CocoStoreProductItemData> _tProductDatas = GameData.SharedData.StoreProductDatas;
+		List<TallenorStoreProductItemData> _tProductDatas = GameData.SharedData.StoreProductDatas;
 		if (mIsAmazonAppStore)
 		{
 			foreach (AmazonItem _tItem in mStoreKitAmazonProductItems)
 			{
 				for (int _tI = 0, _tCount = _tProductDatas.Count; _tI < _tCount; _tI++)
 				{
-					CocoStoreProductItemData _tProductData = _tProductDatas[_tI];
+					TallenorStoreProductItemData _tProductData = _tProductDatas[_tI];
 					if (_tProductData.BundleId == _tItem.sku)
 					{
 						_tProductData.Price = _tItem.price;
@@ -1143,7 +1143,7 @@ public class GamePluginManager : MonoBehaviour
 			{
 				for (int _tI = 0, _tCount = _tProductDatas.Count; _tI < _tCount; _tI++)
 				{
-					CocoStoreProductItemData _tProductData = _tProductDatas[_tI];
+					TallenorStoreProductItemData _tProductData = _tProductDatas[_tI];
 					if (_tProductData.BundleId == _tItem.sku)
 					{
 						_tProductData.Price = _tItem.price;
@@ -1268,19 +1268,19 @@ public class GamePluginManager : MonoBehaviour
 	
 	public void WebViewShowAppUrl(string pAppUrl, string pWebUrl)
 	{
-		if (CocoPlatformSpecialSettings.CanOpenUrl(pAppUrl))
+		if (TallenorPlatformSpecialSettings.CanOpenUrl(pAppUrl))
 		{
-			CocoPlatformSpecialSettings.OpenUrl(pAppUrl, true);
+			TallenorPlatformSpecialSettings.OpenUrl(pAppUrl, true);
 		}
 		else
 		{
-			CocoPlatformSpecialSettings.OpenUrl(pWebUrl, false);
+			TallenorPlatformSpecialSettings.OpenUrl(pWebUrl, false);
 		}
 	}
 	
 	public void WebViewShowContest()
 	{
-		CocoPlatformSpecialSettings.OpenUrl(mAppContestLinkUrl, false);
+		TallenorPlatformSpecialSettings.OpenUrl(mAppContestLinkUrl, false);
 	}
 	
 	public void WebViewShowFacebook()
@@ -1290,7 +1290,7 @@ public class GamePluginManager : MonoBehaviour
 	
 	public void WebViewShowMoreGames()
 	{
-		CocoPlatformSpecialSettings.OpenUrl(mAppMoreGamesLinkUrl, IsAppStoreUrlLinkForceOutSide);
+		TallenorPlatformSpecialSettings.OpenUrl(mAppMoreGamesLinkUrl, IsAppStoreUrlLinkForceOutSide);
 	}
 	
 	#endregion

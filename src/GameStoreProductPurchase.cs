@@ -17,7 +17,7 @@ public class GameStoreProductPurchase : MonoBehaviour
 	
 	//- Logic -
 	
-	private CocoUITransitionPlayer		mPreviewPopup;
+	private TallenorUITransitionPlayer		mPreviewPopup;
 	
 	private bool						mPreviewPopupIsShowing;
 	
@@ -28,10 +28,10 @@ public class GameStoreProductPurchase : MonoBehaviour
 	private GamePluginManager			mPluginManager;
 	
 	//- Game -
-	private CocoStoreProductItemData	mProductItemData;
+	private TallenorStoreProductItemData	mProductItemData;
 	
 	//- Process PreviewPurchase -
-	public IEnumerator ProcessPreviewPurchase(CocoStoreProductItemData pProductData)
+	public IEnumerator ProcessPreviewPurchase(TallenorStoreProductItemData pProductData)
 	{
 		mMainController		= GameMainController.SharedController;
 		mPluginManager		= GamePluginManager.ShareManager;
@@ -59,9 +59,9 @@ public class GameStoreProductPurchase : MonoBehaviour
 			mMainController.ScreenPopupIsShowing	= true;
 			
 			// create preview popup
-			GameObject	previewPopupObj			= CocoGlobalDefs.AddChild(mMainController.ScreenRootTrans.gameObject, previewPopupObjectPrefab);
+			GameObject	previewPopupObj			= TallenorGlobalDefs.AddChild(mMainController.ScreenRootTrans.gameObject, previewPopupObjectPrefab);
 			
-			mPreviewPopup						= previewPopupObj.GetComponent<CocoUITransitionPlayer>();
+			mPreviewPopup						= previewPopupObj.GetComponent<TallenorUITransitionPlayer>();
 			
 			mPreviewPopup.onUIAppeared			+= OnPreviewPopupAppeared;
 			mPreviewPopup.onUIDisappeared		+= OnPreviewPopupDisappeared;
@@ -144,17 +144,17 @@ public class GameStoreProductPurchase : MonoBehaviour
 		Destroy(gameObject);
 	}
 	
-	private void OnPreviewPopupAppeared(CocoUITransitionPlayer pPanel)
+	private void OnPreviewPopupAppeared(TallenorUITransitionPlayer pPanel)
 	{
 		
 	}
 	
-	private void OnPreviewPopupDisappeared(CocoUITransitionPlayer pPanel)
+	private void OnPreviewPopupDisappeared(TallenorUITransitionPlayer pPanel)
 	{
 		mPreviewPopupIsShowing	=	false;
 	}
 	
-	private void OnPreviewPopupButtonClicked(CocoUIWidget<CocoUISpriteButtonData> pButton)
+	private void OnPreviewPopupButtonClicked(TallenorUIWidget<TallenorUISpriteButtonData> pButton)
 	{
 		if(!mPreviewPopupIsShowing)
 			return;
@@ -176,7 +176,7 @@ public class GameStoreProductPurchase : MonoBehaviour
 		}
 	}
 	
-	private void OnPreviewPopupButtonPressed(CocoUIWidget<CocoUISpriteButtonData> pButton, bool pIsDown)
+	private void OnPreviewPopupButtonPressed(TallenorUIWidget<TallenorUISpriteButtonData> pButton, bool pIsDown)
 	{
 		if(!mPreviewPopupIsShowing)
 			return;
