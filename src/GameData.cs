@@ -596,13 +596,13 @@ public class GameData
         // Storage keys are string hashes of readable names rather than the names themselves; the
         // same GetHashCode result must come back on every launch or saved values are no longer
         // found.
-        string lKey = mInvitationRemainngTimesKey.GetHashCode().ToString();
+        string lKey = TallenorGlobalDefs.StableHashCode(mInvitationRemainngTimesKey).ToString();
         PlayerPrefs.SetInt(lKey, mInvitationRemainingTimes);
 
-        string lVerificationKey = (mInvitationRemainngTimesKey + "_verification").GetHashCode().ToString();
+        string lVerificationKey = TallenorGlobalDefs.StableHashCode(mInvitationRemainngTimesKey + "_verification").ToString();
         // The check value pairs the device prefix with the count, so a count copied from another
         // device with a different prefix fails verification on load.
-        int lVerificationValue = (EncryptionPrefix + mInvitationRemainingTimes.ToString()).GetHashCode();
+        int lVerificationValue = TallenorGlobalDefs.StableHashCode(EncryptionPrefix + mInvitationRemainingTimes.ToString());
 
         PlayerPrefs.SetInt(lVerificationKey, lVerificationValue);
 
@@ -611,7 +611,7 @@ public class GameData
     private void InvitationLoadRemainingTimes()
     {
 
-        string lKey = mInvitationRemainngTimesKey.GetHashCode().ToString();
+        string lKey = TallenorGlobalDefs.StableHashCode(mInvitationRemainngTimesKey).ToString();
 
         if (!PlayerPrefs.HasKey(lKey))
         {
@@ -622,10 +622,10 @@ public class GameData
 
         int lReadValue = PlayerPrefs.GetInt(lKey);
 
-        string lVerificationKey = (mInvitationRemainngTimesKey + "_verification").GetHashCode().ToString();
+        string lVerificationKey = TallenorGlobalDefs.StableHashCode(mInvitationRemainngTimesKey + "_verification").ToString();
         // The check value is the string hash of the device prefix plus the stored count, so a
         // count edited without its matching check value fails here and is ignored.
-        int lVerificationValueCal = (EncryptionPrefix + lReadValue.ToString()).GetHashCode();
+        int lVerificationValueCal = TallenorGlobalDefs.StableHashCode(EncryptionPrefix + lReadValue.ToString());
         int lVerificationValueHistory = PlayerPrefs.GetInt(lVerificationKey);
 
         // On a mismatch the field keeps whatever it held before loading, which on a fresh instance
@@ -649,7 +649,7 @@ public class GameData
     public void DailyPresentSaveDate()
     {
 
-        string lDateKey = mDailyPresentLastDayKey.GetHashCode().ToString();
+        string lDateKey = TallenorGlobalDefs.StableHashCode(mDailyPresentLastDayKey).ToString();
         string lLastDate = PlayerPrefs.GetString(lDateKey);
 
         // The date is stored as a short date string in the current culture; a culture change
@@ -668,8 +668,8 @@ public class GameData
 
         PlayerPrefs.SetString(lDateKey, lTodayMonthDay);
 
-        string lVerificationKey = (mDailyPresentLastDayKey + "_verification").GetHashCode().ToString();
-        string lVerificationValueCal = (EncryptionPrefix + lTodayMonthDay).GetHashCode().ToString();
+        string lVerificationKey = TallenorGlobalDefs.StableHashCode(mDailyPresentLastDayKey + "_verification").ToString();
+        string lVerificationValueCal = TallenorGlobalDefs.StableHashCode(EncryptionPrefix + lTodayMonthDay).ToString();
 
         PlayerPrefs.SetString(lVerificationKey, lVerificationValueCal);
 
@@ -681,7 +681,7 @@ public class GameData
         get
         {
 
-            string lDateKey = mDailyPresentLastDayKey.GetHashCode().ToString();
+            string lDateKey = TallenorGlobalDefs.StableHashCode(mDailyPresentLastDayKey).ToString();
             string lLastDateMonthDay = PlayerPrefs.GetString(lDateKey);
 
             if (string.IsNullOrEmpty(lLastDateMonthDay))
@@ -704,8 +704,8 @@ public class GameData
 
             }
 
-            string lVerificationKey = (mDailyPresentLastDayKey + "_verification").GetHashCode().ToString();
-            string lVerificationValueCal = (EncryptionPrefix + lLastDateMonthDay).GetHashCode().ToString();
+            string lVerificationKey = TallenorGlobalDefs.StableHashCode(mDailyPresentLastDayKey + "_verification").ToString();
+            string lVerificationValueCal = TallenorGlobalDefs.StableHashCode(EncryptionPrefix + lLastDateMonthDay).ToString();
             string lVerificationValueHistory = PlayerPrefs.GetString(lVerificationKey);
 
             if (lVerificationValueCal != lVerificationValueHistory)

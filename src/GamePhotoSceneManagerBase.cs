@@ -134,6 +134,13 @@ public abstract class GamePhotoSceneManagerBase : GameSceneManagerBase {
             return true;
         }
         
+        if (mScreenshotIsProcessing) {
+            if (mGameScreenshotCapture != null) {
+                mGameScreenshotCapture.ProcessBackEvent();
+            }
+            return true;
+        }
+        
         // Both paths return false, so this scene consumes back only when the base class does.
         if (mSceneStatus != TallenorSceneManagerBase.SceneStatus.ScenePlay ) {
             return false;

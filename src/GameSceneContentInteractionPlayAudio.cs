@@ -5,6 +5,10 @@ public class GameSceneContentInteractionPlayAudio : GameSceneContentInteraction
 {
 	public string audioClipResourceName;
 	public GameBgMusicContentInfo gameAudioClipResourceName;
+	void Awake()
+	{
+		gameAudioClipResourceName = new GameBgMusicContentInfo(audioClipResourceName);
+	}
 	protected override IEnumerator ProcessInteraction()
 	{
 		if (string.IsNullOrEmpty(gameAudioClipResourceName.BgMusicName))

@@ -332,6 +332,11 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	
 	protected void InitTtaiRoles()
 	{
+		mRoleObjects = new Dictionary<GameTtaiContentType, GameObject>();
+		for(int i = 0; i < roleTypes.Length; i++)
+		{
+			mRoleObjects.Add(roleTypes[i], InstanceSceneRole(mCharacterRootTrans.gameObject, roleObjectPrefabs[i], null));
+		}
 	}
 
     protected override void CleanContent()

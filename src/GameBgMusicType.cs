@@ -1,0 +1,7 @@
+public enum GameBgMusicType
+{
+	Default = 0,
+	TtaiFlow,
+	TtaiFreeWalk,
+	YingpengFlow,
+}

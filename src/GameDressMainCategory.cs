@@ -1,0 +1,6 @@
+public enum GameDressMainCategory
+{
+	Dress = 0,
+	Makeup,
+	Accessories,
+}

@@ -1,0 +1,8 @@
+public enum GameLanguage
+{
+	English = 0,
+	ChineseSimplified,
+	ChineseTraditional,
+	Japanese,
+	Korean,
+}

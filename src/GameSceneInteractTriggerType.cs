@@ -1,0 +1,6 @@
+[System.Flags]
+public enum GameSceneInteractTriggerType
+{
+	InArea = 1,
+	ReachLocation = 2,
+}

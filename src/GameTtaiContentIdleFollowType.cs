@@ -1,0 +1,5 @@
+public enum GameTtaiContentIdleFollowType
+{
+	Fixed = 0,
+	FollowMainCharacter,
+}

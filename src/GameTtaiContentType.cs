@@ -1,0 +1,6 @@
+public enum GameTtaiContentType
+{
+	Role_Groom = 0,
+	Role_Bridesmaid,
+	Role_Pet,
+}

@@ -1,0 +1,6 @@
+public enum GameTtaiFlowClipType
+{
+	None = 0,
+	Ttai_flow,
+	Ttai_xuanzhuan,
+}

@@ -1,0 +1,5 @@
+public enum GameYingpengFlowClipType
+{
+	None = 0,
+	Yingpeng,
+}

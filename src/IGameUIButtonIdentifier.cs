@@ -1,0 +1,4 @@
+public interface IGameUIButtonIdentifier
+{
+	GameButtonId ButtonId { get; }
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// A picture slot of the photo scene: a UITexture showing the picture of one node of the ring of
+/// background assets.
+/// </summary>
+public class SceneImageBackground
+{
+	private UITexture mUiBackground;
+	private LinkedListNode<TallenorAssetRefData> mLinkedAssetDataNode;
+	private bool mBackgroundIsUpdated;
+	
+	public SceneImageBackground(UITexture pUiBackground, LinkedListNode<TallenorAssetRefData> pAssetDataNode)
+	{
+		mUiBackground = pUiBackground;
+		SwitchLinkedAssetDataNode(pAssetDataNode);
+	}
+	
+	public UITexture UiBackground {
+		get {
+			return mUiBackground;
+		}
+	}
+	
+	public LinkedListNode<TallenorAssetRefData> LinkedAssetDataNode {
+		get {
+			return mLinkedAssetDataNode;
+		}
+	}
+	
+	public bool BackgroundIsUpdated {
+		get {
+			return mBackgroundIsUpdated;
+		}
+	}
+	
+	public void SwitchLinkedAssetDataNode(LinkedListNode<TallenorAssetRefData> pAssetDataNode)
+	{
+		if (pAssetDataNode == mLinkedAssetDataNode && mBackgroundIsUpdated) {
+			return;
+		}
+		
+		CleanBackground();
+		mLinkedAssetDataNode = pAssetDataNode;
+		if (mLinkedAssetDataNode == null || mUiBackground == null) {
+			return;
+		}
+		
+		mUiBackground.mainTexture = mLinkedAssetDataNode.Value.LoadAsset() as Texture;
+		if (mUiBackground.mainTexture != null) {
+			TallenorGlobalDefs.NormalizeUITextureUVRect(mUiBackground, false);
+			mBackgroundIsUpdated = true;
+		}
+	}
+	
+	public void CleanBackground()
+	{
+		mBackgroundIsUpdated = false;
+		if (mUiBackground != null) {
+			mUiBackground.mainTexture = null;
+		}
+		if (mLinkedAssetDataNode != null) {
+			mLinkedAssetDataNode.Value.UnloadAsset();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A UI widget showing a dress UI category.
+/// </summary>
+public interface ITallenorUIDressCategoryWidget
+{
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// A line of world points that something follows over a flow clip, with its easing.
+/// </summary>
+public abstract class TallenorSceneRoleAnimFlowFollowInfoBase
+{
+	protected TallenorSceneRoleAnimFlowFollowInfoBase(iTween.EaseType pEaseType)
+	{
+		EaseType = pEaseType;
+	}
+	
+	public iTween.EaseType EaseType { get; private set; }
+	
+	/// <summary>
+	/// The points to follow in order; null or empty when there is nothing to follow.
+	/// </summary>
+	public abstract Vector3[] FollowPoints { get; }
+}

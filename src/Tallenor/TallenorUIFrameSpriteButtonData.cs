@@ -1,0 +1,18 @@
+[System.Serializable]
+public class TallenorUIFrameSpriteButtonData : TallenorUIWidgetData
+{
+	public string sprite;
+	public string frameNormalSprite;
+	public string frameSelectedSprite;
+	
+	public TallenorUIFrameSpriteButtonData() : this(string.Empty, string.Empty, string.Empty)
+	{
+	}
+	
+	public TallenorUIFrameSpriteButtonData(string pSprite, string pFrameNormalSprite, string pFrameSelectedSprite)
+	{
+		sprite = pSprite;
+		frameNormalSprite = pFrameNormalSprite;
+		frameSelectedSprite = pFrameSelectedSprite;
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Base of the content datas that the UI widgets show.
+/// </summary>
+[System.Serializable]
+public class TallenorUIWidgetData
+{
+}

@@ -1,0 +1,10 @@
+// Stand-in for the gesture library's swipe (SwipeGesture): direction and velocity in pixels a second.
+using UnityEngine;
+
+public class SwipeGesture
+{
+	public FingerGestures.SwipeDirection Direction { get; internal set; }
+	public float Velocity { get; internal set; }
+	public Vector2 StartPosition { get; internal set; }
+	public Vector2 Position { get; internal set; }
+}
