@@ -703,7 +703,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         {
 			// The back key follows the same route as the visible button: first visits go on to
 			// Yingpeng, later ones return to Photo_ImageCamera.
-			if(!mGameMainController.HaveEnteredTtaiScene)
+			if(!IsNewEnterTtai)
 			{
 				GameMainController.SharedController.WillSwitchNextScene(GameSceneId.Yingpeng);
 			}

@@ -167,6 +167,8 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 	{
 		InitSceneElementTypes();
 		InitBackgroundDistance();
+		// recorded before the elements move anything, e.g. the runway puts the camera at its flasher
+		RecordInitSceneInfos();
 
 		if (IsSceneElementOwned(SceneElementType.Background))
 		{
@@ -185,7 +187,6 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 		InitSceneGestureMaps();
 		AddGestureHandlers();
 
-		RecordInitSceneInfos();
 		ProcessWhenSceneInited();
 	}
 

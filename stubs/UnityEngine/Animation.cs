@@ -214,6 +214,8 @@ namespace UnityEngine
 
 		public bool Play(string animation, PlayMode mode)
 		{
+			// an inactive object's animation does not play
+			if (!mEngineLive) return false;
 			AnimationState state = FindState(animation);
 			if (state == null)
 			{
