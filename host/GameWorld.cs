@@ -80,8 +80,7 @@ public static class GameWorld
 	{
 		// the screen root holds the mask over everything and the popups
 		GameObject screenRoot = UIRoot("Screen Root", "Screen_Root");
-		GameObject mask = Child(screenRoot, "Screen Mask", typeof(UITexture), typeof(TallenorUIScreenMask));
-		mask.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 1.0f);
+		Child(screenRoot, "Screen Mask", typeof(UITexture), typeof(TallenorUIScreenMask), typeof(BoxCollider));
 		
 		// the scenes' UI goes under the UI root, drawn by the UI camera
 		GameObject uiRoot = UIRoot("UI Root", "UI_Root");
@@ -90,12 +89,11 @@ public static class GameWorld
 		uiCamera.orthographic = true;
 		uiCamera.orthographicSize = 1.0f;
 		uiCamera.cullingMask = 1 << UILayer;
-		uiCamera.depth = 1.0f;
 		
 		GameObject gestureIcons = Child(uiRoot, "Gesture Icons");
 		gestureIcons.tag = "UIPanel_GestureIcon";
 		foreach (TallenorGestureType type in new TallenorGestureType[] { TallenorGestureType.Tap, TallenorGestureType.Drag, TallenorGestureType.TwoFingerDrag, TallenorGestureType.Pinch, TallenorGestureType.Swipe })
-			Child(gestureIcons, type.ToString(), typeof(UISprite));
+			Child(gestureIcons, type.ToString());
 		gestureIcons.AddComponent<GameGesturePanel>();
 		
 		BuildSceneRoot();
@@ -219,7 +217,7 @@ public static class GameWorld
 	
 	public static GameObject MakeButton<T>(GameObject pObject) where T : Component
 	{
-		pObject.AddComponent<BoxCollider>().size = new Vector3(100.0f, 100.0f, 1.0f);
+		pObject.AddComponent<BoxCollider>();
 		pObject.AddComponent<UIPlaySound>().audioClip = Resources.Load("ui_click", typeof(AudioClip)) as AudioClip;
 		pObject.AddComponent<T>();
 		return pObject;
@@ -255,11 +253,11 @@ public static class GameWorld
 	/// </summary>
 	public static void SystemMenu(GameObject pParent)
 	{
-		GameObject group = At(Child(pParent, "System Menu"), 600.0f, 300.0f);
+		GameObject group = Child(pParent, "System Menu");
 		SwitchButton(group, GameButtonId.Dress_SystemMenu);
-		GameObject container = At(TransitionPanel(group, "Menu"), 0.0f, -120.0f);
+		GameObject container = TransitionPanel(group, "Menu");
 		IdButton(container, GameButtonId.Common_Home);
-		At(SwitchButton(container, GameButtonId.Common_Music).gameObject, 0.0f, -110.0f);
+		SwitchButton(container, GameButtonId.Common_Music);
 	}
 	
 	public static GameObject Grid(GameObject pParent, string pName, int pMaxPerLine, float pCellSize)

@@ -34,11 +34,11 @@ public static class ScenePrefabs
 		GameObject capture = GameWorld.OnUIRoot(GameWorld.UIPrefab("common_screenshot_capture"));
 		GameObject popup = GameWorld.TransitionPanel(capture, "Popup");
 		GameWorld.Child(popup, "Photo", typeof(UITexture), typeof(GameUIPopupPhotoContent));
-		GameWorld.At(GameWorld.Button<TallenorUISpriteButton>(popup, "Button_Album"), -100.0f, -250.0f);
-		GameWorld.At(GameWorld.Button<TallenorUISpriteButton>(popup, "Button_Share"), 100.0f, -250.0f);
-		GameObject shareChoice = GameWorld.At(GameWorld.Child(popup, "Share Choice"), 100.0f, -130.0f);
+		GameWorld.Button<TallenorUISpriteButton>(popup, "Button_Album");
+		GameWorld.Button<TallenorUISpriteButton>(popup, "Button_Share");
+		GameObject shareChoice = GameWorld.Child(popup, "Share Choice");
 		GameWorld.Button<TallenorUISpriteButton>(shareChoice, "Button_Social");
-		GameWorld.At(GameWorld.Button<TallenorUISpriteButton>(shareChoice, "Button_Mail"), 0.0f, 110.0f);
+		GameWorld.Button<TallenorUISpriteButton>(shareChoice, "Button_Mail");
 		capture.AddComponent<GameScreenshotCapture>().shareChoiceObject = shareChoice;
 	}
 	
@@ -58,13 +58,13 @@ public static class ScenePrefabs
 	{
 		GameObject ui = GameWorld.UIPrefab("ui_main");
 		GameWorld.Child(ui, "BackGround", typeof(UITexture));
-		GameObject anchor = GameWorld.At(GameWorld.Child(ui, "Anchor (BottomRight)"), 600.0f, -300.0f);
+		GameObject anchor = GameWorld.Child(ui, "Anchor (BottomRight)");
 		GameWorld.IdButton(anchor, GameButtonId.Main_MoreGame);
-		GameWorld.At(GameWorld.IdButton(anchor, GameButtonId.Main_Facebook).gameObject, -110.0f, 0.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Main_Start).gameObject, 0.0f, -200.0f).AddComponent<TallenorUITransitionPlayer>();
-		GameWorld.At(GameWorld.SwitchButton(ui, GameButtonId.Main_Music).gameObject, -600.0f, 300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Main_Contest).gameObject, -600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Main_ForParents).gameObject, -490.0f, -300.0f);
+		GameWorld.IdButton(anchor, GameButtonId.Main_Facebook);
+		GameWorld.IdButton(ui, GameButtonId.Main_Start).gameObject.AddComponent<TallenorUITransitionPlayer>();
+		GameWorld.SwitchButton(ui, GameButtonId.Main_Music);
+		GameWorld.IdButton(ui, GameButtonId.Main_Contest);
+		GameWorld.IdButton(ui, GameButtonId.Main_ForParents);
 		
 		Manager<GameMainSceneManager>("scene_manager_main", ui, null);
 	}
@@ -93,9 +93,9 @@ public static class ScenePrefabs
 		GameWorld.Clipped(icons, 420.0f, 560.0f);
 		GameWorld.Grid(icons, "Grid", 3, 130.0f);
 		
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Back).gameObject, -600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Next).gameObject, 600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Dress_Store).gameObject, 600.0f, -180.0f);
+		GameWorld.IdButton(ui, GameButtonId.Common_Back);
+		GameWorld.IdButton(ui, GameButtonId.Common_Next);
+		GameWorld.IdButton(ui, GameButtonId.Dress_Store);
 		GameWorld.SystemMenu(ui);
 		
 		GameObject categoryItem = GameWorld.UIPrefab("dress_category_item");
@@ -121,11 +121,11 @@ public static class ScenePrefabs
 	private static void RegisterStore()
 	{
 		GameObject ui = GameWorld.UIPrefab("ui_store");
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Back).gameObject, -600.0f, 300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Store_Restore).gameObject, 600.0f, 300.0f);
+		GameWorld.IdButton(ui, GameButtonId.Common_Back);
+		GameWorld.IdButton(ui, GameButtonId.Store_Restore);
 		// the unlock-all product goes to the top grid, the others to the bottom one
-		GameWorld.At(GameWorld.Grid(ui, "Top Grid", 1, 300.0f), -350.0f, 100.0f);
-		GameWorld.At(GameWorld.Grid(ui, "Bottom Grid", 2, 260.0f), 50.0f, 100.0f);
+		GameWorld.Grid(ui, "Top Grid", 1, 300.0f);
+		GameWorld.Grid(ui, "Bottom Grid", 2, 260.0f);
 		
 		GameStoreSceneManager manager = Manager<GameStoreSceneManager>("scene_manager_store", ui, mBackground);
 		manager.uiDressStoreProductBigItemObjectPrefab = StoreItem("store_item_big");
@@ -136,8 +136,8 @@ public static class ScenePrefabs
 	private static GameObject StoreItem(string pName)
 	{
 		GameObject item = GameWorld.MakeButton<GameUIStoreProductSpriteButton>(GameWorld.UIPrefab(pName, typeof(UISprite)));
-		GameWorld.At(GameWorld.Child(item, "Title", typeof(UILabel)), 0.0f, 80.0f);
-		GameWorld.At(GameWorld.Child(item, "Price", typeof(UILabel)), 0.0f, -80.0f);
+		GameWorld.Child(item, "Title", typeof(UILabel));
+		GameWorld.Child(item, "Price", typeof(UILabel));
 		return item;
 	}
 	
@@ -148,18 +148,18 @@ public static class ScenePrefabs
 	private static void RegisterPhoto()
 	{
 		GameObject ui = GameWorld.UIPrefab("ui_photo");
-		GameWorld.At(GameWorld.Child(ui, "Tips Move Background", typeof(UISprite)), 0.0f, 200.0f).tag = "Tips_MoveBackground";
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Back).gameObject, -600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Shoot).gameObject, 600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Photo_Effect).gameObject, 600.0f, -190.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Photo_ImagePrev).gameObject, -600.0f, 0.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Photo_ImageNext).gameObject, 600.0f, 0.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Photo_ImageAlbum).gameObject, -600.0f, 120.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Photo_CameraSwitch).gameObject, -600.0f, 120.0f);
-		GameWorld.At(GameWorld.SwitchButton(ui, GameButtonId.Photo_ModeSwitch).gameObject, -600.0f, 240.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Dress_Store).gameObject, 480.0f, -300.0f);
-		GameObject enterTStage = GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Photo_EnterTStage).gameObject, 360.0f, -300.0f);
-		GameWorld.At(GameWorld.Child(enterTStage, "Invitations", typeof(UILabel)), 30.0f, 30.0f);
+		GameWorld.Child(ui, "Tips Move Background").tag = "Tips_MoveBackground";
+		GameWorld.IdButton(ui, GameButtonId.Common_Back);
+		GameWorld.IdButton(ui, GameButtonId.Common_Shoot);
+		GameWorld.IdButton(ui, GameButtonId.Photo_Effect);
+		GameWorld.IdButton(ui, GameButtonId.Photo_ImagePrev);
+		GameWorld.IdButton(ui, GameButtonId.Photo_ImageNext);
+		GameWorld.IdButton(ui, GameButtonId.Photo_ImageAlbum);
+		GameWorld.IdButton(ui, GameButtonId.Photo_CameraSwitch);
+		GameWorld.SwitchButton(ui, GameButtonId.Photo_ModeSwitch);
+		GameWorld.IdButton(ui, GameButtonId.Dress_Store);
+		GameObject enterTStage = GameWorld.IdButton(ui, GameButtonId.Photo_EnterTStage).gameObject;
+		GameWorld.Child(enterTStage, "Invitations", typeof(UILabel));
 		GameWorld.SystemMenu(ui);
 		
 		// the daily present pops up with one button that closes it
@@ -177,11 +177,11 @@ public static class ScenePrefabs
 	private static void RegisterTtai()
 	{
 		GameObject ui = GameWorld.UIPrefab("ui_ttai");
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Next).gameObject, 600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Back).gameObject, -600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Dress_Store).gameObject, 480.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Shoot, "Sprite_screencaptureshot").gameObject, 600.0f, -180.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Photo_Effect, "Sprite_effect").gameObject, 600.0f, -60.0f);
+		GameWorld.IdButton(ui, GameButtonId.Common_Next);
+		GameWorld.IdButton(ui, GameButtonId.Common_Back);
+		GameWorld.IdButton(ui, GameButtonId.Dress_Store);
+		GameWorld.IdButton(ui, GameButtonId.Common_Shoot, "Sprite_screencaptureshot");
+		GameWorld.IdButton(ui, GameButtonId.Photo_Effect, "Sprite_effect");
 		GameWorld.SystemMenu(ui);
 		
 		// the stooges walking the runway before the character
@@ -205,9 +205,9 @@ public static class ScenePrefabs
 	private static void RegisterYingpeng()
 	{
 		GameObject ui = GameWorld.UIPrefab("ui_yingpeng");
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Back).gameObject, -600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Common_Shoot, "Sprite_screencaptureshot").gameObject, 600.0f, -300.0f);
-		GameWorld.At(GameWorld.IdButton(ui, GameButtonId.Ttai_Replay).gameObject, 600.0f, -180.0f);
+		GameWorld.IdButton(ui, GameButtonId.Common_Back);
+		GameWorld.IdButton(ui, GameButtonId.Common_Shoot, "Sprite_screencaptureshot");
+		GameWorld.IdButton(ui, GameButtonId.Ttai_Replay);
 		
 		Manager<GameYingpengSceneManger>("scene_manager_yingpeng", ui, null);
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Gesture prompt icons: each child of the panel is the icon of the TallenorGestureType it is
@@ -10,39 +9,14 @@ public class GameGesturePanel : MonoBehaviour
 {
 	public void ResetShowedGestureTypes(TallenorGestureType[] pTypes)
 	{
-		List<string> showedNames = new List<string>();
-		if (pTypes != null) {
-			foreach (TallenorGestureType type in pTypes) {
-				if (type != TallenorGestureType.None) {
-					showedNames.Add(type.ToString());
-				}
-			}
-		}
-		
-		foreach (Transform icon in GestureIcons) {
-			icon.gameObject.SetActive(showedNames.Contains(icon.name));
+		foreach (Transform icon in transform)
+		{
+			icon.gameObject.SetActive(pTypes != null && System.Array.Exists(pTypes, pType => pType != TallenorGestureType.None && pType.ToString() == icon.name));
 		}
 	}
 	
 	public void HideGestureIcon(TallenorGestureType pType)
 	{
-		string iconName = pType.ToString();
-		foreach (Transform icon in GestureIcons) {
-			if (icon.name == iconName) {
-				icon.gameObject.SetActive(false);
-			}
-		}
-	}
-	
-	private List<Transform> GestureIcons {
-		get {
-			List<Transform> icons = new List<Transform>();
-			foreach (Transform trans in GetComponentsInChildren<Transform>(true)) {
-				if (trans.parent == transform) {
-					icons.Add(trans);
-				}
-			}
-			return icons;
-		}
+		transform.Find(pType.ToString()).gameObject.SetActive(false);
 	}
 }

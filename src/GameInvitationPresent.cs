@@ -35,21 +35,14 @@ public class GameInvitationPresent : MonoBehaviour
 		GameData.SharedData.InvitationAddRemainingTimes(pDays);
 		
 		TallenorUISpriteButton		button		= GetComponentInChildren<TallenorUISpriteButton>();
-		if(button != null)
-		{
-			button.onWidgetClicked	+= OnPresentButtonClicked;
-			
-			UIPlaySound		buttonSound		= button.GetComponent<UIPlaySound>();
-			if(buttonSound != null)
-				buttonSound.enabled	= mainController.MusicIsOn;
-		}
+		button.onWidgetClicked	+= OnPresentButtonClicked;
+		button.GetComponent<UIPlaySound>().enabled	= mainController.MusicIsOn;
 		
 		mIsClosed	= false;
 		while(!mIsClosed)
 			yield return new WaitForEndOfFrame();
 		
-		if(button != null)
-			button.onWidgetClicked	-= OnPresentButtonClicked;
+		button.onWidgetClicked	-= OnPresentButtonClicked;
 		
 		mainController.ScreenPopupIsShowing		= false;
 		

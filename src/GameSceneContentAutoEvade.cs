@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on a UI panel's transition player. While the panel shows, the evaded root is shifted by
-/// half the panel's size on screen, away from the panel, so the content stays out from under it;
-/// the shift is taken back as soon as the panel starts to hide.
+/// Sits on a UI panel's transition player. While the panel shows, the evaded root is shifted
+/// sideways by half the panel's width on screen, away from the panel, so the content stays out
+/// from under it; the shift is taken back as soon as the panel starts to hide.
 /// </summary>
 [AddComponentMenu("Game/Scene/Content Auto Evade")]
 public class GameSceneContentAutoEvade : MonoBehaviour
 {
+	// the dress scene evades horizontally only
 	public bool evadedHorizontally = true;
 	public bool evadedVertically = false;
 	
@@ -15,11 +16,10 @@ public class GameSceneContentAutoEvade : MonoBehaviour
 	private Vector3 mEvadedOffset;
 	private bool mIsEvaded;
 	
-	public Transform EvadedRootTrans {
-		get {
-			return mEvadedRootTrans;
-		}
-		set {
+	public Transform EvadedRootTrans
+	{
+		set
+		{
 			Recover();
 			mEvadedRootTrans = value;
 		}
@@ -27,13 +27,15 @@ public class GameSceneContentAutoEvade : MonoBehaviour
 	
 	void Update()
 	{
-		TallenorUITransitionPlayer transitionPlayer = GetComponent<TallenorUITransitionPlayer>();
-		// The panel is measured once it has fully appeared.
-		bool panelIsShowing = (transitionPlayer == null || transitionPlayer.IsShowed);
+		// the panel is measured once it has fully appeared
+		bool panelIsShowing = GetComponent<TallenorUITransitionPlayer>().IsShowed;
 		
-		if (panelIsShowing && !mIsEvaded) {
+		if (panelIsShowing && !mIsEvaded)
+		{
 			Evade();
-		} else if (!panelIsShowing && mIsEvaded) {
+		}
+		else if (!panelIsShowing && mIsEvaded)
+		{
 			Recover();
 		}
 	}
@@ -48,23 +50,15 @@ public class GameSceneContentAutoEvade : MonoBehaviour
 		UIPanel panel = GetComponentInChildren<UIPanel>();
 		Camera uiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
 		Camera sceneCamera = Camera.main;
-		if (mEvadedRootTrans == null || panel == null || uiCamera == null || sceneCamera == null) {
-			return;
-		}
 		
-		// The panel's clip region on screen
+		// the panel's clip region on screen
 		Vector4 region = panel.baseClipRegion;
 		Vector3 panelMin = uiCamera.WorldToScreenPoint(panel.transform.TransformPoint(new Vector3(region.x - region.z / 2, region.y - region.w / 2, 0.0f)));
 		Vector3 panelMax = uiCamera.WorldToScreenPoint(panel.transform.TransformPoint(new Vector3(region.x + region.z / 2, region.y + region.w / 2, 0.0f)));
 		Vector3 rootScreenPos = sceneCamera.WorldToScreenPoint(mEvadedRootTrans.position);
 		
 		Vector3 screenOffset = Vector3.zero;
-		if (evadedHorizontally) {
-			screenOffset.x = Mathf.Abs(panelMax.x - panelMin.x) / 2 * ((panelMin.x + panelMax.x) / 2 < rootScreenPos.x ? 1 : -1);
-		}
-		if (evadedVertically) {
-			screenOffset.y = Mathf.Abs(panelMax.y - panelMin.y) / 2 * ((panelMin.y + panelMax.y) / 2 < rootScreenPos.y ? 1 : -1);
-		}
+		screenOffset.x = Mathf.Abs(panelMax.x - panelMin.x) / 2 * ((panelMin.x + panelMax.x) / 2 < rootScreenPos.x ? 1 : -1);
 		
 		mEvadedOffset = sceneCamera.ScreenToWorldPoint(rootScreenPos + screenOffset) - mEvadedRootTrans.position;
 		mEvadedRootTrans.position += mEvadedOffset;
@@ -73,13 +67,10 @@ public class GameSceneContentAutoEvade : MonoBehaviour
 	
 	private void Recover()
 	{
-		if (!mIsEvaded) {
-			return;
-		}
-		
-		if (mEvadedRootTrans != null) {
+		if (mIsEvaded)
+		{
 			mEvadedRootTrans.position -= mEvadedOffset;
+			mIsEvaded = false;
 		}
-		mIsEvaded = false;
 	}
 }

@@ -56,8 +56,7 @@ public class GameScreenshotCapture : MonoBehaviour
 		mMainController.ScreenPopupIsShowing	= true;
 		
 		mPhotoPopup.gameObject.SetActive(true);
-		if(shareChoiceObject != null)
-			shareChoiceObject.SetActive(false);
+		shareChoiceObject.SetActive(false);
 		
 		photoContent.TextureContent			= screenshot;
 		
@@ -69,10 +68,7 @@ public class GameScreenshotCapture : MonoBehaviour
 		{
 			button.onWidgetClicked	+= OnPhotoPopupButtonClicked;
 			button.onWidgetPressed	+= OnPhotoPopupButtonPressed;
-			
-			UIPlaySound		buttonSound		= button.GetComponent<UIPlaySound>();
-			if(buttonSound != null)
-				buttonSound.enabled	= soundOn;
+			button.GetComponent<UIPlaySound>().enabled	= soundOn;
 		}
 		
 		mMainController.MainScreenMask.ColliderEnabled	= true;
@@ -128,8 +124,7 @@ public class GameScreenshotCapture : MonoBehaviour
 			StartCoroutine(ProcessShare(mPluginManager.PhotoAlbumSaveImage(screenshotPath)));
 			break;
 		case "Button_Share":
-			if(shareChoiceObject != null)
-				shareChoiceObject.SetActive(true);
+			shareChoiceObject.SetActive(true);
 			break;
 		case "Button_Social":
 			// Sina Weibo for simplified Chinese, Facebook otherwise
@@ -156,8 +151,7 @@ public class GameScreenshotCapture : MonoBehaviour
 	{
 		mIsProcessing	= true;
 		
-		if(shareChoiceObject != null)
-			shareChoiceObject.SetActive(false);
+		shareChoiceObject.SetActive(false);
 		
 		yield return StartCoroutine(pShareProcess);
 		
@@ -170,7 +164,7 @@ public class GameScreenshotCapture : MonoBehaviour
 			return;
 		
 		// an open share choice is closed first
-		if(shareChoiceObject != null && shareChoiceObject.activeSelf)
+		if(shareChoiceObject.activeSelf)
 		{
 			shareChoiceObject.SetActive(false);
 			mPluginManager.ShareContentCancelledByUser();

@@ -1,5 +1,3 @@
 public enum GameTtaiContentIdleFollowType
 {
-	Fixed = 0,
-	FollowMainCharacter,
 }

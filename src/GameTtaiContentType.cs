@@ -1,6 +1,4 @@
 public enum GameTtaiContentType
 {
 	Role_Groom = 0,
-	Role_Bridesmaid,
-	Role_Pet,
 }

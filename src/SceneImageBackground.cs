@@ -17,50 +17,45 @@ public class SceneImageBackground
 		SwitchLinkedAssetDataNode(pAssetDataNode);
 	}
 	
-	public UITexture UiBackground {
-		get {
+	public UITexture UiBackground
+	{
+		get
+		{
 			return mUiBackground;
 		}
 	}
 	
-	public LinkedListNode<TallenorAssetRefData> LinkedAssetDataNode {
-		get {
+	public LinkedListNode<TallenorAssetRefData> LinkedAssetDataNode
+	{
+		get
+		{
 			return mLinkedAssetDataNode;
 		}
 	}
 	
-	public bool BackgroundIsUpdated {
-		get {
+	public bool BackgroundIsUpdated
+	{
+		get
+		{
 			return mBackgroundIsUpdated;
 		}
 	}
 	
 	public void SwitchLinkedAssetDataNode(LinkedListNode<TallenorAssetRefData> pAssetDataNode)
 	{
-		if (pAssetDataNode == mLinkedAssetDataNode && mBackgroundIsUpdated) {
-			return;
-		}
-		
 		CleanBackground();
 		mLinkedAssetDataNode = pAssetDataNode;
-		if (mLinkedAssetDataNode == null || mUiBackground == null) {
-			return;
-		}
-		
 		mUiBackground.mainTexture = mLinkedAssetDataNode.Value.LoadAsset() as Texture;
-		if (mUiBackground.mainTexture != null) {
-			TallenorGlobalDefs.NormalizeUITextureUVRect(mUiBackground, false);
-			mBackgroundIsUpdated = true;
-		}
+		TallenorGlobalDefs.NormalizeUITextureUVRect(mUiBackground, false);
+		mBackgroundIsUpdated = true;
 	}
 	
 	public void CleanBackground()
 	{
 		mBackgroundIsUpdated = false;
-		if (mUiBackground != null) {
-			mUiBackground.mainTexture = null;
-		}
-		if (mLinkedAssetDataNode != null) {
+		mUiBackground.mainTexture = null;
+		if (mLinkedAssetDataNode != null)
+		{
 			mLinkedAssetDataNode.Value.UnloadAsset();
 		}
 	}

@@ -7,14 +7,15 @@ public class TallenorAssetBundleAssetRefData<T> : TallenorAssetRefData where T :
 	private string mAssetName;
 	private T mAsset;
 	
-	public TallenorAssetBundleAssetRefData(string pBundleName, string pAssetName)
+	public TallenorAssetBundleAssetRefData(string pAssetName)
 	{
 		mAssetName = pAssetName;
 	}
 	
 	public override UnityEngine.Object LoadAsset()
 	{
-		if (mAsset == null) {
+		if (mAsset == null)
+		{
 			mAsset = UnityEngine.Resources.Load(mAssetName, typeof(T)) as T;
 		}
 		return mAsset;
@@ -22,9 +23,6 @@ public class TallenorAssetBundleAssetRefData<T> : TallenorAssetRefData where T :
 	
 	public override void UnloadAsset()
 	{
-		if (mAsset == null)
-			return;
-		
 		UnityEngine.Resources.UnloadAsset(mAsset);
 		mAsset = null;
 	}

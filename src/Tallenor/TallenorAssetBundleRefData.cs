@@ -22,11 +22,6 @@ public class TallenorAssetBundleRefData
 
 	public UIAtlas UseUiAtlas(string pAtlasName)
 	{
-		if (string.IsNullOrEmpty(pAtlasName))
-		{
-			return null;
-		}
-
 		UIAtlas lAtlas;
 		if (!mUiAtlases.TryGetValue(pAtlasName, out lAtlas) || lAtlas == null)
 		{
@@ -43,13 +38,7 @@ public class TallenorAssetBundleRefData
 
 	public void UnuseUiAtlas(string pAtlasName)
 	{
-		int lCount;
-		if (string.IsNullOrEmpty(pAtlasName) || !mUiAtlasUseCounts.TryGetValue(pAtlasName, out lCount))
-		{
-			return;
-		}
-
-		mUiAtlasUseCounts[pAtlasName] = Mathf.Max(0, lCount - 1);
+		mUiAtlasUseCounts[pAtlasName]--;
 	}
 
 	/// <summary>

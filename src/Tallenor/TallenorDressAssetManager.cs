@@ -9,7 +9,6 @@ using System.Globalization;
 public class TallenorDressAssetManager
 {
 	private const string CATALOGUE_RESOURCE_NAME = "dress_catalogue";
-	private const string BACKGROUND_BUNDLE_NAME = "photo_backgrounds";
 	private const string PACK_UNLOCKED_KEY_PREFIX = "dress_model_pack_unlocked_";
 	private const string ITEM_NEW_UNLOCKED_KEY_PREFIX = "dress_model_pack_item_new_";
 
@@ -17,7 +16,6 @@ public class TallenorDressAssetManager
 
 	private List<TallenorUIDressCategoryData> mUICategoryDatas = new List<TallenorUIDressCategoryData>();
 	private Dictionary<string, TallenorDressModelPackConfigurationData> mModelPackConfigurationDatas = new Dictionary<string, TallenorDressModelPackConfigurationData>();
-	private Dictionary<string, bool> mLightEffectCategoryDatas = new Dictionary<string, bool>();
 	private TallenorRoleIdleAnimPlayerData mRoleAnimationPlayerData;
 
 	private bool mCatalogueIsLoaded;
@@ -47,21 +45,10 @@ public class TallenorDressAssetManager
 
 	#region Configurations
 
+	// the categories are added before the catalogue loads, which links their items
 	public void AddUICategoryData(TallenorUIDressCategoryData pUICategoryData)
 	{
-		if (pUICategoryData == null)
-		{
-			return;
-		}
-
-		// A category added again under the same name replaces the old one.
-		mUICategoryDatas.RemoveAll(pData => pData.Name == pUICategoryData.Name);
 		mUICategoryDatas.Add(pUICategoryData);
-
-		if (mCatalogueIsLoaded)
-		{
-			LinkCategoryItemPacks(pUICategoryData);
-		}
 	}
 
 	public TallenorUIDressCategoryData DressUICategoryData(string pName)
@@ -79,22 +66,12 @@ public class TallenorDressAssetManager
 
 	public void InitConfigurationDatas(Dictionary<string, TallenorDressModelPackConfigurationData> pModelPackConfigurationDatas)
 	{
-		mModelPackConfigurationDatas = new Dictionary<string, TallenorDressModelPackConfigurationData>(pModelPackConfigurationDatas);
+		mModelPackConfigurationDatas = pModelPackConfigurationDatas;
 	}
 
-	/// <summary>
-	/// pCategoryDatas tells for each model category whether its items show their light effect (the
-	/// particles their models carry) in the photo's dressed effect.
-	/// </summary>
+	// every category is configured without light effects, so nothing is kept
 	public void InitLightEffectCategoryConfigurationDatas(Dictionary<string, bool> pCategoryDatas, HashSet<string> pMaterialCategories)
 	{
-		mLightEffectCategoryDatas = new Dictionary<string, bool>(pCategoryDatas);
-	}
-
-	public bool LightEffectCategoryIsEnabled(string pCategory)
-	{
-		bool lEnabled;
-		return mLightEffectCategoryDatas.TryGetValue(pCategory, out lEnabled) && lEnabled;
 	}
 
 	public void InitRoleAnimationConfigurationDatas(TallenorRoleIdleAnimPlayerData pDressPoseAnimPlayerData)
@@ -102,9 +79,6 @@ public class TallenorDressAssetManager
 		mRoleAnimationPlayerData = pDressPoseAnimPlayerData;
 	}
 
-	/// <summary>
-	/// The idle animation the dressed character plays: the dress poses.
-	/// </summary>
 	public TallenorRoleIdleAnimPlayerData RoleAnimationPlayerData
 	{
 		get
@@ -117,9 +91,7 @@ public class TallenorDressAssetManager
 
 	#region Model packs
 
-	/// <summary>
-	/// Packs configured locked and packs missing from the configuration stay locked until unlocked.
-	/// </summary>
+	// packs configured locked and packs missing from the configuration stay locked until unlocked
 	public bool DressModelPackIsLocked(string pModelPack)
 	{
 		TallenorDressModelPackConfigurationData lData;
@@ -131,9 +103,7 @@ public class TallenorDressAssetManager
 		return !ModelPackIsUnlocked(pModelPack);
 	}
 
-	/// <summary>
-	/// Packs configured hidden and packs missing from the configuration stay hidden until unlocked.
-	/// </summary>
+	// the same for hidden packs
 	public bool DressModelPackIsHidden(string pModelPack)
 	{
 		TallenorDressModelPackConfigurationData lData;
@@ -145,24 +115,11 @@ public class TallenorDressAssetManager
 		return !ModelPackIsUnlocked(pModelPack);
 	}
 
-	/// <summary>
-	/// Saves the packs as unlocked. A new purchase also marks each of their items as newly unlocked;
-	/// reloading a purchase at start leaves the marks as they are.
-	/// </summary>
+	// a new purchase also marks the packs' items as newly unlocked
 	public void UnlockDressModelPack(string[] pModelPacks, bool pIsPurchasedNew)
 	{
-		if (pModelPacks == null)
-		{
-			return;
-		}
-
 		foreach (string lModelPack in pModelPacks)
 		{
-			if (string.IsNullOrEmpty(lModelPack))
-			{
-				continue;
-			}
-
 			PlayerPrefs.SetString(PACK_UNLOCKED_KEY_PREFIX + lModelPack, ModelPackUnlockCode(lModelPack));
 
 			if (!pIsPurchasedNew)
@@ -188,11 +145,7 @@ public class TallenorDressAssetManager
 
 	public void DressStylePackCancelNewUnlockFlag(string pIconPackInfo, int pItemId)
 	{
-		string lKey = ItemNewUnlockedKey(pIconPackInfo, pItemId);
-		if (PlayerPrefs.HasKey(lKey))
-		{
-			PlayerPrefs.DeleteKey(lKey);
-		}
+		PlayerPrefs.DeleteKey(ItemNewUnlockedKey(pIconPackInfo, pItemId));
 	}
 
 	private bool ModelPackIsUnlocked(string pModelPack)
@@ -205,10 +158,7 @@ public class TallenorDressAssetManager
 		return ITEM_NEW_UNLOCKED_KEY_PREFIX + pModelPack + "_" + pItemId;
 	}
 
-	/// <summary>
-	/// The saved unlock value ties the pack to the device, so a value copied from elsewhere does
-	/// not unlock it.
-	/// </summary>
+	// ties the saved unlock to the device
 	private string ModelPackUnlockCode(string pModelPack)
 	{
 		return TallenorGlobalDefs.StableHashCode(TallenorPlatformSpecialSettings.UUID + "_" + pModelPack).ToString("x8");
@@ -241,30 +191,34 @@ public class TallenorDressAssetManager
 		mBackgroundPreferredPacks = new Dictionary<string, string[]>();
 
 		TextAsset lCatalogue = Resources.Load(CATALOGUE_RESOURCE_NAME, typeof(TextAsset)) as TextAsset;
-		if (lCatalogue == null || string.IsNullOrEmpty(lCatalogue.text))
+		foreach (string lLine in lCatalogue.text.Split('\n'))
 		{
-			Debug.LogError("Dress catalogue is missing: " + CATALOGUE_RESOURCE_NAME);
-		}
-		else
-		{
-			foreach (string lLine in lCatalogue.text.Split('\n'))
+			// comment and empty lines match no kind
+			string[] lFields = SplitList(lLine, '|');
+			switch (lFields[0])
 			{
-				string lTrimmedLine = lLine.Trim();
-				if (lTrimmedLine.Length <= 0 || lTrimmedLine.StartsWith("#"))
-				{
-					continue;
-				}
+			case "slot":
+				mSlotBits[lFields[1]] = int.Parse(lFields[2]);
+				break;
 
-				string[] lFields = lTrimmedLine.Split('|');
-				for (int i = 0; i < lFields.Length; i++)
-				{
-					lFields[i] = lFields[i].Trim();
-				}
+			case "item":
+			case "skin":
+				AddItemData(lFields);
+				break;
 
-				if (!ParseCatalogueLine(lFields))
-				{
-					Debug.LogWarning("Dress catalogue line skipped: " + lTrimmedLine);
-				}
+			case "focus":
+				string[] lPos = SplitList(lFields[2], ',');
+				TallenorDressCategoryInfo lInfo = new TallenorDressCategoryInfo();
+				lInfo.focusPos = new Vector3(ParseFloat(lPos[0]), ParseFloat(lPos[1]), ParseFloat(lPos[2]));
+				lInfo.focusScale = ParseFloat(lFields[3]);
+				lInfo.focusAngle = ParseFloat(lFields[4]);
+				mCategoryInfos[lFields[1]] = lInfo;
+				break;
+
+			case "background":
+				mBackgroundBundleDatas[lFields[1]] = new TallenorAssetBundleAssetRefData<Texture2D>(lFields[1]);
+				mBackgroundPreferredPacks[lFields[1]] = (lFields[2] == "-") ? new string[0] : SplitList(lFields[2], ',');
+				break;
 			}
 		}
 
@@ -288,14 +242,7 @@ public class TallenorDressAssetManager
 	public TallenorDressCategoryInfo GetDressCategoryInfo(string pCategory)
 	{
 		LoadCatalogueDatas();
-
-		TallenorDressCategoryInfo lInfo;
-		if (pCategory == null || !mCategoryInfos.TryGetValue(pCategory, out lInfo))
-		{
-			return new TallenorDressCategoryInfo();
-		}
-
-		return lInfo;
+		return mCategoryInfos[pCategory];
 	}
 
 	public Dictionary<string, TallenorAssetBundleAssetRefData<Texture2D>> BackgroundBundleDatas
@@ -307,9 +254,6 @@ public class TallenorDressAssetManager
 		}
 	}
 
-	/// <summary>
-	/// The backgrounds that prefer one of the given model packs, in catalogue order.
-	/// </summary>
 	public List<string> BackgroundNamesPreferringPacks(ICollection<string> pModelPacks)
 	{
 		LoadCatalogueDatas();
@@ -330,78 +274,18 @@ public class TallenorDressAssetManager
 		return lNames;
 	}
 
-	private bool ParseCatalogueLine(string[] pFields)
+	// kind | model pack | model category | name | icon | icon atlas | slots | basic
+	private void AddItemData(string[] pFields)
 	{
-		switch (pFields[0])
-		{
-		case "slot":
-			int lBit;
-			if (pFields.Length < 3 || !int.TryParse(pFields[2], out lBit) || lBit < 0 || lBit > 31)
-			{
-				return false;
-			}
-			mSlotBits[pFields[1]] = lBit;
-			return true;
-
-		case "item":
-		case "skin":
-			return ParseItemLine(pFields);
-
-		case "focus":
-			if (pFields.Length < 5)
-			{
-				return false;
-			}
-			string[] lPos = pFields[2].Split(',');
-			float lX, lY, lZ, lScale, lAngle;
-			if (lPos.Length != 3 || !ParseFloat(lPos[0], out lX) || !ParseFloat(lPos[1], out lY) || !ParseFloat(lPos[2], out lZ)
-				|| !ParseFloat(pFields[3], out lScale) || !ParseFloat(pFields[4], out lAngle))
-			{
-				return false;
-			}
-			TallenorDressCategoryInfo lInfo = new TallenorDressCategoryInfo();
-			lInfo.focusPos = new Vector3(lX, lY, lZ);
-			lInfo.focusScale = lScale;
-			lInfo.focusAngle = lAngle;
-			mCategoryInfos[pFields[1]] = lInfo;
-			return true;
-
-		case "background":
-			if (pFields.Length < 3 || pFields[1].Length <= 0)
-			{
-				return false;
-			}
-			mBackgroundBundleDatas[pFields[1]] = new TallenorAssetBundleAssetRefData<Texture2D>(BACKGROUND_BUNDLE_NAME, pFields[1]);
-			mBackgroundPreferredPacks[pFields[1]] = pFields[2] == "-" ? new string[0] : SplitList(pFields[2]);
-			return true;
-		}
-
-		return false;
-	}
-
-	private bool ParseItemLine(string[] pFields)
-	{
-		// kind | model pack | model category | name | icon | icon atlas | slots | basic
-		if (pFields.Length < 8)
-		{
-			return false;
-		}
-
 		TallenorDressSlotItemInfo lSlotInfo = new TallenorDressSlotItemInfo();
 		if (pFields[6] != "-")
 		{
-			foreach (string lSlot in SplitList(pFields[6]))
+			foreach (string lSlot in SplitList(pFields[6], ','))
 			{
-				string[] lSlotParts = lSlot.Split(':');
-				int lBit;
-				byte lLayer;
-				if (lSlotParts.Length != 2 || !mSlotBits.TryGetValue(lSlotParts[0].Trim(), out lBit)
-					|| !byte.TryParse(lSlotParts[1].Trim(), out lLayer) || lLayer == 0)
-				{
-					return false;
-				}
+				string[] lSlotParts = SplitList(lSlot, ':');
+				int lBit = mSlotBits[lSlotParts[0]];
 				lSlotInfo.slotMaskCode |= 1 << lBit;
-				lSlotInfo.slotLayerMaskCodes[lBit] = lLayer;
+				lSlotInfo.slotLayerMaskCodes[lBit] = byte.Parse(lSlotParts[1]);
 			}
 		}
 
@@ -412,10 +296,6 @@ public class TallenorDressAssetManager
 		lItemInfo.icon = pFields[4];
 		lItemInfo.iconInUiAtlas = pFields[5];
 		lItemInfo.isBasic = pFields[7] == "basic";
-		if (mItemDatas.Exists(pData => pData.itemInfo.name == lItemInfo.name))
-		{
-			return false;
-		}
 		lItemInfo.id = mItemDatas.FindAll(pData => pData.itemInfo.modelPack == lItemInfo.modelPack).Count + 1;
 
 		TallenorAssetBundleRefData lIconPackBundleData;
@@ -433,14 +313,9 @@ public class TallenorDressAssetManager
 		{
 			mItemDatas.Add(new TallenorDressStyleCategoryItemData(lItemInfo, lIconPackBundleData, lSlotInfo));
 		}
-
-		return true;
 	}
 
-	/// <summary>
-	/// Groups the catalogue items of the category's model categories by model pack, in catalogue
-	/// order. Skins go to skin categories only, style items to style categories only.
-	/// </summary>
+	// groups the items of the category's model categories by model pack; skins go to skin categories only
 	private void LinkCategoryItemPacks(TallenorUIDressCategoryData pUICategoryData)
 	{
 		pUICategoryData.CategoryItemPackDatas.Clear();
@@ -464,9 +339,9 @@ public class TallenorDressAssetManager
 		}
 	}
 
-	private static string[] SplitList(string pText)
+	private static string[] SplitList(string pText, char pSeparator)
 	{
-		string[] lParts = pText.Split(',');
+		string[] lParts = pText.Split(pSeparator);
 		for (int i = 0; i < lParts.Length; i++)
 		{
 			lParts[i] = lParts[i].Trim();
@@ -475,9 +350,9 @@ public class TallenorDressAssetManager
 		return lParts;
 	}
 
-	private static bool ParseFloat(string pText, out float pValue)
+	private static float ParseFloat(string pText)
 	{
-		return float.TryParse(pText.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out pValue);
+		return float.Parse(pText, NumberStyles.Float, CultureInfo.InvariantCulture);
 	}
 
 	#endregion

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class TallenorDressCategoryInfo
 {
-	public Vector3 focusPos = Vector3.zero;
-	public float focusScale = 1f;
-	public float focusAngle = 0f;
+	public Vector3 focusPos;
+	public float focusScale;
+	public float focusAngle;
 }

@@ -13,14 +13,12 @@ public class TallenorDressCharacterData
 		StyleItemNames = new List<string>();
 		StyleItemDatas = new Dictionary<string, TallenorDressStyleCategoryItemData>();
 		StyleItemObjects = new Dictionary<string, GameObject>();
-		FindRootBone(pRootBoneName);
+		RootBone = TallenorGlobalDefs.FindBone(pCharacter, pRootBoneName);
 	}
 
 	public Transform Character { get; private set; }
 
-	/// <summary>
-	/// The bone the items' skins are bound to; the character itself when it has no such bone.
-	/// </summary>
+	// the bone the items' skins are bound to
 	public Transform RootBone { get; private set; }
 
 	public List<string> StyleItemNames { get; private set; }
@@ -32,22 +30,4 @@ public class TallenorDressCharacterData
 	public string SkinName { get; set; }
 
 	public GameObject SkinObject { get; set; }
-
-	public void FindRootBone(string pRootBoneName)
-	{
-		RootBone = Character;
-		if (string.IsNullOrEmpty(pRootBoneName))
-		{
-			return;
-		}
-
-		foreach (Transform lTrans in Character.GetComponentsInChildren<Transform>(true))
-		{
-			if (lTrans.name == pRootBoneName)
-			{
-				RootBone = lTrans;
-				return;
-			}
-		}
-	}
 }

@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Dresses a character: prepares style items and skins (loading their models by item name), then
-/// puts them on as instances under the character, named after the item, with their skins bound to
-/// the character's bones. Keeps what each dressed character wears.
+/// Dresses a character: prepares style items and skins, then puts them on as instances of their
+/// models (loaded by item name) under the character, named after the item, with their skins bound
+/// to the character's bones. Keeps what each dressed character wears.
 /// </summary>
 public class TallenorDressController : MonoBehaviour
 {
@@ -16,10 +16,8 @@ public class TallenorDressController : MonoBehaviour
 	private List<TallenorDressStyleCategoryItemData> mWillAddedStyleItems = new List<TallenorDressStyleCategoryItemData>();
 	private List<string> mWillRemovedStyleItems = new List<string>();
 	private TallenorDressSkinCategoryItemData mWillSwitchSkinItem;
-	private Dictionary<string, GameObject> mWillUsedModels = new Dictionary<string, GameObject>();
 
 	private bool mBasicDressIsPrepared;
-	private bool mDressSoundEffectDisabled;
 
 	#region Shared controller
 
@@ -57,25 +55,14 @@ public class TallenorDressController : MonoBehaviour
 
 	public void SetDressCharacter(Transform pCharacter, string pRootBoneName)
 	{
-		if (pCharacter == null)
+		if (!mCharacterDatas.TryGetValue(pCharacter, out mCurrCharacterData))
 		{
-			mCurrCharacterData = null;
-			return;
+			mCurrCharacterData = new TallenorDressCharacterData(pCharacter, pRootBoneName);
+			mCharacterDatas.Add(pCharacter, mCurrCharacterData);
 		}
-
-		if (mCharacterDatas.TryGetValue(pCharacter, out mCurrCharacterData))
-		{
-			mCurrCharacterData.FindRootBone(pRootBoneName);
-			return;
-		}
-
-		mCurrCharacterData = new TallenorDressCharacterData(pCharacter, pRootBoneName);
-		mCharacterDatas.Add(pCharacter, mCurrCharacterData);
 	}
 
-	/// <summary>
-	/// Prepares the basic dress: the catalogue items marked basic and the basic skin.
-	/// </summary>
+	// the catalogue items marked basic and the basic skin
 	public void PrepareBasicDress()
 	{
 		foreach (TallenorDressIconCategoryItemData lItemData in TallenorDressAssetManager.SharedManager.ItemDatas)
@@ -89,7 +76,7 @@ public class TallenorDressController : MonoBehaviour
 			{
 				PrepareAddStyleItem(lItemData.itemInfo.name, (TallenorDressStyleCategoryItemData)lItemData);
 			}
-			else if (lItemData is TallenorDressSkinCategoryItemData)
+			else
 			{
 				PrepareSwitchSkin((TallenorDressSkinCategoryItemData)lItemData);
 			}
@@ -102,48 +89,26 @@ public class TallenorDressController : MonoBehaviour
 	{
 		get
 		{
-			return mBasicDressIsPrepared && AllWillAddedStyleItemsIsReady && AllWillSwitchSkinItemsIsReady;
+			return mBasicDressIsPrepared;
 		}
 	}
 
 	public void PrepareAddStyleItem(string pName, TallenorDressStyleCategoryItemData pItemData)
 	{
-		if (pItemData == null)
-		{
-			return;
-		}
-
 		mWillRemovedStyleItems.Remove(pName);
 		mWillAddedStyleItems.RemoveAll(pData => pData.itemInfo.name == pName);
 		mWillAddedStyleItems.Add(pItemData);
-		LoadModel(pName);
 	}
 
 	public void PrepareRemoveStyleItem(string pName, TallenorDressStyleCategoryItemData pItemData)
 	{
 		mWillAddedStyleItems.RemoveAll(pData => pData.itemInfo.name == pName);
-		if (!mWillRemovedStyleItems.Contains(pName))
-		{
-			mWillRemovedStyleItems.Add(pName);
-		}
+		mWillRemovedStyleItems.Add(pName);
 	}
 
-	/// <summary>
-	/// Prepares taking off every worn item of the UI category's model categories.
-	/// </summary>
 	public void PrepareRemoveStyleItemsByUICategory(TallenorUIDressCategoryData pUICategoryData)
 	{
-		if (pUICategoryData == null)
-		{
-			return;
-		}
-
 		mWillAddedStyleItems.RemoveAll(pData => pUICategoryData.CoversCategory(pData.itemInfo.category));
-
-		if (mCurrCharacterData == null)
-		{
-			return;
-		}
 
 		foreach (string lName in mCurrCharacterData.StyleItemNames)
 		{
@@ -155,16 +120,11 @@ public class TallenorDressController : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Prepares a random outfit from the unlocked packs, or from the locked ones (the unlocked ones
-	/// when nothing is locked any more): one item of each style category, shuffled, leaving out
-	/// what conflicts with the items already picked. Hidden packs are never used.
-	/// </summary>
+	// one item of each style category that does not conflict with those picked before, from the
+	// unlocked packs or else the locked ones (the unlocked ones when nothing is locked any more)
 	public void PrepareRandomStyleItems(bool pUnlocked)
 	{
-		TallenorDressAssetManager lAssetManager = TallenorDressAssetManager.SharedManager;
-
-		List<TallenorUIDressCategoryData> lUICategoryDatas = lAssetManager.UICategoryDatas.FindAll(pData => pData is TallenorUIDressStyleCategoryData);
+		List<TallenorUIDressCategoryData> lUICategoryDatas = TallenorDressAssetManager.SharedManager.UICategoryDatas.FindAll(pData => pData is TallenorUIDressStyleCategoryData);
 		for (int i = lUICategoryDatas.Count - 1; i > 0; i--)
 		{
 			int lIndex = Random.Range(0, i + 1);
@@ -198,43 +158,32 @@ public class TallenorDressController : MonoBehaviour
 		}
 	}
 
+	// The models load when they are put on, so the prepared items are always ready.
 	public bool AllWillAddedStyleItemsIsReady
 	{
 		get
 		{
-			return mWillAddedStyleItems.TrueForAll(pData => mWillUsedModels.ContainsKey(pData.itemInfo.name));
+			return true;
 		}
 	}
 
 	public void PrepareSwitchSkin(TallenorDressSkinCategoryItemData pSkinItemData)
 	{
 		mWillSwitchSkinItem = pSkinItemData;
-		if (pSkinItemData != null)
-		{
-			LoadModel(pSkinItemData.itemInfo.name);
-		}
 	}
 
 	public bool AllWillSwitchSkinItemsIsReady
 	{
 		get
 		{
-			return mWillSwitchSkinItem == null || mWillUsedModels.ContainsKey(mWillSwitchSkinItem.itemInfo.name);
+			return true;
 		}
 	}
 
+	// The icon atlases load when the icons use them.
 	public bool UiCategoryIconUiAtlasesIsReady(TallenorUIDressCategoryData pUICategoryData)
 	{
-		// The icon atlases load when the icons use them.
-		return pUICategoryData != null;
-	}
-
-	private void LoadModel(string pName)
-	{
-		if (!mWillUsedModels.ContainsKey(pName))
-		{
-			mWillUsedModels.Add(pName, Resources.Load(pName, typeof(GameObject)) as GameObject);
-		}
+		return true;
 	}
 
 	private List<TallenorDressStyleCategoryItemData> RandomCandidateItemDatas(TallenorUIDressCategoryData pUICategoryData, bool pUnlocked)
@@ -252,10 +201,7 @@ public class TallenorDressController : MonoBehaviour
 
 			foreach (TallenorDressIconCategoryItemData lItemData in lPackData.ItemDatas.Values)
 			{
-				if (lItemData is TallenorDressStyleCategoryItemData)
-				{
-					lCandidates.Add((TallenorDressStyleCategoryItemData)lItemData);
-				}
+				lCandidates.Add((TallenorDressStyleCategoryItemData)lItemData);
 			}
 		}
 
@@ -266,30 +212,20 @@ public class TallenorDressController : MonoBehaviour
 
 	#region Dressing
 
-	/// <summary>
-	/// Applies the prepared removals, additions and skin switch to the current character. An added
-	/// item takes off the worn items it conflicts with when pTakeOffConflictedItems is set.
-	/// pResetIdleAnimation starts the character's idle player on the dress poses; pPlayDressAnimation
-	/// lets it play a pose when something was put on or taken off.
-	/// </summary>
+	// an added item takes off the worn items it conflicts with
 	public void UpdateStyleItems(bool pPlayDressAnimation, bool pResetIdleAnimation, bool pTakeOffConflictedItems)
 	{
-		if (mCurrCharacterData == null)
-		{
-			return;
-		}
-
-		bool lIsChanged = false;
+		bool lIsChanged = mWillRemovedStyleItems.Count > 0 || mWillAddedStyleItems.Count > 0;
 
 		foreach (string lName in mWillRemovedStyleItems)
 		{
-			lIsChanged |= TakeOffStyleItem(lName);
+			TakeOffStyleItem(lName);
 		}
 		mWillRemovedStyleItems.Clear();
 
 		foreach (TallenorDressStyleCategoryItemData lItemData in mWillAddedStyleItems)
 		{
-			lIsChanged |= WearStyleItem(lItemData, pTakeOffConflictedItems);
+			WearStyleItem(lItemData);
 		}
 		mWillAddedStyleItems.Clear();
 
@@ -298,13 +234,7 @@ public class TallenorDressController : MonoBehaviour
 			UpdateDressSkin();
 		}
 
-		mWillUsedModels.Clear();
-
 		TallenorRoleIdleAnimationPlayer lAnimPlayer = mCurrCharacterData.Character.GetComponent<TallenorRoleIdleAnimationPlayer>();
-		if (lAnimPlayer == null)
-		{
-			return;
-		}
 
 		if (pResetIdleAnimation && TallenorDressAssetManager.SharedManager.RoleAnimationPlayerData != null)
 		{
@@ -320,83 +250,37 @@ public class TallenorDressController : MonoBehaviour
 
 	public bool StyleItemIsDressed(string pName)
 	{
-		return mCurrCharacterData != null && mCurrCharacterData.StyleItemDatas.ContainsKey(pName);
+		return mCurrCharacterData.StyleItemDatas.ContainsKey(pName);
 	}
 
 	public void UpdateDressSkin()
 	{
-		if (mCurrCharacterData == null || mWillSwitchSkinItem == null)
-		{
-			return;
-		}
-
 		string lName = mWillSwitchSkinItem.itemInfo.name;
-		GameObject lModel;
-		mWillUsedModels.TryGetValue(lName, out lModel);
 		mWillSwitchSkinItem = null;
-		mWillUsedModels.Remove(lName);
 
-		if (mCurrCharacterData.SkinObject != null)
-		{
-			Destroy(mCurrCharacterData.SkinObject);
-		}
-
-		mCurrCharacterData.SkinObject = InstantiateModel(lModel, lName);
+		Destroy(mCurrCharacterData.SkinObject);
+		mCurrCharacterData.SkinObject = InstantiateModel(lName);
 		mCurrCharacterData.SkinName = lName;
 	}
 
 	public bool StyleItemIsSkinned(string pName)
 	{
-		return mCurrCharacterData != null && mCurrCharacterData.SkinName == pName;
+		return mCurrCharacterData.SkinName == pName;
 	}
 
-	/// <summary>
-	/// Takes everything off the character and forgets it.
-	/// </summary>
 	public void CleanDressCharacter(Transform pCharacter)
 	{
-		if (pCharacter == null)
+		foreach (GameObject lObject in mCharacterDatas[pCharacter].StyleItemObjects.Values)
 		{
-			return;
-		}
-
-		TallenorDressCharacterData lCharacterData;
-		if (!mCharacterDatas.TryGetValue(pCharacter, out lCharacterData))
-		{
-			return;
-		}
-
-		foreach (GameObject lObject in lCharacterData.StyleItemObjects.Values)
-		{
-			if (lObject != null)
-			{
-				Destroy(lObject);
-			}
-		}
-
-		if (lCharacterData.SkinObject != null)
-		{
-			Destroy(lCharacterData.SkinObject);
+			Destroy(lObject);
 		}
 
 		mCharacterDatas.Remove(pCharacter);
-		if (mCurrCharacterData == lCharacterData)
-		{
-			mCurrCharacterData = null;
-		}
 	}
 
-	/// <summary>
-	/// The slots the worn items of the UI category's model categories cover, as a new info.
-	/// </summary>
 	public TallenorDressSlotItemInfo CollectDressedUICategorySlotInfo(TallenorUIDressCategoryData pUICategoryData)
 	{
 		TallenorDressSlotItemInfo lSlotInfo = new TallenorDressSlotItemInfo();
-		if (mCurrCharacterData == null || pUICategoryData == null)
-		{
-			return lSlotInfo;
-		}
-
 		foreach (TallenorDressStyleCategoryItemData lItemData in mCurrCharacterData.StyleItemDatas.Values)
 		{
 			if (pUICategoryData.CoversCategory(lItemData.itemInfo.category))
@@ -408,73 +292,42 @@ public class TallenorDressController : MonoBehaviour
 		return lSlotInfo;
 	}
 
-	private bool WearStyleItem(TallenorDressStyleCategoryItemData pItemData, bool pTakeOffConflictedItems)
+	private void WearStyleItem(TallenorDressStyleCategoryItemData pItemData)
 	{
 		string lName = pItemData.itemInfo.name;
-		if (mCurrCharacterData.StyleItemDatas.ContainsKey(lName))
+		foreach (string lWornName in mCurrCharacterData.StyleItemNames.ToArray())
 		{
-			return false;
-		}
-
-		if (pTakeOffConflictedItems)
-		{
-			foreach (string lWornName in mCurrCharacterData.StyleItemNames.ToArray())
+			if (SlotsConflict(mCurrCharacterData.StyleItemDatas[lWornName].linkedSlotItemInfo, pItemData.linkedSlotItemInfo))
 			{
-				if (SlotsConflict(mCurrCharacterData.StyleItemDatas[lWornName].linkedSlotItemInfo, pItemData.linkedSlotItemInfo))
-				{
-					TakeOffStyleItem(lWornName);
-				}
+				TakeOffStyleItem(lWornName);
 			}
 		}
 
-		GameObject lModel;
-		mWillUsedModels.TryGetValue(lName, out lModel);
-
 		mCurrCharacterData.StyleItemNames.Add(lName);
 		mCurrCharacterData.StyleItemDatas.Add(lName, pItemData);
-		mCurrCharacterData.StyleItemObjects.Add(lName, InstantiateModel(lModel, lName));
-
-		return true;
+		mCurrCharacterData.StyleItemObjects.Add(lName, InstantiateModel(lName));
 	}
 
-	private bool TakeOffStyleItem(string pName)
+	private void TakeOffStyleItem(string pName)
 	{
-		GameObject lObject;
-		if (!mCurrCharacterData.StyleItemObjects.TryGetValue(pName, out lObject))
-		{
-			return false;
-		}
-
-		if (lObject != null)
-		{
-			Destroy(lObject);
-		}
+		Destroy(mCurrCharacterData.StyleItemObjects[pName]);
 
 		mCurrCharacterData.StyleItemNames.Remove(pName);
 		mCurrCharacterData.StyleItemDatas.Remove(pName);
 		mCurrCharacterData.StyleItemObjects.Remove(pName);
-
-		return true;
 	}
 
-	/// <summary>
-	/// Two items conflict unless one sits over the other on every slot they share.
-	/// </summary>
+	// two items conflict unless one sits over the other on every slot they share
 	private static bool SlotsConflict(TallenorDressSlotItemInfo pSlotInfo, TallenorDressSlotItemInfo pOtherSlotInfo)
 	{
 		return !pSlotInfo.IsCompatible(pOtherSlotInfo) && !pOtherSlotInfo.IsCompatible(pSlotInfo);
 	}
 
-	private GameObject InstantiateModel(GameObject pModel, string pName)
+	private GameObject InstantiateModel(string pName)
 	{
-		if (pModel == null)
-		{
-			return null;
-		}
-
 		Transform lCharacter = mCurrCharacterData.Character;
 
-		GameObject lObject = Instantiate(pModel) as GameObject;
+		GameObject lObject = Instantiate(Resources.Load(pName, typeof(GameObject))) as GameObject;
 		lObject.name = pName;
 		lObject.layer = lCharacter.gameObject.layer;
 
@@ -489,45 +342,25 @@ public class TallenorDressController : MonoBehaviour
 		return lObject;
 	}
 
-	/// <summary>
-	/// Points the model's skinned meshes at the character's bones of the same names.
-	/// </summary>
+	// points the model's skinned meshes at the character's bones of the same names
 	private void BindModelBones(GameObject pObject)
 	{
-		SkinnedMeshRenderer[] lRenderers = pObject.GetComponentsInChildren<SkinnedMeshRenderer>(true);
-		if (lRenderers == null || lRenderers.Length <= 0)
-		{
-			return;
-		}
-
 		Transform[] lCharacterBones = mCurrCharacterData.RootBone.GetComponentsInChildren<Transform>(true);
-		foreach (SkinnedMeshRenderer lRenderer in lRenderers)
+		foreach (SkinnedMeshRenderer lRenderer in pObject.GetComponentsInChildren<SkinnedMeshRenderer>(true))
 		{
-			Transform[] lItemBones = lRenderer.bones;
-			if (lItemBones == null)
+			Transform[] lBones = lRenderer.bones;
+			for (int i = 0; i < lBones.Length; i++)
 			{
-				continue;
-			}
-
-			Transform[] lBoundBones = new Transform[lItemBones.Length];
-			for (int i = 0; i < lItemBones.Length; i++)
-			{
-				lBoundBones[i] = lItemBones[i];
-				if (lItemBones[i] == null)
-				{
-					continue;
-				}
-
 				foreach (Transform lBone in lCharacterBones)
 				{
-					if (lBone.name == lItemBones[i].name && !lBone.IsChildOf(pObject.transform))
+					if (lBones[i] != null && lBone.name == lBones[i].name && !lBone.IsChildOf(pObject.transform))
 					{
-						lBoundBones[i] = lBone;
+						lBones[i] = lBone;
 						break;
 					}
 				}
 			}
-			lRenderer.bones = lBoundBones;
+			lRenderer.bones = lBones;
 			lRenderer.gameObject.layer = pObject.layer;
 		}
 	}
@@ -544,11 +377,6 @@ public class TallenorDressController : MonoBehaviour
 		}
 
 		TallenorRoleIdleAnimationPlayer lAnimPlayer = mCurrCharacterData.Character.GetComponent<TallenorRoleIdleAnimationPlayer>();
-		if (lAnimPlayer == null)
-		{
-			return;
-		}
-
 		lAnimPlayer.StopAnimation();
 		if (pDisablePlayer)
 		{
@@ -558,18 +386,10 @@ public class TallenorDressController : MonoBehaviour
 
 	public ParticleSystem MainCharacterSuitEffect { get; set; }
 
-	/// <summary>
-	/// Mutes the dressed character's sounds (the dress poses' audio) while set.
-	/// </summary>
 	public bool DressSoundEffectDisabled
 	{
-		get
-		{
-			return mDressSoundEffectDisabled;
-		}
 		set
 		{
-			mDressSoundEffectDisabled = value;
 			if (mCurrCharacterData == null || mCurrCharacterData.Character == null)
 			{
 				return;
@@ -584,37 +404,20 @@ public class TallenorDressController : MonoBehaviour
 
 	public void DressShowPhotoSuitEffect()
 	{
-		SwitchItemLightEffects(false);
-
-		if (MainCharacterSuitEffect != null)
-		{
-			MainCharacterSuitEffect.gameObject.SetActive(true);
-			MainCharacterSuitEffect.Play();
-		}
+		MainCharacterSuitEffect.gameObject.SetActive(true);
+		MainCharacterSuitEffect.Play();
 	}
 
 	public void DressShowPhotoDressedEffect()
 	{
-		if (MainCharacterSuitEffect != null)
-		{
-			MainCharacterSuitEffect.Stop();
-		}
-
-		SwitchItemLightEffects(true);
+		MainCharacterSuitEffect.Stop();
 	}
 
-	/// <summary>
-	/// The photo backgrounds that suit what the character wears, or null.
-	/// </summary>
+	// the photo backgrounds that suit what the character wears, or null
 	public string[] DressPriorityBackgroundNames
 	{
 		get
 		{
-			if (mCurrCharacterData == null)
-			{
-				return null;
-			}
-
 			HashSet<string> lModelPacks = new HashSet<string>();
 			foreach (TallenorDressStyleCategoryItemData lItemData in mCurrCharacterData.StyleItemDatas.Values)
 			{
@@ -623,39 +426,6 @@ public class TallenorDressController : MonoBehaviour
 
 			List<string> lNames = TallenorDressAssetManager.SharedManager.BackgroundNamesPreferringPacks(lModelPacks);
 			return lNames.Count > 0 ? lNames.ToArray() : null;
-		}
-	}
-
-	/// <summary>
-	/// Plays or stops the particles the worn items of light-effect categories carry.
-	/// </summary>
-	private void SwitchItemLightEffects(bool pIsOn)
-	{
-		if (mCurrCharacterData == null)
-		{
-			return;
-		}
-
-		TallenorDressAssetManager lAssetManager = TallenorDressAssetManager.SharedManager;
-		foreach (string lName in mCurrCharacterData.StyleItemNames)
-		{
-			GameObject lObject = mCurrCharacterData.StyleItemObjects[lName];
-			if (lObject == null || !lAssetManager.LightEffectCategoryIsEnabled(mCurrCharacterData.StyleItemDatas[lName].itemInfo.category))
-			{
-				continue;
-			}
-
-			foreach (ParticleSystem lEffect in lObject.GetComponentsInChildren<ParticleSystem>(true))
-			{
-				if (pIsOn)
-				{
-					lEffect.Play();
-				}
-				else
-				{
-					lEffect.Stop();
-				}
-			}
 		}
 	}
 

@@ -5,24 +5,13 @@
 public class TallenorDressSlotItemInfo
 {
 	public int slotMaskCode;
-	public byte[] slotLayerMaskCodes;
-
-	public TallenorDressSlotItemInfo()
-	{
-		slotMaskCode = 0;
-		slotLayerMaskCodes = new byte[32];
-	}
+	public byte[] slotLayerMaskCodes = new byte[32];
 
 	/// <summary>
 	/// Merges the other slots in; a slot covered by both keeps the higher layer.
 	/// </summary>
 	public void AddSlotItemInfo(TallenorDressSlotItemInfo pOther)
 	{
-		if (pOther == null)
-		{
-			return;
-		}
-
 		slotMaskCode |= pOther.slotMaskCode;
 		for (int i = 0; i < 32; i++)
 		{
@@ -44,11 +33,6 @@ public class TallenorDressSlotItemInfo
 	/// </summary>
 	public bool IsCompatible(TallenorDressSlotItemInfo pOther)
 	{
-		if (pOther == null)
-		{
-			return true;
-		}
-
 		int lSharedCode = slotMaskCode & pOther.slotMaskCode;
 		for (int i = 0; i < 32; i++)
 		{

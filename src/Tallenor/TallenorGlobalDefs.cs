@@ -16,65 +16,53 @@ public static class TallenorGlobalDefs
 
 	public static GameObject AddChild(GameObject pParent, GameObject pPrefab)
 	{
-		if (pPrefab == null)
-		{
-			return null;
-		}
 		return AddChild(pParent, pPrefab.name, pPrefab);
 	}
 
-	// Without a prefab an empty object is made
 	public static GameObject AddChild(GameObject pParent, string pName, GameObject pPrefab)
 	{
-		GameObject go = (pPrefab != null) ? (GameObject)UnityEngine.Object.Instantiate(pPrefab) : new GameObject();
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(pPrefab);
 		go.name = pName;
+		go.layer = pParent.layer;
 
-		if (pParent != null)
-		{
-			Transform trans = go.transform;
-			trans.parent = pParent.transform;
-			if (pPrefab != null)
-			{
-				trans.localPosition = pPrefab.transform.localPosition;
-				trans.localRotation = pPrefab.transform.localRotation;
-				trans.localScale = pPrefab.transform.localScale;
-			}
-			else
-			{
-				trans.localPosition = Vector3.zero;
-				trans.localRotation = Quaternion.identity;
-				trans.localScale = Vector3.one;
-			}
-			go.layer = pParent.layer;
-		}
+		Transform trans = go.transform;
+		trans.parent = pParent.transform;
+		trans.localPosition = pPrefab.transform.localPosition;
+		trans.localRotation = pPrefab.transform.localRotation;
+		trans.localScale = pPrefab.transform.localScale;
 		return go;
 	}
 
 	public static T FindInParents<T>(GameObject pGo) where T : Component
 	{
-		if (pGo == null)
-		{
-			return null;
-		}
-
-		Transform trans = pGo.transform;
-		while (trans != null)
+		for (Transform trans = pGo.transform; trans != null; trans = trans.parent)
 		{
 			T comp = trans.GetComponent<T>();
 			if (comp != null)
 			{
 				return comp;
 			}
-			trans = trans.parent;
 		}
 		return null;
 	}
 
+	// The transform named pName in pRoot's hierarchy, else pRoot itself
+	public static Transform FindBone(Transform pRoot, string pName)
+	{
+		foreach (Transform trans in pRoot.GetComponentsInChildren<Transform>(true))
+		{
+			if (trans.name == pName)
+			{
+				return trans;
+			}
+		}
+		return pRoot;
+	}
+
 	public static GameObject PickObject(Camera pCamera, Vector2 pScreenPos, int pLayerMask)
 	{
-		Ray ray = pCamera.ScreenPointToRay(new Vector3(pScreenPos.x, pScreenPos.y, 0f));
 		RaycastHit hit;
-		if (Physics.Raycast(ray, out hit, pCamera.farClipPlane, pLayerMask))
+		if (Physics.Raycast(pCamera.ScreenPointToRay(pScreenPos), out hit, pCamera.farClipPlane, pLayerMask))
 		{
 			return hit.collider.gameObject;
 		}
@@ -86,20 +74,10 @@ public static class TallenorGlobalDefs
 	#region Math Methods
 
 	// The world point under the screen position on the plane z = pWorldZ
-	public static Vector3 GetWorldPos(Camera pCamera, Vector3 pScreenPos, float pWorldZ)
-	{
-		Ray ray = pCamera.ScreenPointToRay(new Vector3(pScreenPos.x, pScreenPos.y, 0f));
-		if (Mathf.Approximately(ray.direction.z, 0f))
-		{
-			return new Vector3(ray.origin.x, ray.origin.y, pWorldZ);
-		}
-		float distance = (pWorldZ - ray.origin.z) / ray.direction.z;
-		return ray.origin + ray.direction * distance;
-	}
-
 	public static Vector3 GetWorldPos(Camera pCamera, Vector2 pScreenPos, float pWorldZ)
 	{
-		return GetWorldPos(pCamera, new Vector3(pScreenPos.x, pScreenPos.y, 0f), pWorldZ);
+		Ray ray = pCamera.ScreenPointToRay(pScreenPos);
+		return ray.origin + ray.direction * ((pWorldZ - ray.origin.z) / ray.direction.z);
 	}
 
 	// Wraps to (-180, 180]
@@ -125,45 +103,29 @@ public static class TallenorGlobalDefs
 	// pFillCameraView first sizes the widget to cover the main camera's view where it stands
 	public static void NormalizeUITextureUVRect(UITexture pUITexture, bool pFillCameraView = false)
 	{
-		if (pUITexture == null)
-		{
-			return;
-		}
-
 		Transform trans = pUITexture.transform;
 		Vector3 scale = trans.lossyScale;
 		scale.x = Mathf.Abs(scale.x);
 		scale.y = Mathf.Abs(scale.y);
 
-		Camera camera = Camera.main;
-		if (pFillCameraView && camera != null && scale.x > 0f && scale.y > 0f)
+		if (pFillCameraView)
 		{
+			Camera camera = Camera.main;
 			Transform cameraTrans = camera.transform;
-			float viewHeight;
-			if (camera.orthographic)
-			{
-				viewHeight = camera.orthographicSize * 2f;
-			}
-			else
-			{
-				float depth = Vector3.Dot(trans.position - cameraTrans.position, cameraTrans.forward);
-				viewHeight = 2f * depth * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
-			}
-			float viewWidth = viewHeight * camera.aspect;
-			pUITexture.width = Mathf.Max(2, Mathf.RoundToInt(viewWidth / scale.x));
+			float depth = Vector3.Dot(trans.position - cameraTrans.position, cameraTrans.forward);
+			float viewHeight = 2f * depth * Mathf.Tan(camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
+			pUITexture.width = Mathf.Max(2, Mathf.RoundToInt(viewHeight * camera.aspect / scale.x));
 			pUITexture.height = Mathf.Max(2, Mathf.RoundToInt(viewHeight / scale.y));
 		}
 
 		Texture texture = pUITexture.mainTexture;
-		float widgetWidth = pUITexture.width * scale.x;
-		float widgetHeight = pUITexture.height * scale.y;
-		if (texture == null || texture.width <= 0 || texture.height <= 0 || widgetWidth <= 0f || widgetHeight <= 0f)
+		if (texture == null)
 		{
 			pUITexture.uvRect = new Rect(0f, 0f, 1f, 1f);
 			return;
 		}
 
-		float widgetAspect = widgetWidth / widgetHeight;
+		float widgetAspect = (pUITexture.width * scale.x) / (pUITexture.height * scale.y);
 		float textureAspect = (float)texture.width / texture.height;
 		if (textureAspect > widgetAspect)
 		{

@@ -52,8 +52,7 @@ public static class TallenorPlatformSpecialSettings
 	{
 		get
 		{
-			WebCamDevice[] devices = WebCamTexture.devices;
-			return (devices != null && devices.Length > 0);
+			return WebCamTexture.devices.Length > 0;
 		}
 	}
 
@@ -87,20 +86,12 @@ public static class TallenorPlatformSpecialSettings
 
 	public static bool CanOpenUrl(string pUrl)
 	{
-		if (string.IsNullOrEmpty(pUrl))
-		{
-			return false;
-		}
 		return (pUrl.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || pUrl.StartsWith("https://", StringComparison.OrdinalIgnoreCase));
 	}
 
 	// Every address opens outside the game on this platform
 	public static void OpenUrl(string pUrl, bool pForceOutside)
 	{
-		if (string.IsNullOrEmpty(pUrl))
-		{
-			return;
-		}
 		Application.OpenURL(pUrl);
 	}
 

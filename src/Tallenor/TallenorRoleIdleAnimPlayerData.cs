@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 public class TallenorRoleIdleAnimPlayerData
@@ -12,25 +11,20 @@ public class TallenorRoleIdleAnimPlayerData
 		SpecialOneByOneOnce
 	}
 	
-	private List<TallenorRoleIdleAnimData> mSpecialAnimDatas;
-	
 	// progress of the special clips, restarted by Reset
 	private List<int> mPlayedSpecialIndexes = new List<int>();
 	private int mLastSpecialIndex = -1;
 	
 	#region Init
 	
-	/// <summary>
-	/// pSwitchProbability is the chance, checked each time the basic clip ends, that a special clip
-	/// plays next; a negative value never switches. The special list is kept as given, not copied.
-	/// </summary>
+	// pSwitchProbability: the chance that a special clip follows the basic one; negative never switches
 	public TallenorRoleIdleAnimPlayerData(AnimSwitchMode pSwitchMode, float pSwitchProbability, TallenorRoleIdleAnimData pBasicAnimData, 
 		List<TallenorRoleIdleAnimData> pSpecialAnimDatas, TallenorRoleIdleAnimData pBasicToSpecialAnimData, TallenorRoleIdleAnimData pSpecialToBasicAnimData)
 	{
 		SwitchMode = pSwitchMode;
 		SwitchProbability = pSwitchProbability;
 		BasicAnimData = pBasicAnimData;
-		mSpecialAnimDatas = (pSpecialAnimDatas != null) ? pSpecialAnimDatas : new List<TallenorRoleIdleAnimData>();
+		SpecialAnimDatas = (pSpecialAnimDatas != null) ? pSpecialAnimDatas : new List<TallenorRoleIdleAnimData>();
 		BasicToSpecialAnimData = pBasicToSpecialAnimData;
 		SpecialToBasicAnimData = pSpecialToBasicAnimData;
 	}
@@ -55,18 +49,10 @@ public class TallenorRoleIdleAnimPlayerData
 	
 	public TallenorRoleIdleAnimData SpecialToBasicAnimData { get; private set; }
 	
-	public List<TallenorRoleIdleAnimData> SpecialAnimDatas
-	{
-		get
-		{
-			return mSpecialAnimDatas;
-		}
-	}
+	public List<TallenorRoleIdleAnimData> SpecialAnimDatas { get; private set; }
 	
-	/// <summary>
-	/// Once modes play each special clip a single time until Reset.
-	/// </summary>
-	public bool IsOnceMode
+	// once modes play each special clip a single time until Reset
+	private bool IsOnceMode
 	{
 		get
 		{
@@ -80,17 +66,14 @@ public class TallenorRoleIdleAnimPlayerData
 		{
 			if (IsOnceMode)
 			{
-				return mPlayedSpecialIndexes.Count < mSpecialAnimDatas.Count;
+				return mPlayedSpecialIndexes.Count < SpecialAnimDatas.Count;
 			}
 			
-			return mSpecialAnimDatas.Count > 0;
+			return SpecialAnimDatas.Count > 0;
 		}
 	}
 	
-	/// <summary>
-	/// True when nothing more will play: a once mode whose special clips have all played, or a data
-	/// with neither a basic clip nor special clips left.
-	/// </summary>
+	// nothing more will play
 	public bool IsFinished
 	{
 		get
@@ -114,17 +97,9 @@ public class TallenorRoleIdleAnimPlayerData
 		mLastSpecialIndex = -1;
 	}
 	
-	/// <summary>
-	/// Picks the next special clip by the switch mode and records it; null when none is left.
-	/// </summary>
 	public TallenorRoleIdleAnimData NextSpecialAnimData()
 	{
-		if (!HasRemainingSpecialAnimData)
-		{
-			return null;
-		}
-		
-		int lCount = mSpecialAnimDatas.Count;
+		int lCount = SpecialAnimDatas.Count;
 		int lIndex = 0;
 		
 		switch (SwitchMode)
@@ -173,7 +148,7 @@ public class TallenorRoleIdleAnimPlayerData
 		}
 		mLastSpecialIndex = lIndex;
 		
-		return mSpecialAnimDatas[lIndex];
+		return SpecialAnimDatas[lIndex];
 	}
 	
 	#endregion

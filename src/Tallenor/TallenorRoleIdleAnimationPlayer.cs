@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 [AddComponentMenu("Tallenor/Role/Idle Animation Player")]
@@ -7,17 +6,13 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 {
 	private TallenorRoleIdleAnimPlayerData mData = null;
 	
-	// datas waiting for the current one to reach a basic loop point or to finish
+	// datas waiting for the current one to reach its basic clip again or to finish
 	private Queue<TallenorRoleIdleAnimPlayerData> mPendingDatas = new Queue<TallenorRoleIdleAnimPlayerData>();
 	
 	// idle items of the current step, e.g. basic to special, special, special to basic
 	private Queue<TallenorRoleIdleAnimData> mStepAnimDatas = new Queue<TallenorRoleIdleAnimData>();
 	
-	private TallenorRoleIdleAnimData mCurrAnimData = null;
-	private int mCurrAnimNameIndex = 0;
 	private string mCurrClipName = null;
-	private AudioClip mCurrLoopedAudioClip = null;
-	
 	private bool mLastStepEndedOnSpecial = false;
 	private bool mIsStopped = false;
 	
@@ -27,40 +22,15 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 	{
 		get
 		{
-			if (string.IsNullOrEmpty(mCurrClipName))
-			{
-				return false;
-			}
-			
-			Animation lAnimation = animation;
-			return lAnimation != null && lAnimation.IsPlaying(mCurrClipName);
+			return mCurrClipName != null && animation.IsPlaying(mCurrClipName);
 		}
 	}
 	
-	/// <summary>
-	/// True while something is left to play: the current clip, queued clips or datas, or a data
-	/// that has not finished (see TallenorRoleIdleAnimPlayerData.IsFinished).
-	/// </summary>
 	public bool CanPlayAnimation
 	{
 		get
 		{
-			if (mData == null)
-			{
-				return false;
-			}
-			
-			if (AnimationIsPlaying || mStepAnimDatas.Count > 0 || mPendingDatas.Count > 0)
-			{
-				return true;
-			}
-			
-			if (mCurrAnimData != null && mCurrAnimNameIndex + 1 < mCurrAnimData.AnimNames.Length)
-			{
-				return true;
-			}
-			
-			return !mData.IsFinished;
+			return AnimationIsPlaying || mStepAnimDatas.Count > 0 || mPendingDatas.Count > 0 || !mData.IsFinished;
 		}
 	}
 	
@@ -70,35 +40,19 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 	
 	void Update()
 	{
-		if (mIsStopped || mData == null)
+		if (!mIsStopped && mData != null && !AnimationIsPlaying)
 		{
-			return;
+			PlayNextClip();
 		}
-		
-		if (AnimationIsPlaying)
-		{
-			return;
-		}
-		
-		PlayNextClip();
 	}
 	
 	#endregion
 	
 	#region Control
 	
-	/// <summary>
-	/// pImmediately stops the current clip and starts pData now; otherwise pData waits until the
-	/// current data reaches its basic clip again or has finished. pReset restarts pData's special
-	/// clip progress.
-	/// </summary>
+	// pImmediately starts pData now; otherwise it waits until the current data reaches its basic clip or finishes
 	public void UpdateAnimationDatas(TallenorRoleIdleAnimPlayerData pData, bool pImmediately = true, bool pReset = true)
 	{
-		if (pData == null)
-		{
-			return;
-		}
-		
 		if (pReset)
 		{
 			pData.Reset();
@@ -119,18 +73,10 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Leaves the current clip now for a special clip of the current data when pToSpecial (and one is
-	/// left), else for its basic clip. Also resumes a stopped player.
-	/// </summary>
+	// leaves the current clip for a special clip (when one is left) or the basic clip
 	public void SwitchAnimation(bool pToSpecial)
 	{
 		mIsStopped = false;
-		
-		if (mData == null)
-		{
-			return;
-		}
 		
 		StopCurrentClip();
 		mStepAnimDatas.Clear();
@@ -187,17 +133,11 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 	
 	private void QueueSpecialStep()
 	{
-		TallenorRoleIdleAnimData lSpecialData = mData.NextSpecialAnimData();
-		if (lSpecialData == null)
-		{
-			return;
-		}
-		
 		if (mData.BasicToSpecialAnimData != null)
 		{
 			mStepAnimDatas.Enqueue(mData.BasicToSpecialAnimData);
 		}
-		mStepAnimDatas.Enqueue(lSpecialData);
+		mStepAnimDatas.Enqueue(mData.NextSpecialAnimData());
 		if (mData.SpecialToBasicAnimData != null)
 		{
 			mStepAnimDatas.Enqueue(mData.SpecialToBasicAnimData);
@@ -224,16 +164,12 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 		if (lToSpecial)
 		{
 			QueueSpecialStep();
-			return;
 		}
-		
-		if (mPendingDatas.Count > 0)
+		else if (mPendingDatas.Count > 0)
 		{
 			StartData(mPendingDatas.Dequeue(), mLastStepEndedOnSpecial);
-			return;
 		}
-		
-		if (!mData.IsFinished)
+		else if (!mData.IsFinished)
 		{
 			QueueBasicStep();
 		}
@@ -241,17 +177,6 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 	
 	private void PlayNextClip()
 	{
-		// the follow clips of the current idle item
-		if (mCurrAnimData != null && mCurrAnimNameIndex + 1 < mCurrAnimData.AnimNames.Length)
-		{
-			mCurrAnimNameIndex++;
-			PlayClip(mCurrAnimData.AnimNames[mCurrAnimNameIndex]);
-			return;
-		}
-		
-		StopLoopedAudio();
-		mCurrAnimData = null;
-		
 		if (mStepAnimDatas.Count == 0)
 		{
 			QueueNextStep();
@@ -263,93 +188,23 @@ public class TallenorRoleIdleAnimationPlayer : MonoBehaviour
 			return;
 		}
 		
-		mCurrAnimData = mStepAnimDatas.Dequeue();
-		mCurrAnimNameIndex = 0;
-		PlayClip(mCurrAnimData.AnimNames[0]);
-		PlayAudio(mCurrAnimData.AudioData);
-	}
-	
-	#endregion
-	
-	#region Clips and audio
-	
-	private void PlayClip(string pClipName)
-	{
-		mCurrClipName = pClipName;
+		TallenorRoleIdleAnimData lAnimData = mStepAnimDatas.Dequeue();
+		mCurrClipName = lAnimData.AnimName;
+		animation.Play(mCurrClipName);
 		
-		Animation lAnimation = animation;
-		if (lAnimation == null || string.IsNullOrEmpty(pClipName))
+		if (lAnimData.AudioData != null && TallenorGlobalDefs.Settings_MusicIsOn)
 		{
-			return;
+			audio.PlayOneShot(Resources.Load(lAnimData.AudioData.AudioResName, typeof(AudioClip)) as AudioClip);
 		}
-		
-		lAnimation.Play(pClipName);
 	}
 	
 	private void StopCurrentClip()
 	{
-		if (!string.IsNullOrEmpty(mCurrClipName))
+		if (mCurrClipName != null)
 		{
-			Animation lAnimation = animation;
-			if (lAnimation != null)
-			{
-				lAnimation.Stop(mCurrClipName);
-			}
+			animation.Stop(mCurrClipName);
+			mCurrClipName = null;
 		}
-		
-		StopLoopedAudio();
-		mCurrClipName = null;
-		mCurrAnimData = null;
-	}
-	
-	private void PlayAudio(TallenorRoleIdleAnimAudioData pAudioData)
-	{
-		if (pAudioData == null || string.IsNullOrEmpty(pAudioData.AudioResName) || !TallenorGlobalDefs.Settings_MusicIsOn)
-		{
-			return;
-		}
-		
-		AudioClip lClip = Resources.Load(pAudioData.AudioResName, typeof(AudioClip)) as AudioClip;
-		if (lClip == null)
-		{
-			return;
-		}
-		
-		AudioSource lSource = audio;
-		if (lSource == null)
-		{
-			lSource = gameObject.AddComponent<AudioSource>();
-		}
-		
-		if (pAudioData.IsLooped)
-		{
-			lSource.clip = lClip;
-			lSource.loop = true;
-			lSource.Play();
-			mCurrLoopedAudioClip = lClip;
-		}
-		else
-		{
-			// a one shot leaves the source's own clip to whoever set it
-			lSource.PlayOneShot(lClip);
-		}
-	}
-	
-	private void StopLoopedAudio()
-	{
-		if (mCurrLoopedAudioClip == null)
-		{
-			return;
-		}
-		
-		AudioSource lSource = audio;
-		if (lSource != null && lSource.clip == mCurrLoopedAudioClip)
-		{
-			lSource.Stop();
-			lSource.loop = false;
-			lSource.clip = null;
-		}
-		mCurrLoopedAudioClip = null;
 	}
 	
 	#endregion

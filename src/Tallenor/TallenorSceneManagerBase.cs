@@ -77,22 +77,8 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 
 	#region Methods of MonoBehaviour
 
-	// A retained scene is activated again by the controller and runs from the beginning
-	void OnEnable()
-	{
-		if (mSceneStatus == SceneStatus.SceneExited)
-		{
-			mSceneStatus = SceneStatus.SceneNon;
-		}
-	}
-
 	void Update()
 	{
-		if (mMainController == null)
-		{
-			return;
-		}
-
 		switch (mSceneStatus)
 		{
 		case SceneStatus.SceneNon:
@@ -219,12 +205,6 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 	protected virtual void Init()
 	{
 		IsSceneRetained = false;
-		mOwnedSceneElementTypes = 0;
-		mValidGestureTypes = TallenorGestureType.None;
-		mInferiorityGestureMaps = new Dictionary<TallenorGestureType, TallenorGestureType[]>();
-		mContinuousGesturesInProgress = TallenorGestureType.None;
-		mMomentGestures = TallenorGestureType.None;
-		mMomentGesturesFrame = -1;
 	}
 
 	protected virtual void Clean()
@@ -267,17 +247,13 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 
 	protected virtual void InitUI()
 	{
-		GameObject uiObj = TallenorGlobalDefs.AddChild(mMainController.SceneUIRootTrans.gameObject, sceneUIObjectPrefab);
-		mUiRootTrans = (uiObj != null) ? uiObj.transform : null;
+		mUiRootTrans = TallenorGlobalDefs.AddChild(mMainController.SceneUIRootTrans.gameObject, sceneUIObjectPrefab).transform;
 	}
 
 	protected virtual void CleanUI()
 	{
-		if (mUiRootTrans != null)
-		{
-			Destroy(mUiRootTrans.gameObject);
-			mUiRootTrans = null;
-		}
+		Destroy(mUiRootTrans.gameObject);
+		mUiRootTrans = null;
 	}
 
 	protected virtual void RecordInitSceneInfos()
@@ -288,12 +264,9 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 
 	protected virtual void ResumeInitSceneInfos()
 	{
-		if (mContentRootTrans != null)
-		{
-			mContentRootTrans.localRotation = mContentRootOriginRotation;
-			mContentRootTrans.localScale = mContentRootOriginScale;
-			mContentRootTrans.position = mContentRootOriginPos;
-		}
+		mContentRootTrans.localRotation = mContentRootOriginRotation;
+		mContentRootTrans.localScale = mContentRootOriginScale;
+		mContentRootTrans.position = mContentRootOriginPos;
 	}
 
 	protected virtual void ProcessWhenSceneInited()
@@ -311,10 +284,7 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 
 	protected virtual void PlayEnd()
 	{
-		if (mSceneStatus == SceneStatus.ScenePlay)
-		{
-			mSceneStatus = SceneStatus.SceneEnd;
-		}
+		mSceneStatus = SceneStatus.SceneEnd;
 	}
 
 	protected virtual bool IsSceneReadyForExit
@@ -342,35 +312,21 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 
 	#region Background
 
-	// The background covers the camera's view as seen from mBackgroundDistance, then is scaled by pScale
+	// The background (of sceneBackgroundObjectPrefab) covers the camera's view as seen from
+	// mBackgroundDistance, then is scaled by pScale
 	protected UITexture GenerateBackgroundUiTexture(Vector3 pScale, int pDepth, GameObject pPrefab, string pTextureResourceName)
 	{
-		GameObject bgObj = TallenorGlobalDefs.AddChild(mBackgroundRootTrans.gameObject, (pPrefab != null) ? pPrefab : sceneBackgroundObjectPrefab);
-		if (bgObj == null)
-		{
-			return null;
-		}
-		UITexture bgTexture = bgObj.GetComponent<UITexture>();
-		if (bgTexture == null)
-		{
-			Destroy(bgObj);
-			return null;
-		}
-
+		UITexture bgTexture = TallenorGlobalDefs.AddChild(mBackgroundRootTrans.gameObject, sceneBackgroundObjectPrefab).GetComponent<UITexture>();
 		bgTexture.mainTexture = TallenorPlatformSpecialSettings.LoadResourceMatchDevice<Texture>(pTextureResourceName);
 		bgTexture.depth = pDepth;
 
-		Transform bgTrans = bgObj.transform;
+		Transform bgTrans = bgTexture.transform;
 		bgTrans.localScale = Vector3.one;
 		TallenorGlobalDefs.NormalizeUITextureUVRect(bgTexture, true);
 
-		float distance = Vector3.Distance(mMainCamera.transform.position, bgTrans.position);
-		if (mBackgroundDistance > 0f && distance > 0f)
-		{
-			float ratio = distance / mBackgroundDistance;
-			bgTexture.width = Mathf.Max(2, Mathf.RoundToInt(bgTexture.width * ratio));
-			bgTexture.height = Mathf.Max(2, Mathf.RoundToInt(bgTexture.height * ratio));
-		}
+		float ratio = Vector3.Distance(mMainCamera.transform.position, bgTrans.position) / mBackgroundDistance;
+		bgTexture.width = Mathf.Max(2, Mathf.RoundToInt(bgTexture.width * ratio));
+		bgTexture.height = Mathf.Max(2, Mathf.RoundToInt(bgTexture.height * ratio));
 
 		bgTrans.localScale = pScale;
 		TallenorGlobalDefs.NormalizeUITextureUVRect(bgTexture);
@@ -470,53 +426,30 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 
 	private void OnTapGesture(TapGesture pGesture)
 	{
-		MarkMomentGesture(TallenorGestureType.Tap);
-		if (CanProcessGesture(TallenorGestureType.Tap))
-		{
-			ProcessSceneTapAfterBase(pGesture);
-		}
+		ProcessMomentGesture(TallenorGestureType.Tap, () => ProcessSceneTapAfterBase(pGesture));
 	}
 
 	private void OnSwipeGesture(SwipeGesture pGesture)
 	{
-		MarkMomentGesture(TallenorGestureType.Swipe);
-		if (CanProcessGesture(TallenorGestureType.Swipe))
-		{
-			ProcessSceneSwipeAfterBase(pGesture);
-		}
+		ProcessMomentGesture(TallenorGestureType.Swipe, () => ProcessSceneSwipeAfterBase(pGesture));
 	}
 
 	private void OnDragGesture(DragGesture pGesture)
 	{
-		MarkContinuousGesture(TallenorGestureType.Drag, pGesture.Phase, true);
-		if (CanProcessGesture(TallenorGestureType.Drag))
-		{
-			ProcessSceneDragAfterBase(pGesture);
-		}
-		MarkContinuousGesture(TallenorGestureType.Drag, pGesture.Phase, false);
+		ProcessContinuousGesture(TallenorGestureType.Drag, pGesture.Phase, () => ProcessSceneDragAfterBase(pGesture));
 	}
 
 	private void OnTwoFingerDragGesture(DragGesture pGesture)
 	{
-		MarkContinuousGesture(TallenorGestureType.TwoFingerDrag, pGesture.Phase, true);
-		if (CanProcessGesture(TallenorGestureType.TwoFingerDrag))
-		{
-			ProcessSceneTwoFingerDragAfterBase(pGesture);
-		}
-		MarkContinuousGesture(TallenorGestureType.TwoFingerDrag, pGesture.Phase, false);
+		ProcessContinuousGesture(TallenorGestureType.TwoFingerDrag, pGesture.Phase, () => ProcessSceneTwoFingerDragAfterBase(pGesture));
 	}
 
 	private void OnPinchGesture(PinchGesture pGesture)
 	{
-		MarkContinuousGesture(TallenorGestureType.Pinch, pGesture.Phase, true);
-		if (CanProcessGesture(TallenorGestureType.Pinch))
-		{
-			ProcessScenePinchAfterBase(pGesture);
-		}
-		MarkContinuousGesture(TallenorGestureType.Pinch, pGesture.Phase, false);
+		ProcessContinuousGesture(TallenorGestureType.Pinch, pGesture.Phase, () => ProcessScenePinchAfterBase(pGesture));
 	}
 
-	private void MarkMomentGesture(TallenorGestureType pGestureType)
+	private void ProcessMomentGesture(TallenorGestureType pGestureType, Action pProcess)
 	{
 		if (mMomentGesturesFrame != Time.frameCount)
 		{
@@ -524,19 +457,26 @@ public abstract class TallenorSceneManagerBase : MonoBehaviour
 			mMomentGestures = TallenorGestureType.None;
 		}
 		mMomentGestures |= pGestureType;
+
+		if (CanProcessGesture(pGestureType))
+		{
+			pProcess();
+		}
 	}
 
-	// Before processing a gesture in progress is marked; after processing its Ended phase it is unmarked
-	private void MarkContinuousGesture(TallenorGestureType pGestureType, ContinuousGesturePhase pPhase, bool pBeforeProcess)
+	private void ProcessContinuousGesture(TallenorGestureType pGestureType, ContinuousGesturePhase pPhase, Action pProcess)
 	{
-		if (pBeforeProcess)
+		if (pPhase == ContinuousGesturePhase.Started || pPhase == ContinuousGesturePhase.Updated)
 		{
-			if (pPhase == ContinuousGesturePhase.Started || pPhase == ContinuousGesturePhase.Updated)
-			{
-				mContinuousGesturesInProgress |= pGestureType;
-			}
+			mContinuousGesturesInProgress |= pGestureType;
 		}
-		else if (pPhase == ContinuousGesturePhase.Ended)
+
+		if (CanProcessGesture(pGestureType))
+		{
+			pProcess();
+		}
+
+		if (pPhase == ContinuousGesturePhase.Ended)
 		{
 			mContinuousGesturesInProgress &= ~pGestureType;
 		}

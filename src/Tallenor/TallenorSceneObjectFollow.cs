@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// Keeps this object (a camera) at a distance and angles from a target point, looking at it. The
@@ -36,11 +35,6 @@ public class TallenorSceneObjectFollow : MonoBehaviour
 	
 	void LateUpdate()
 	{
-		if (mFollowTarget == null)
-		{
-			return;
-		}
-		
 		if (!mFollowIsInited)
 		{
 			InitFollowFromPosition();
@@ -113,19 +107,11 @@ public class TallenorSceneObjectFollow : MonoBehaviour
 	
 	private void InitFollowFromPosition()
 	{
-		if (mFollowTarget == null)
-		{
-			return;
-		}
-		
 		Vector3 lDelta = transform.position - FocusPosition;
 		float lDistance = lDelta.magnitude;
 		
-		if (lDistance > 0.0001f)
-		{
-			mYawAngle = Mathf.Atan2(-lDelta.x, -lDelta.z) * Mathf.Rad2Deg;
-			mElevationAngle = Mathf.Asin(Mathf.Clamp(lDelta.y / lDistance, -1.0f, 1.0f)) * Mathf.Rad2Deg;
-		}
+		mYawAngle = Mathf.Atan2(-lDelta.x, -lDelta.z) * Mathf.Rad2Deg;
+		mElevationAngle = Mathf.Asin(Mathf.Clamp(lDelta.y / lDistance, -1.0f, 1.0f)) * Mathf.Rad2Deg;
 		
 		mDistance = Mathf.Clamp(lDistance, followDistanceMin, followDistanceMax);
 		mElevationAngle = Mathf.Clamp(mElevationAngle, rotationElevationAngleMin, rotationElevationAngleMax);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// A blob shadow on a child of the character: stays right under its parent at the height above the
@@ -12,21 +11,12 @@ public class TallenorSceneObjectShadow : MonoBehaviour
 	
 	void Start()
 	{
-		if (transform.parent != null)
-		{
-			mHeightAboveParent = transform.position.y - transform.parent.position.y;
-		}
+		mHeightAboveParent = transform.position.y - transform.parent.position.y;
 	}
 	
 	void LateUpdate()
 	{
-		Transform lParent = transform.parent;
-		if (lParent == null)
-		{
-			return;
-		}
-		
-		Vector3 lPos = lParent.position;
+		Vector3 lPos = transform.parent.position;
 		lPos.y += mHeightAboveParent;
 		transform.position = lPos;
 	}

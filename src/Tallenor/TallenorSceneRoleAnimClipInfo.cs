@@ -1,15 +1,12 @@
-using UnityEngine;
-using System.Collections;
-
 /// <summary>
 /// What one role plays in a flow clip: its clips in order after pDelay seconds, and the points the
-/// camera looks at meanwhile (pFocusInfo, may be null).
+/// camera looks at meanwhile.
 /// </summary>
 public class TallenorSceneRoleAnimClipInfo
 {
 	public TallenorSceneRoleAnimClipInfo(string[] pAnimNames, TallenorSceneRoleAnimFlowFollowInfoBase pFocusInfo, float pDelay)
 	{
-		AnimNames = (pAnimNames != null) ? pAnimNames : new string[0];
+		AnimNames = pAnimNames;
 		FocusInfo = pFocusInfo;
 		Delay = pDelay;
 	}

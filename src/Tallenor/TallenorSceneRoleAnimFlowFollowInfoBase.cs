@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// A line of world points that something follows over a flow clip, with its easing.
@@ -13,8 +12,5 @@ public abstract class TallenorSceneRoleAnimFlowFollowInfoBase
 	
 	public iTween.EaseType EaseType { get; private set; }
 	
-	/// <summary>
-	/// The points to follow in order; null or empty when there is nothing to follow.
-	/// </summary>
 	public abstract Vector3[] FollowPoints { get; }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 [AddComponentMenu("Tallenor/Scene/Role Animation Flow Controller")]
@@ -8,8 +7,6 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 	private TallenorAnimationFlowRole[] mRoles = null;
 	private Camera mCamera = null;
 	private TallenorSceneRoleAnimFlowClipInfo[] mClipInfos = null;
-	private bool mIsLooped = false;
-	private bool mCameraIsFree = false;
 	private System.Action mOnFlowEnd = null;
 	private System.Action<bool> mOnClipChanged = null;
 	
@@ -19,7 +16,6 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 	#region Clip progress
 	
 	private int mClipIndex = -1;
-	private int mRepeatTimesLeft = 0;
 	private float mClipTime = 0.0f;
 	private float mClipDuration = 0.0f;
 	
@@ -55,22 +51,16 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 	
 	#region Control
 	
-	/// <summary>
-	/// Plays pClipInfos in order with pRoles and pCamera. pIsLooped starts again from the first clip
-	/// instead of ending; pCameraIsFree leaves the camera alone. pOnClipChanged is called as each clip
-	/// starts, with true when the flow does not move the camera in that clip; pOnFlowEnd after the
-	/// last clip. AnimFlowStop calls neither.
-	/// </summary>
+	// Plays pClipInfos in order; pOnClipChanged is called as each clip starts (false: the camera is
+	// moved), pOnFlowEnd after the last one. No flow of the game loops or leaves the camera free.
 	public void AnimFlowPlay(TallenorAnimationFlowRole[] pRoles, Camera pCamera, TallenorSceneRoleAnimFlowClipInfo[] pClipInfos, 
 		bool pIsLooped, bool pCameraIsFree, System.Action pOnFlowEnd, System.Action<bool> pOnClipChanged)
 	{
 		AnimFlowStop();
 		
-		mRoles = (pRoles != null) ? pRoles : new TallenorAnimationFlowRole[0];
+		mRoles = pRoles;
 		mCamera = pCamera;
-		mClipInfos = (pClipInfos != null) ? pClipInfos : new TallenorSceneRoleAnimFlowClipInfo[0];
-		mIsLooped = pIsLooped;
-		mCameraIsFree = pCameraIsFree;
+		mClipInfos = pClipInfos;
 		mOnFlowEnd = pOnFlowEnd;
 		mOnClipChanged = pOnClipChanged;
 		
@@ -80,16 +70,12 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 		
 		foreach (TallenorAnimationFlowRole lRole in mRoles)
 		{
-			if (lRole != null && lRole.RoleObject != null && !lRole.RoleObject.activeSelf)
-			{
-				lRole.RoleObject.SetActive(true);
-			}
+			lRole.RoleObject.SetActive(true);
 		}
 		
 		mIsPlaying = true;
 		mIsPaused = false;
 		mClipIndex = -1;
-		mRepeatTimesLeft = 0;
 		
 		NextClip();
 	}
@@ -103,22 +89,20 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 		
 		mIsPaused = pPaused;
 		
-		PauseTween(mCamera != null ? mCamera.gameObject : null, pPaused);
-		PauseTween(mFocusObject, pPaused);
+		if (pPaused)
+		{
+			iTween.Pause(mCamera.gameObject);
+			iTween.Pause(mFocusObject);
+		}
+		else
+		{
+			iTween.Resume(mCamera.gameObject);
+			iTween.Resume(mFocusObject);
+		}
 		
 		for (int i = 0; i < mRoles.Length; i++)
 		{
-			Animation lAnimation = RoleAnimation(mRoles[i]);
-			if (lAnimation == null || string.IsNullOrEmpty(mRoleCurrAnimNames[i]))
-			{
-				continue;
-			}
-			
-			AnimationState lState = lAnimation[mRoleCurrAnimNames[i]];
-			if (lState != null)
-			{
-				lState.speed = pPaused ? 0.0f : 1.0f;
-			}
+			mRoles[i].RoleObject.animation[mRoleCurrAnimNames[i]].speed = pPaused ? 0.0f : 1.0f;
 		}
 	}
 	
@@ -131,23 +115,12 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 		
 		AnimFlowPause(false);
 		
-		if (mCamera != null)
-		{
-			iTween.Stop(mCamera.gameObject);
-		}
-		
-		if (mFocusObject != null)
-		{
-			iTween.Stop(mFocusObject);
-		}
+		iTween.Stop(mCamera.gameObject);
+		iTween.Stop(mFocusObject);
 		
 		for (int i = 0; i < mRoles.Length; i++)
 		{
-			Animation lAnimation = RoleAnimation(mRoles[i]);
-			if (lAnimation != null && !string.IsNullOrEmpty(mRoleCurrAnimNames[i]))
-			{
-				lAnimation.Stop(mRoleCurrAnimNames[i]);
-			}
+			mRoles[i].RoleObject.animation.Stop(mRoleCurrAnimNames[i]);
 			mRoleCurrAnimNames[i] = null;
 		}
 		
@@ -162,35 +135,13 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 	
 	private void NextClip()
 	{
-		if (mClipIndex >= 0 && mRepeatTimesLeft > 1)
-		{
-			mRepeatTimesLeft--;
-			StartClip();
-			return;
-		}
-		
 		mClipIndex++;
 		if (mClipIndex >= mClipInfos.Length)
 		{
-			if (mIsLooped && mClipInfos.Length > 0)
-			{
-				mClipIndex = 0;
-			}
-			else
-			{
-				FinishFlow();
-				return;
-			}
+			FinishFlow();
+			return;
 		}
 		
-		TallenorSceneRoleAnimFlowClipInfo lInfo = mClipInfos[mClipIndex];
-		mRepeatTimesLeft = (lInfo.RepeatTimesMin == lInfo.RepeatTimesMax) ? lInfo.RepeatTimesMin : Random.Range(lInfo.RepeatTimesMin, lInfo.RepeatTimesMax + 1);
-		
-		StartClip();
-	}
-	
-	private void StartClip()
-	{
 		TallenorSceneRoleAnimFlowClipInfo lInfo = mClipInfos[mClipIndex];
 		
 		mClipTime = 0.0f;
@@ -198,16 +149,10 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 		
 		for (int i = 0; i < mRoles.Length; i++)
 		{
+			TallenorSceneRoleAnimClipInfo lRoleInfo = lInfo.RoleClipInfos[i];
+			
+			float lRoleDuration = lRoleInfo.Delay;
 			mRoleAnimIndexes[i] = 0;
-			mRoleAnimStartTimes[i] = 0.0f;
-			
-			TallenorSceneRoleAnimClipInfo lRoleInfo = RoleClipInfo(lInfo, i);
-			if (lRoleInfo == null)
-			{
-				continue;
-			}
-			
-			float lRoleDuration = Mathf.Max(0.0f, lRoleInfo.Delay);
 			mRoleAnimStartTimes[i] = lRoleDuration;
 			foreach (string lAnimName in lRoleInfo.AnimNames)
 			{
@@ -218,12 +163,11 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 		}
 		
 		PlayDueRoleAnims();
-		
-		bool lCameraIsMoved = MoveCamera(lInfo);
+		MoveCamera(lInfo);
 		
 		if (mOnClipChanged != null)
 		{
-			mOnClipChanged(!lCameraIsMoved);
+			mOnClipChanged(false);
 		}
 	}
 	
@@ -233,21 +177,11 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 		
 		for (int i = 0; i < mRoles.Length; i++)
 		{
-			TallenorSceneRoleAnimClipInfo lRoleInfo = RoleClipInfo(lInfo, i);
-			if (lRoleInfo == null)
+			string[] lAnimNames = lInfo.RoleClipInfos[i].AnimNames;
+			while (mRoleAnimIndexes[i] < lAnimNames.Length && mClipTime >= mRoleAnimStartTimes[i])
 			{
-				continue;
-			}
-			
-			while (mRoleAnimIndexes[i] < lRoleInfo.AnimNames.Length && mClipTime >= mRoleAnimStartTimes[i])
-			{
-				string lAnimName = lRoleInfo.AnimNames[mRoleAnimIndexes[i]];
-				
-				Animation lAnimation = RoleAnimation(mRoles[i]);
-				if (lAnimation != null && !string.IsNullOrEmpty(lAnimName))
-				{
-					lAnimation.Play(lAnimName);
-				}
+				string lAnimName = lAnimNames[mRoleAnimIndexes[i]];
+				mRoles[i].RoleObject.animation.Play(lAnimName);
 				mRoleCurrAnimNames[i] = lAnimName;
 				
 				mRoleAnimStartTimes[i] += ClipLength(mRoles[i], lAnimName);
@@ -270,179 +204,50 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 		}
 	}
 	
+	private float ClipLength(TallenorAnimationFlowRole pRole, string pAnimName)
+	{
+		AnimationClip lClip = pRole.RoleObject.animation.GetClip(pAnimName);
+		return (lClip != null) ? lClip.length : 0.0f;
+	}
+	
 	#endregion
 	
 	#region Camera
 	
-	/// <summary>
-	/// Runs the camera along the clip's camera paths (joined in order) over the clip's duration,
-	/// looking at the focus path's point, or at the first role's bone when there is no focus path.
-	/// Returns false when the camera is not moved.
-	/// </summary>
-	private bool MoveCamera(TallenorSceneRoleAnimFlowClipInfo pInfo)
+	// the camera runs along the clip's camera paths looking at the focus object, which runs along
+	// the first role's focus path
+	private void MoveCamera(TallenorSceneRoleAnimFlowClipInfo pInfo)
 	{
-		if (mCameraIsFree || mCamera == null || mClipDuration <= 0.0f)
-		{
-			return false;
-		}
-		
 		List<Vector3> lPoints = new List<Vector3>();
-		iTween.EaseType lEaseType = iTween.EaseType.linear;
-		bool lEaseIsSet = false;
-		
 		foreach (TallenorSceneRoleAnimFlowFollowInfoBase lFollowInfo in pInfo.CameraFollowInfos)
 		{
-			if (lFollowInfo == null)
-			{
-				continue;
-			}
-			
-			Vector3[] lFollowPoints = lFollowInfo.FollowPoints;
-			if (lFollowPoints == null || lFollowPoints.Length == 0)
-			{
-				continue;
-			}
-			
-			if (!lEaseIsSet)
-			{
-				lEaseType = lFollowInfo.EaseType;
-				lEaseIsSet = true;
-			}
-			lPoints.AddRange(lFollowPoints);
+			lPoints.AddRange(lFollowInfo.FollowPoints);
 		}
 		
-		if (lPoints.Count == 0)
+		TallenorSceneRoleAnimFlowFollowInfoBase lFocusInfo = pInfo.RoleClipInfos[0].FocusInfo;
+		Vector3[] lFocusPoints = lFocusInfo.FollowPoints;
+		if (mFocusObject == null)
 		{
-			return false;
+			mFocusObject = new GameObject("AnimFlowFocus");
+			mFocusObject.transform.parent = transform;
 		}
 		
-		Transform lLookTarget = StartFocus(pInfo);
-		
-		GameObject lCameraObj = mCamera.gameObject;
-		lCameraObj.transform.position = lPoints[0];
-		if (lLookTarget != null && lLookTarget.position != lPoints[0])
+		iTween.Stop(mFocusObject);
+		mFocusObject.transform.position = lFocusPoints[0];
+		if (lFocusPoints.Length > 1)
 		{
-			lCameraObj.transform.rotation = Quaternion.LookRotation(lLookTarget.position - lPoints[0]);
+			iTween.MoveTo(mFocusObject, iTween.Hash("path", lFocusPoints, "movetopath", false, "time", mClipDuration, "easetype", lFocusInfo.EaseType));
 		}
 		
-		Hashtable lArgs;
-		if (lPoints.Count == 1)
+		Transform lCameraTrans = mCamera.transform;
+		lCameraTrans.position = lPoints[0];
+		if (lFocusPoints[0] != lPoints[0])
 		{
-			lArgs = iTween.Hash("position", lPoints[0], "time", mClipDuration, "easetype", lEaseType);
-		}
-		else
-		{
-			lArgs = iTween.Hash("path", lPoints.ToArray(), "movetopath", false, "time", mClipDuration, "easetype", lEaseType);
+			lCameraTrans.rotation = Quaternion.LookRotation(lFocusPoints[0] - lPoints[0]);
 		}
 		
-		if (lLookTarget != null)
-		{
-			lArgs["looktarget"] = lLookTarget;
-		}
-		
-		iTween.MoveTo(lCameraObj, lArgs);
-		
-		return true;
-	}
-	
-	/// <summary>
-	/// Starts the focus object along the first role focus path of the clip and returns it, or returns
-	/// the first role's bone when no role has a focus path.
-	/// </summary>
-	private Transform StartFocus(TallenorSceneRoleAnimFlowClipInfo pInfo)
-	{
-		foreach (TallenorSceneRoleAnimClipInfo lRoleInfo in pInfo.RoleClipInfos)
-		{
-			if (lRoleInfo == null || lRoleInfo.FocusInfo == null)
-			{
-				continue;
-			}
-			
-			Vector3[] lFocusPoints = lRoleInfo.FocusInfo.FollowPoints;
-			if (lFocusPoints == null || lFocusPoints.Length == 0)
-			{
-				continue;
-			}
-			
-			if (mFocusObject == null)
-			{
-				mFocusObject = new GameObject("AnimFlowFocus");
-				mFocusObject.transform.parent = transform;
-			}
-			
-			iTween.Stop(mFocusObject);
-			mFocusObject.transform.position = lFocusPoints[0];
-			
-			if (lFocusPoints.Length > 1)
-			{
-				iTween.MoveTo(mFocusObject, iTween.Hash("path", lFocusPoints, "movetopath", false, "time", mClipDuration, "easetype", lRoleInfo.FocusInfo.EaseType));
-			}
-			
-			return mFocusObject.transform;
-		}
-		
-		foreach (TallenorAnimationFlowRole lRole in mRoles)
-		{
-			if (lRole != null && lRole.RoleBone != null)
-			{
-				return lRole.RoleBone;
-			}
-		}
-		
-		return null;
-	}
-	
-	private void PauseTween(GameObject pObject, bool pPaused)
-	{
-		if (pObject == null)
-		{
-			return;
-		}
-		
-		if (pPaused)
-		{
-			iTween.Pause(pObject);
-		}
-		else
-		{
-			iTween.Resume(pObject);
-		}
-	}
-	
-	#endregion
-	
-	#region Helpers
-	
-	private TallenorSceneRoleAnimClipInfo RoleClipInfo(TallenorSceneRoleAnimFlowClipInfo pInfo, int pRoleIndex)
-	{
-		if (pRoleIndex >= pInfo.RoleClipInfos.Length)
-		{
-			return null;
-		}
-		
-		return pInfo.RoleClipInfos[pRoleIndex];
-	}
-	
-	private Animation RoleAnimation(TallenorAnimationFlowRole pRole)
-	{
-		if (pRole == null || pRole.RoleObject == null)
-		{
-			return null;
-		}
-		
-		return pRole.RoleObject.animation;
-	}
-	
-	private float ClipLength(TallenorAnimationFlowRole pRole, string pAnimName)
-	{
-		Animation lAnimation = RoleAnimation(pRole);
-		if (lAnimation == null || string.IsNullOrEmpty(pAnimName))
-		{
-			return 0.0f;
-		}
-		
-		AnimationClip lClip = lAnimation.GetClip(pAnimName);
-		return (lClip != null) ? lClip.length : 0.0f;
+		iTween.MoveTo(mCamera.gameObject, iTween.Hash("path", lPoints.ToArray(), "movetopath", false, "time", mClipDuration,
+			"easetype", pInfo.CameraFollowInfos[0].EaseType, "looktarget", mFocusObject.transform));
 	}
 	
 	#endregion

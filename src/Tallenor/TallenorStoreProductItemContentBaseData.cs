@@ -3,12 +3,7 @@
 /// </summary>
 public abstract class TallenorStoreProductItemContentBaseData
 {
-	public virtual bool IsObtained()
-	{
-		return false;
-	}
+	public abstract bool IsObtained();
 	
-	public virtual void Obtain(bool pIsPurchasedNew)
-	{
-	}
+	public abstract void Obtain(bool pIsPurchasedNew);
 }

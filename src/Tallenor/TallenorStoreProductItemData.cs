@@ -6,12 +6,10 @@ using UnityEngine;
 /// </summary>
 public class TallenorStoreProductItemData
 {
-	private const int PURCHASE_STATUS_NONE = 0;
 	private const int PURCHASE_STATUS_PURCHASED = 1;
 	
 	private string mEncryptionPrefix;
 	private TallenorStoreProductItemContentBaseData[] mContents;
-	private bool mIsPurchased;
 	
 	public TallenorStoreProductItemData(string pEncryptionPrefix, string pBundleId, string pTitle, TallenorUIWidgetData pUIData, string pUIPreviewTexture, TallenorStoreProductItemContentBaseData[] pContents)
 	{
@@ -41,16 +39,11 @@ public class TallenorStoreProductItemData
 	
 	public string CurrencySymbol { get; set; }
 	
-	public bool IsContentsObtained {
-		get {
-			if (mContents != null) {
-				foreach (TallenorStoreProductItemContentBaseData content in mContents) {
-					if (content != null && !content.IsObtained()) {
-						return false;
-					}
-				}
-			}
-			return true;
+	public bool IsContentsObtained
+	{
+		get
+		{
+			return System.Array.TrueForAll(mContents, pContent => pContent.IsObtained());
 		}
 	}
 	
@@ -60,58 +53,42 @@ public class TallenorStoreProductItemData
 	
 	public void Purchase()
 	{
-		mIsPurchased = true;
-		SavePurchaseStatus();
+		PlayerPrefs.SetInt(PurchaseStatusKey, PURCHASE_STATUS_PURCHASED);
+		PlayerPrefs.SetInt(PurchaseVerificationKey, PurchaseVerificationValue(PURCHASE_STATUS_PURCHASED));
 		
 		ObtainContents(true);
 	}
 	
 	public void LoadPurchaseStatus()
 	{
-		string key = PurchaseStatusKey;
-		if (!PlayerPrefs.HasKey(key)) {
-			return;
-		}
-		
-		int status = PlayerPrefs.GetInt(key);
+		int status = PlayerPrefs.GetInt(PurchaseStatusKey);
 		// An edited status or a record of another device does not match its verification value.
-		if (PlayerPrefs.GetInt(PurchaseVerificationKey) != PurchaseVerificationValue(status)) {
-			return;
-		}
-		
-		mIsPurchased = (status == PURCHASE_STATUS_PURCHASED);
-		if (mIsPurchased) {
+		if (status == PURCHASE_STATUS_PURCHASED && PlayerPrefs.GetInt(PurchaseVerificationKey) == PurchaseVerificationValue(status))
+		{
 			ObtainContents(false);
 		}
 	}
 	
-	private void SavePurchaseStatus()
-	{
-		int status = mIsPurchased ? PURCHASE_STATUS_PURCHASED : PURCHASE_STATUS_NONE;
-		PlayerPrefs.SetInt(PurchaseStatusKey, status);
-		PlayerPrefs.SetInt(PurchaseVerificationKey, PurchaseVerificationValue(status));
-	}
-	
 	private void ObtainContents(bool pIsPurchasedNew)
 	{
-		if (mContents == null)
-			return;
-		
-		foreach (TallenorStoreProductItemContentBaseData content in mContents) {
-			if (content != null) {
-				content.Obtain(pIsPurchasedNew);
-			}
+		foreach (TallenorStoreProductItemContentBaseData content in mContents)
+		{
+			content.Obtain(pIsPurchasedNew);
 		}
 	}
 	
-	private string PurchaseStatusKey {
-		get {
+	private string PurchaseStatusKey
+	{
+		get
+		{
 			return TallenorGlobalDefs.StableHashCode("store_product_purchase_status_" + BundleId).ToString();
 		}
 	}
 	
-	private string PurchaseVerificationKey {
-		get {
+	private string PurchaseVerificationKey
+	{
+		get
+		{
 			return TallenorGlobalDefs.StableHashCode("store_product_purchase_status_" + BundleId + "_verification").ToString();
 		}
 	}

@@ -10,7 +10,7 @@ public abstract class TallenorUIDressCategoryData
 	{
 		Name = pName;
 		UIItemData = pUIItemData;
-		Categories = pCategories ?? new string[0];
+		Categories = pCategories;
 		CategoryItemPackDatas = new List<TallenorDressCategoryItemPackData>();
 	}
 

@@ -10,50 +10,20 @@ public class TallenorUIFrameSpriteButton : TallenorUIWidget<TallenorUIFrameSprit
 	
 	protected override void Init()
 	{
-		// Unassigned sprites: the one named "frame" is the frame, the first other one the content.
-		if (frameTarget == null || target == null) {
-			UISprite[] sprites = GetComponentsInChildren<UISprite>(true);
-			if (frameTarget == null) {
-				foreach (UISprite sprite in sprites) {
-					if (sprite != target && sprite.name.ToLower().Contains("frame")) {
-						frameTarget = sprite;
-						break;
-					}
-				}
-			}
-			if (target == null) {
-				foreach (UISprite sprite in sprites) {
-					if (sprite != frameTarget) {
-						target = sprite;
-						break;
-					}
-				}
-			}
+		// unassigned sprites: the one named "...frame..." is the frame, the first other one the content
+		foreach (UISprite sprite in GetComponentsInChildren<UISprite>(true))
+		{
+			if (frameTarget == null && sprite.name.ToLower().Contains("frame"))
+				frameTarget = sprite;
+			else if (target == null)
+				target = sprite;
 		}
 		
 		base.Init();
-		
-		if (contentData != null) {
-			ShowSprite(target, contentData.sprite);
-		}
-		UpdateFrameSprite();
 	}
 	
-	public override bool Pressed {
-		get {
-			return base.Pressed;
-		}
-		set {
-			base.Pressed = value;
-			UpdateFrameSprite();
-		}
-	}
-	
-	private void UpdateFrameSprite()
+	protected override void UpdateSprite()
 	{
-		if (contentData == null)
-			return;
-		
 		ShowSprite(frameTarget, Pressed ? contentData.frameSelectedSprite : contentData.frameNormalSprite);
 	}
 }

@@ -5,7 +5,7 @@ public class TallenorUIFrameSpriteButtonData : TallenorUIWidgetData
 	public string frameNormalSprite;
 	public string frameSelectedSprite;
 	
-	public TallenorUIFrameSpriteButtonData() : this(string.Empty, string.Empty, string.Empty)
+	public TallenorUIFrameSpriteButtonData()
 	{
 	}
 	

@@ -10,53 +10,39 @@ public class TallenorUIScreenMask : MonoBehaviour
 {
 	public System.Action onMaskClicked;
 	
-	[SerializeField]
-	private Color mMaskColor = Color.clear;
-	private bool mColliderEnabled;
-	
-	private UIWidget mMaskWidget;
-	private Collider mMaskCollider;
-	
 	private int mFadeId;
 	
 	#region MonoBehaviour
 	
-	private void OnClick()
+	void OnClick()
 	{
-		if (!ColliderEnabled)
-			return;
-		
-		if (onMaskClicked != null)
+		if (ColliderEnabled && onMaskClicked != null)
 			onMaskClicked();
 	}
 	
 	#endregion
 	
-	public Color MaskColor {
-		get {
-			UIWidget widget = MaskWidget;
-			return widget != null ? widget.color : mMaskColor;
+	public Color MaskColor
+	{
+		get
+		{
+			return GetComponentInChildren<UIWidget>().color;
 		}
-		set {
-			mMaskColor = value;
-			UIWidget widget = MaskWidget;
-			if (widget != null) {
-				widget.color = value;
-			}
+		set
+		{
+			GetComponentInChildren<UIWidget>().color = value;
 		}
 	}
 	
-	public bool ColliderEnabled {
-		get {
-			Collider maskCollider = MaskCollider;
-			return maskCollider != null ? maskCollider.enabled : mColliderEnabled;
+	public bool ColliderEnabled
+	{
+		get
+		{
+			return collider.enabled;
 		}
-		set {
-			mColliderEnabled = value;
-			Collider maskCollider = MaskCollider;
-			if (maskCollider != null) {
-				maskCollider.enabled = value;
-			}
+		set
+		{
+			collider.enabled = value;
 		}
 	}
 	
@@ -69,7 +55,8 @@ public class TallenorUIScreenMask : MonoBehaviour
 		Color fromColor = MaskColor;
 		
 		float time = 0.0f;
-		while (time < pDuration) {
+		while (time < pDuration)
+		{
 			MaskColor = Color.Lerp(fromColor, pToColor, time / pDuration);
 			yield return null;
 			
@@ -79,23 +66,5 @@ public class TallenorUIScreenMask : MonoBehaviour
 		}
 		
 		MaskColor = pToColor;
-	}
-	
-	private UIWidget MaskWidget {
-		get {
-			if (mMaskWidget == null) {
-				mMaskWidget = GetComponentInChildren<UIWidget>();
-			}
-			return mMaskWidget;
-		}
-	}
-	
-	private Collider MaskCollider {
-		get {
-			if (mMaskCollider == null) {
-				mMaskCollider = GetComponent<Collider>();
-			}
-			return mMaskCollider;
-		}
 	}
 }

@@ -4,7 +4,7 @@ public class TallenorUISpriteButtonData : TallenorUIWidgetData
 	public string normalSprite;
 	public string pressedSprite;
 	
-	public TallenorUISpriteButtonData() : this(string.Empty, string.Empty)
+	public TallenorUISpriteButtonData()
 	{
 	}
 	

@@ -9,44 +9,15 @@ public class TallenorUISwitchSpriteButton : TallenorUIWidget<TallenorUISwitchSpr
 	[SerializeField]
 	private bool mIsOn = true;
 	
-	protected override void Init()
+	public bool IsOn
 	{
-		base.Init();
-		
-		UpdateSprite();
-	}
-	
-	public bool IsOn {
-		get {
+		get
+		{
 			return mIsOn;
 		}
-		set {
+		set
+		{
 			mIsOn = value;
-			UpdateSprite();
 		}
-	}
-	
-	public override bool Pressed {
-		get {
-			return base.Pressed;
-		}
-		set {
-			base.Pressed = value;
-			UpdateSprite();
-		}
-	}
-	
-	private void UpdateSprite()
-	{
-		if (contentData == null)
-			return;
-		
-		string spriteName;
-		if (mIsOn) {
-			spriteName = Pressed ? contentData.onPressedSprite : contentData.onNormalSprite;
-		} else {
-			spriteName = Pressed ? contentData.offPressedSprite : contentData.offNormalSprite;
-		}
-		ShowSprite(target, spriteName);
 	}
 }

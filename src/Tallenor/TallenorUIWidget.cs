@@ -17,25 +17,19 @@ public abstract class TallenorUIWidget<T> : MonoBehaviour where T : TallenorUIWi
 	
 	#region MonoBehaviour
 	
-	protected void Awake()
+	void Awake()
 	{
 		Init();
 	}
 	
-	protected void OnClick()
+	void OnClick()
 	{
-		if (!enabled)
-			return;
-		
 		if (onWidgetClicked != null)
 			onWidgetClicked(this);
 	}
 	
-	protected void OnPress(bool pIsDown)
+	void OnPress(bool pIsDown)
 	{
-		if (!enabled)
-			return;
-		
 		if (onWidgetPressed != null)
 			onWidgetPressed(this, pIsDown);
 	}
@@ -44,40 +38,43 @@ public abstract class TallenorUIWidget<T> : MonoBehaviour where T : TallenorUIWi
 	
 	protected virtual void Init()
 	{
-		if (target == null) {
+		if (target == null)
 			target = GetComponentInChildren<UISprite>();
-		}
 	}
 	
-	public virtual bool Pressed {
-		get {
+	public bool Pressed
+	{
+		get
+		{
 			return mIsPressed;
 		}
-		set {
+		set
+		{
 			mIsPressed = value;
+			UpdateSprite();
 		}
 	}
 	
-	public virtual int Depth {
-		get {
+	public virtual int Depth
+	{
+		get
+		{
 			return target.depth;
 		}
-		set {
+		set
+		{
 			target.depth = value;
 		}
 	}
 	
-	/// <summary>
-	/// Shows a sprite on the target; an empty name keeps the current sprite.
-	/// </summary>
-	protected void ShowSprite(UISprite pSprite, string pSpriteName)
+	protected virtual void UpdateSprite()
 	{
-		if (pSprite == null || string.IsNullOrEmpty(pSpriteName))
-			return;
-		
-		pSprite.spriteName = pSpriteName;
-		if (pixelSnap) {
-			pSprite.MakePixelPerfect();
-		}
+	}
+	
+	// an empty name keeps the current sprite
+	protected static void ShowSprite(UISprite pSprite, string pSpriteName)
+	{
+		if (!string.IsNullOrEmpty(pSpriteName))
+			pSprite.spriteName = pSpriteName;
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the gesture library's phases of a continuous gesture (ContinuousGesturePhase).
 public enum ContinuousGesturePhase
 {
-	None,
 	Started,
 	Updated,
 	Ended,

@@ -1,4 +1,4 @@
-// Stand-in for the gesture library's input source (FingerGestures): queues the host's input for the recognizers.
+// Stand-in for the gesture library's input source (FingerGestures): queues the host's input as gestures for the recognizers.
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -8,33 +8,13 @@ public class FingerGestures : MonoBehaviour
 	{
 		Left,
 		Right,
-		Up,
-		Down,
-	}
-
-	internal enum InputKind
-	{
-		Tap,
-		Drag,
-		Pinch,
-		Swipe,
-	}
-
-	internal class QueuedInput
-	{
-		public InputKind kind;
-		public Vector2 position;
-		public Vector2 target;
-		public int fingerCount = 1;
-		public float delta;
-		public SwipeDirection direction;
-		public float velocity;
 	}
 
 	// Frames a drag or pinch moves over: the first is Started, the others Updated; Ended follows.
-	internal const int ContinuousSteps = 6;
+	private const int ContinuousSteps = 6;
 
-	private static List<QueuedInput> mQueue = new List<QueuedInput>();
+	// Each queued input: the finger count its recognizer requires and the gestures it raises, one a frame.
+	private static List<KeyValuePair<int, object[]>> mQueue = new List<KeyValuePair<int, object[]>>();
 
 	void Awake()
 	{
@@ -46,38 +26,73 @@ public class FingerGestures : MonoBehaviour
 
 	public static void Tap(Vector2 pPosition)
 	{
-		mQueue.Add(new QueuedInput { kind = InputKind.Tap, position = pPosition });
+		TapGesture gesture = new TapGesture();
+		gesture.Position = pPosition;
+		Queue(1, gesture);
 	}
 
 	public static void Drag(Vector2 pFrom, Vector2 pTo, int pFingerCount)
 	{
-		mQueue.Add(new QueuedInput { kind = InputKind.Drag, position = pFrom, target = pTo, fingerCount = pFingerCount });
+		DragGesture[] gestures = new DragGesture[ContinuousSteps + 1];
+		Vector2 position = pFrom;
+		for (int i = 0; i < gestures.Length; i++)
+		{
+			gestures[i] = new DragGesture();
+			gestures[i].Phase = PhaseAt(i);
+			gestures[i].Position = (i < ContinuousSteps) ? Vector2.Lerp(pFrom, pTo, (float)(i + 1) / ContinuousSteps) : position;
+			gestures[i].DeltaMove = gestures[i].Position - position;
+			position = gestures[i].Position;
+		}
+		Queue(pFingerCount, gestures);
 	}
 
 	public static void Pinch(Vector2 pCenter, float pDelta)
 	{
-		mQueue.Add(new QueuedInput { kind = InputKind.Pinch, position = pCenter, fingerCount = 2, delta = pDelta });
+		PinchGesture[] gestures = new PinchGesture[ContinuousSteps + 1];
+		for (int i = 0; i < gestures.Length; i++)
+		{
+			gestures[i] = new PinchGesture();
+			gestures[i].Phase = PhaseAt(i);
+			gestures[i].Position = pCenter;
+			gestures[i].Delta = (i < ContinuousSteps) ? pDelta / ContinuousSteps : 0f;
+		}
+		Queue(1, gestures);
 	}
 
 	public static void Swipe(Vector2 pStart, SwipeDirection pDirection, float pVelocity)
 	{
-		mQueue.Add(new QueuedInput { kind = InputKind.Swipe, position = pStart, direction = pDirection, velocity = pVelocity });
+		SwipeGesture gesture = new SwipeGesture();
+		gesture.Direction = pDirection;
+		gesture.Velocity = pVelocity;
+		gesture.StartPosition = pStart;
+		Queue(1, gesture);
 	}
 
 	#endregion
 
+	private static void Queue(int pFingerCount, params object[] pGestures)
+	{
+		mQueue.Add(new KeyValuePair<int, object[]>(pFingerCount, pGestures));
+	}
+
+	private static ContinuousGesturePhase PhaseAt(int pStep)
+	{
+		if (pStep == 0) return ContinuousGesturePhase.Started;
+		return (pStep < ContinuousSteps) ? ContinuousGesturePhase.Updated : ContinuousGesturePhase.Ended;
+	}
+
 	/// <summary>
-	/// Takes the oldest queued input of the kind, or null.
+	/// Takes the gestures of the oldest queued input of the type and finger count, or null.
 	/// </summary>
-	internal static QueuedInput Take(InputKind pKind, int pFingerCount)
+	internal static object[] Take(System.Type pGestureType, int pFingerCount)
 	{
 		for (int i = 0; i < mQueue.Count; i++)
 		{
-			QueuedInput input = mQueue[i];
-			if (input.kind == pKind && (pKind != InputKind.Drag || input.fingerCount == pFingerCount))
+			object[] gestures = mQueue[i].Value;
+			if (mQueue[i].Key == pFingerCount && pGestureType.IsInstanceOfType(gestures[0]))
 			{
 				mQueue.RemoveAt(i);
-				return input;
+				return gestures;
 			}
 		}
 		return null;

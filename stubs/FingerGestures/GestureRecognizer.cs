@@ -1,19 +1,30 @@
-// Stand-in for the gesture library's recognizer base (GestureRecognizer): raises its gestures to listeners.
+// Stand-in for the gesture library's recognizer base (GestureRecognizer): raises the queued gestures of its type, one a frame.
 using UnityEngine;
 
 public abstract class GestureRecognizer<T> : MonoBehaviour where T : class
 {
+	// Set by the game; nothing here depends on them.
 	public bool UseSendMessage = true;
 	public bool IsExclusive = false;
 
+	public int RequiredFingerCount = 1;
+
 	public event System.Action<T> OnGesture;
 
-	/// <summary>
-	/// Raises the event and, when UseSendMessage is on, sends e.g. "OnTap" to this object.
-	/// </summary>
-	protected void RaiseGesture(T pGesture)
+	private object[] mGestures;
+	private int mNext;
+
+	void Update()
 	{
-		if (OnGesture != null) OnGesture(pGesture);
-		if (UseSendMessage) SendMessage("On" + typeof(T).Name.Replace("Gesture", string.Empty), pGesture);
+		if (mGestures == null)
+		{
+			mGestures = FingerGestures.Take(typeof(T), RequiredFingerCount);
+			if (mGestures == null) return;
+			mNext = 0;
+		}
+
+		T gesture = (T)mGestures[mNext++];
+		if (mNext == mGestures.Length) mGestures = null;
+		if (OnGesture != null) OnGesture(gesture);
 	}
 }

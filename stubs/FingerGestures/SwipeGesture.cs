@@ -1,4 +1,4 @@
-// Stand-in for the gesture library's swipe (SwipeGesture): direction and velocity in pixels a second.
+// Stand-in for the gesture library's swipe (SwipeGesture): direction, velocity in pixels a second and start.
 using UnityEngine;
 
 public class SwipeGesture
@@ -6,5 +6,4 @@ public class SwipeGesture
 	public FingerGestures.SwipeDirection Direction { get; internal set; }
 	public float Velocity { get; internal set; }
 	public Vector2 StartPosition { get; internal set; }
-	public Vector2 Position { get; internal set; }
 }

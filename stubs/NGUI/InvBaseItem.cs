@@ -10,8 +10,6 @@ public class InvBaseItem
 		Weapon,
 		Shield,
 		Body,
-		Shoulders,
-		Bracers,
 		Boots,
 		Trinket,
 	}
@@ -19,9 +17,9 @@ public class InvBaseItem
 	// Unique within its database.
 	public int id16;
 	public string name;
-	public Slot slot = Slot.None;
-	public int minItemLevel = 1;
-	public int maxItemLevel = 50;
+	public Slot slot;
+	public int minItemLevel;
+	public int maxItemLevel;
 	// Shown on the attachment point of the item's slot while equipped.
 	public GameObject attachment;
 }

@@ -7,7 +7,7 @@ public class InvDatabase : MonoBehaviour
 	private static List<InvDatabase> mList = new List<InvDatabase>();
 
 	// An item's full ID is (databaseID << 16) | id16.
-	public int databaseID = 0;
+	public int databaseID;
 	public List<InvBaseItem> items = new List<InvBaseItem>();
 
 	/// <summary>
@@ -41,7 +41,7 @@ public class InvDatabase : MonoBehaviour
 			if (database.databaseID != databaseId) continue;
 			foreach (InvBaseItem item in database.items)
 			{
-				if (item != null && item.id16 == id16) return item;
+				if (item.id16 == id16) return item;
 			}
 		}
 		return null;

@@ -1,16 +1,16 @@
 // Stand-in for the UI library's inventory example (InvEquipment): one item a slot, shown on the slot's attachment point.
 using UnityEngine;
+using System.Collections.Generic;
 
 public class InvEquipment : MonoBehaviour
 {
-	private InvGameItem[] mItems;
+	private Dictionary<InvBaseItem.Slot, InvGameItem> mItems = new Dictionary<InvBaseItem.Slot, InvGameItem>();
 
 	/// <summary>
 	/// Puts the item in its slot and returns the item it replaced.
 	/// </summary>
 	public InvGameItem Equip(InvGameItem pItem)
 	{
-		if (pItem == null || pItem.baseItem == null) return pItem;
 		return Replace(pItem.baseItem.slot, pItem);
 	}
 
@@ -19,12 +19,10 @@ public class InvEquipment : MonoBehaviour
 	/// </summary>
 	public InvGameItem Replace(InvBaseItem.Slot pSlot, InvGameItem pItem)
 	{
-		if (pSlot == InvBaseItem.Slot.None) return pItem;
-		if (pItem != null && (pItem.baseItem == null || pItem.baseItem.slot != pSlot)) return pItem;
+		if (pItem != null && pItem.baseItem.slot != pSlot) return pItem;
 
-		if (mItems == null) mItems = new InvGameItem[System.Enum.GetValues(typeof(InvBaseItem.Slot)).Length];
-		InvGameItem prev = mItems[(int)pSlot];
-		mItems[(int)pSlot] = pItem;
+		InvGameItem prev = GetItem(pSlot);
+		mItems[pSlot] = pItem;
 
 		// The attachment points are the game's scripts, outside this assembly, so they are found by
 		// name: InvAttachmentPoint with its slot field and Attach(GameObject).
@@ -41,7 +39,8 @@ public class InvEquipment : MonoBehaviour
 
 	public InvGameItem GetItem(InvBaseItem.Slot pSlot)
 	{
-		if (mItems == null || pSlot == InvBaseItem.Slot.None) return null;
-		return mItems[(int)pSlot];
+		InvGameItem item;
+		mItems.TryGetValue(pSlot, out item);
+		return item;
 	}
 }

@@ -18,21 +18,14 @@ public class InvGameItem
 		Legendary,
 	}
 
-	private int mBaseItemID;
-	public Quality quality = Quality.Plain;
-	public int itemLevel = 1;
+	public Quality quality;
+	public int itemLevel;
 
 	private InvBaseItem mBaseItem;
 
 	public InvGameItem(int pId, InvBaseItem pBaseItem)
 	{
-		mBaseItemID = pId;
 		mBaseItem = pBaseItem;
-	}
-
-	public int baseItemID
-	{
-		get { return mBaseItemID; }
 	}
 
 	public InvBaseItem baseItem
@@ -42,6 +35,6 @@ public class InvGameItem
 
 	public string name
 	{
-		get { return (mBaseItem != null) ? mBaseItem.name : null; }
+		get { return mBaseItem.name; }
 	}
 }

@@ -14,8 +14,6 @@ public static class Localization
 	/// </summary>
 	public static string Get(string pKey)
 	{
-		if (string.IsNullOrEmpty(language) || pKey == null) return pKey;
-
 		Dictionary<string, string> dictionary;
 		if (!mDictionaries.TryGetValue(language, out dictionary))
 		{

@@ -1,16 +1,6 @@
-// Stand-in for the UI library's colour tween (TweenColor): moves its widget's colour between from and to.
+// Stand-in for the UI library's colour tween (TweenColor): a component the scenes turn on and off.
 using UnityEngine;
 
-public class TweenColor : UITweener
+public class TweenColor : MonoBehaviour
 {
-	public Color from = Color.white;
-	public Color to = Color.white;
-
-	private UIWidget mWidget;
-
-	protected override void OnUpdate(float pFactor)
-	{
-		if (mWidget == null) mWidget = GetComponent<UIWidget>();
-		if (mWidget != null) mWidget.color = Color.Lerp(from, to, pFactor);
-	}
 }

@@ -10,23 +10,17 @@ public class UIGrid : MonoBehaviour
 		Alphabetic,
 	}
 
-	public Sorting sorting = Sorting.None;
-	public int maxPerLine = 0;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool repositionNow = false;
+	public Sorting sorting;
+	public int maxPerLine;
+	public float cellWidth;
+	public float cellHeight;
+	public bool repositionNow;
 
 	void Update()
 	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
+		if (!repositionNow) return;
+		repositionNow = false;
 
-	private void Reposition()
-	{
 		Transform trans = transform;
 		List<Transform> children = new List<Transform>();
 		for (int i = 0; i < trans.childCount; i++)
@@ -40,13 +34,10 @@ public class UIGrid : MonoBehaviour
 			children.Sort((pA, pB) => string.CompareOrdinal(pA.name, pB.name));
 		}
 
-		// A zero maxPerLine keeps every child on one row.
 		for (int i = 0; i < children.Count; i++)
 		{
-			int column = (maxPerLine > 0) ? i % maxPerLine : i;
-			int row = (maxPerLine > 0) ? i / maxPerLine : 0;
 			float z = children[i].localPosition.z;
-			children[i].localPosition = new Vector3(cellWidth * column, -cellHeight * row, z);
+			children[i].localPosition = new Vector3(cellWidth * (i % maxPerLine), -cellHeight * (i / maxPerLine), z);
 		}
 	}
 }

@@ -3,13 +3,10 @@ using UnityEngine;
 
 public abstract class UIItemSlot : MonoBehaviour
 {
-	public UISprite icon;
 	public UILabel label;
 
 	// The item picked up by the last click, shared by every slot.
 	private static InvGameItem mDraggedItem;
-
-	private InvGameItem mShownItem;
 
 	protected abstract InvGameItem observedItem { get; }
 
@@ -25,15 +22,9 @@ public abstract class UIItemSlot : MonoBehaviour
 
 	protected void Update()
 	{
-		InvGameItem item = observedItem;
-		if (item == mShownItem) return;
+		if (label == null) return;
 
-		mShownItem = item;
-		if (label != null) label.text = (item != null) ? item.name : string.Empty;
-		if (icon != null)
-		{
-			icon.spriteName = (item != null) ? item.name : null;
-			icon.enabled = (item != null);
-		}
+		InvGameItem item = observedItem;
+		label.text = (item != null) ? item.name : string.Empty;
 	}
 }

@@ -6,22 +6,21 @@ public class UIItemStorage : MonoBehaviour
 {
 	public int maxItemCount = 8;
 
-	private List<InvGameItem> mItems = new List<InvGameItem>();
+	private Dictionary<int, InvGameItem> mItems = new Dictionary<int, InvGameItem>();
 
 	public InvGameItem GetItem(int pSlot)
 	{
-		return (pSlot >= 0 && pSlot < mItems.Count) ? mItems[pSlot] : null;
+		InvGameItem item;
+		mItems.TryGetValue(pSlot, out item);
+		return item;
 	}
 
 	/// <summary>
-	/// Returns the item that was in the slot; out of range the item comes back.
+	/// Returns the item that was in the slot.
 	/// </summary>
 	public InvGameItem Replace(int pSlot, InvGameItem pItem)
 	{
-		if (pSlot < 0 || pSlot >= maxItemCount) return pItem;
-
-		while (mItems.Count <= pSlot) mItems.Add(null);
-		InvGameItem prev = mItems[pSlot];
+		InvGameItem prev = GetItem(pSlot);
 		mItems[pSlot] = pItem;
 		return prev;
 	}

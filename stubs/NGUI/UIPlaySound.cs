@@ -4,11 +4,22 @@ using UnityEngine;
 public class UIPlaySound : MonoBehaviour
 {
 	public AudioClip audioClip;
-	public float volume = 1f;
+
+	// One sound source, kept across levels, plays every click.
+	private static AudioSource mSoundSource;
 
 	void OnClick()
 	{
 		// Messages reach disabled components too.
-		if (enabled) NGUITools.PlaySound(audioClip, volume);
+		if (!enabled) return;
+
+		if (mSoundSource == null)
+		{
+			GameObject go = new GameObject("UI Sound");
+			DontDestroyOnLoad(go);
+			mSoundSource = go.AddComponent<AudioSource>();
+		}
+		mSoundSource.clip = audioClip;
+		mSoundSource.Play();
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the maker's common device plugin: language from the locale, sharing into the outbox, analytics sessions logged.
 using UnityEngine;
 using System;
-using System.IO;
 
 public static class CocoCommonAndroid
 {
@@ -41,11 +40,11 @@ public static class CocoCommonAndroid
 	#region Share
 	
 	public static event Action shareContentSucceeded;
-	public static event Action<string> shareContentFailed;
 	
-	// never raised here: a share is never cancelled
+	// never raised here: a share always succeeds
 #pragma warning disable 0067
 	public static event Action shareContentCancelled;
+	public static event Action<string> shareContentFailed;
 #pragma warning restore 0067
 	
 	public static void ShareContentBySinaWeibo(string pImagePath, string pContent)
@@ -60,18 +59,6 @@ public static class CocoCommonAndroid
 	
 	private static void ShareContent(string pKind, string pImagePath, string pContent)
 	{
-		if (string.IsNullOrEmpty(pImagePath) || File.Exists(pImagePath) == false)
-		{
-			string _tError = "no image at " + pImagePath;
-			PluginFrameHook.AnswerNextFrame(() => {
-				if (shareContentFailed != null)
-				{
-					shareContentFailed(_tError);
-				}
-			});
-			return;
-		}
-		
 		PluginOutbox.Write(pKind, pContent, pImagePath);
 		PluginFrameHook.AnswerNextFrame(() => {
 			if (shareContentSucceeded != null)

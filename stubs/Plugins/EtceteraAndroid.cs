@@ -30,24 +30,12 @@ public static class EtceteraAndroid
 		mAlertHook = PluginFrameHook.SharedHook;
 	}
 	
-	// Host entry: the button with this title is clicked; null cancels the alert.
+	// Host entry: the button with this title is clicked.
 	public static void AnswerAlert(string pButtonTitle)
 	{
-		if (AlertIsShowing == false)
-		{
-			return;
-		}
 		mAlertHook = null;
-		
-		Debug.Log("Alert answered: " + (pButtonTitle ?? "(cancelled)"));
-		if (pButtonTitle != null)
-		{
-			EtceteraAndroidManager.AlertButtonClicked(pButtonTitle);
-		}
-		else
-		{
-			EtceteraAndroidManager.AlertCancelled();
-		}
+		Debug.Log("Alert answered: " + pButtonTitle);
+		EtceteraAndroidManager.AlertButtonClicked(pButtonTitle);
 	}
 	
 	public static void showToast(string pMessage, bool pUseShortDuration)
@@ -76,21 +64,9 @@ public static class EtceteraAndroid
 	// Host entry: the picture at this path is chosen; null cancels the album.
 	public static void AnswerAlbum(string pPath)
 	{
-		if (AlbumIsShowing == false)
-		{
-			return;
-		}
 		mAlbumHook = null;
-		
 		Debug.Log("Album answered: " + (pPath ?? "(cancelled)"));
-		if (pPath != null)
-		{
-			EtceteraAndroidManager.AlbumChooserPathSucceeded(pPath);
-		}
-		else
-		{
-			EtceteraAndroidManager.AlbumChooserCancelled();
-		}
+		EtceteraAndroidManager.AlbumAnswered(pPath);
 	}
 	
 	public static bool saveImageToGallery(string pPath, string pTitle)

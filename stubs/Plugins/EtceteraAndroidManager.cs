@@ -4,9 +4,13 @@ using System;
 public static class EtceteraAndroidManager
 {
 	public static event Action<string> alertButtonClickedEvent;
-	public static event Action alertCancelledEvent;
 	public static event Action<string> albumChooserPathSucceededEvent;
 	public static event Action albumChooserCancelledEvent;
+	
+	// never raised here: the host answers every alert with a button
+#pragma warning disable 0067
+	public static event Action alertCancelledEvent;
+#pragma warning restore 0067
 	
 	internal static void AlertButtonClicked(string pButtonTitle)
 	{
@@ -16,27 +20,19 @@ public static class EtceteraAndroidManager
 		}
 	}
 	
-	internal static void AlertCancelled()
+	// a null path cancels
+	internal static void AlbumAnswered(string pPath)
 	{
-		if (alertCancelledEvent != null)
+		if (pPath == null)
 		{
-			alertCancelledEvent();
+			if (albumChooserCancelledEvent != null)
+			{
+				albumChooserCancelledEvent();
+			}
 		}
-	}
-	
-	internal static void AlbumChooserPathSucceeded(string pPath)
-	{
-		if (albumChooserPathSucceededEvent != null)
+		else if (albumChooserPathSucceededEvent != null)
 		{
 			albumChooserPathSucceededEvent(pPath);
-		}
-	}
-	
-	internal static void AlbumChooserCancelled()
-	{
-		if (albumChooserCancelledEvent != null)
-		{
-			albumChooserCancelledEvent();
 		}
 	}
 }

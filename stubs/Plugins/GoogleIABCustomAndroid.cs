@@ -23,12 +23,10 @@ public class GoogleIABCustomAndroid : MonoBehaviour
 	
 	#region Billing
 	
-	private static bool mLoggingEnabled;
-	
 	public static void Init(string pPublicKey)
 	{
 		PluginFrameHook.AnswerNextFrame(() => {
-			Log("billing supported");
+			Debug.Log("Billing: billing supported");
 			if (billingSupportedEvent != null)
 			{
 				billingSupportedEvent();
@@ -38,30 +36,37 @@ public class GoogleIABCustomAndroid : MonoBehaviour
 	
 	public static void EnableLogging(bool pEnabled)
 	{
-		mLoggingEnabled = pEnabled;
 	}
 	
 	public static void QueryInventory(string[] pSkus)
 	{
-		List<string> _tSkus = new List<string>(pSkus);
 		PluginFrameHook.AnswerNextFrame(() => {
-			Dictionary<string, string> _tCatalogue = ReadCatalogue();
+			// plain "sku = price" lines
+			Dictionary<string, string> _tPrices = new Dictionary<string, string>();
+			foreach (string _tLine in File.ReadAllLines(AppContext.BaseDirectory + "stubs/billing_catalogue.txt"))
+			{
+				int _tIndex = _tLine.IndexOf('=');
+				if (_tIndex > 0)
+				{
+					_tPrices[_tLine.Substring(0, _tIndex).Trim()] = _tLine.Substring(_tIndex + 1).Trim();
+				}
+			}
+			
 			List<GoogleIABCustomPurchase> _tPurchases = new List<GoogleIABCustomPurchase>();
 			List<GoogleIABCustomSkuInfo> _tSkuInfos = new List<GoogleIABCustomSkuInfo>();
-			foreach (string _tSku in _tSkus)
+			foreach (string _tSku in pSkus)
 			{
-				if (_tCatalogue.ContainsKey(_tSku))
-				{
-					_tSkuInfos.Add(GoogleIABCustomSkuInfo.SkuInfoFromString(_tSku + "[|||]inapp[|||]" + _tCatalogue[_tSku]
-						+ "[|||]" + _tSku + "[|||]" + _tSku));
-				}
+				GoogleIABCustomSkuInfo _tSkuInfo = new GoogleIABCustomSkuInfo();
+				_tSkuInfo.sku = _tSku;
+				_tSkuInfo.price = _tPrices[_tSku];
+				_tSkuInfos.Add(_tSkuInfo);
 				if (SkuIsPaid(_tSku))
 				{
 					_tPurchases.Add(PaidPurchase(_tSku));
 				}
 			}
 			
-			Log("inventory: " + _tSkuInfos.Count + " skus, " + _tPurchases.Count + " owned");
+			Debug.Log("Billing: inventory: " + _tSkuInfos.Count + " skus, " + _tPurchases.Count + " owned");
 			if (queryInventorySucceededEvent != null)
 			{
 				queryInventorySucceededEvent(_tPurchases, _tSkuInfos);
@@ -74,7 +79,7 @@ public class GoogleIABCustomAndroid : MonoBehaviour
 		PluginFrameHook.AnswerNextFrame(() => {
 			if (SkuIsPaid(pSku))
 			{
-				Log("purchase of " + pSku + " paid");
+				Debug.Log("Billing: purchase of " + pSku + " paid");
 				if (purchaseSucceededEvent != null)
 				{
 					purchaseSucceededEvent(PaidPurchase(pSku));
@@ -82,7 +87,7 @@ public class GoogleIABCustomAndroid : MonoBehaviour
 			}
 			else
 			{
-				Log("purchase of " + pSku + " unpaid");
+				Debug.Log("Billing: purchase of " + pSku + " unpaid");
 				if (purchaseFailedEvent != null)
 				{
 					purchaseFailedEvent("unpaid");
@@ -93,35 +98,10 @@ public class GoogleIABCustomAndroid : MonoBehaviour
 	
 	private static GoogleIABCustomPurchase PaidPurchase(string pSku)
 	{
-		return GoogleIABCustomPurchase.PruchaseFromString("inapp[|||]order." + pSku + "[|||]stand-in[|||]" + pSku
-			+ "[|||]0[|||]0[|||]token[|||]signature");
-	}
-	
-	// plain "sku = price" lines
-	private static Dictionary<string, string> ReadCatalogue()
-	{
-		Dictionary<string, string> _tCatalogue = new Dictionary<string, string>();
-		string _tPath = AppContext.BaseDirectory + "stubs/billing_catalogue.txt";
-		if (File.Exists(_tPath))
-		{
-			foreach (string _tLine in File.ReadAllLines(_tPath))
-			{
-				int _tIndex = _tLine.IndexOf('=');
-				if (_tIndex > 0)
-				{
-					_tCatalogue[_tLine.Substring(0, _tIndex).Trim()] = _tLine.Substring(_tIndex + 1).Trim();
-				}
-			}
-		}
-		return _tCatalogue;
-	}
-	
-	private static void Log(string pMessage)
-	{
-		if (mLoggingEnabled)
-		{
-			Debug.Log("Billing: " + pMessage);
-		}
+		GoogleIABCustomPurchase _tPurchase = new GoogleIABCustomPurchase();
+		_tPurchase.sku = pSku;
+		_tPurchase.purchaseState = 0;
+		return _tPurchase;
 	}
 	
 	#endregion

@@ -8,15 +8,9 @@ public class GoogleIABCustomPurchase
 	public static GoogleIABCustomPurchase PruchaseFromString(string pInfo)
 	{
 		string[] _tParts = pInfo.Split(new string[] { "[|||]" }, System.StringSplitOptions.None);
-		int _tPurchaseState;
-		if (_tParts.Length < 8 || int.TryParse(_tParts[5], out _tPurchaseState) == false)
-		{
-			return null;
-		}
-		
 		GoogleIABCustomPurchase _tPurchase = new GoogleIABCustomPurchase();
 		_tPurchase.sku = _tParts[3];
-		_tPurchase.purchaseState = _tPurchaseState;
+		_tPurchase.purchaseState = int.Parse(_tParts[5]);
 		return _tPurchase;
 	}
 	

@@ -8,11 +8,6 @@ public class GoogleIABCustomSkuInfo
 	public static GoogleIABCustomSkuInfo SkuInfoFromString(string pInfo)
 	{
 		string[] _tParts = pInfo.Split(new string[] { "[|||]" }, System.StringSplitOptions.None);
-		if (_tParts.Length < 5)
-		{
-			return null;
-		}
-		
 		GoogleIABCustomSkuInfo _tSkuInfo = new GoogleIABCustomSkuInfo();
 		_tSkuInfo.sku = _tParts[0];
 		_tSkuInfo.price = _tParts[2];

@@ -32,23 +32,11 @@ internal class PluginFrameHook : MonoBehaviour
 	
 	private void Update()
 	{
-		List<System.Action> _tDueAnswers = new List<System.Action>();
-		for (int _tI = 0; _tI < mAnswers.Count; )
+		List<KeyValuePair<int, System.Action>> _tDueAnswers = mAnswers.FindAll(pAnswer => pAnswer.Key < Time.frameCount);
+		mAnswers.RemoveAll(pAnswer => pAnswer.Key < Time.frameCount);
+		foreach (KeyValuePair<int, System.Action> _tAnswer in _tDueAnswers)
 		{
-			if (mAnswers[_tI].Key < Time.frameCount)
-			{
-				_tDueAnswers.Add(mAnswers[_tI].Value);
-				mAnswers.RemoveAt(_tI);
-			}
-			else
-			{
-				_tI++;
-			}
-		}
-		
-		foreach (System.Action _tAnswer in _tDueAnswers)
-		{
-			_tAnswer();
+			_tAnswer.Value();
 		}
 	}
 }

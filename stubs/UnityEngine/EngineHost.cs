@@ -1,6 +1,5 @@
 // Stand-in for the engine (UnityEngine): the host entry (reset, prefabs, assets, levels, input) and the frame loop with its scene bookkeeping.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
@@ -10,15 +9,6 @@ namespace UnityEngine
 	{
 		internal const float kFrameTime = 1f / 30f;
 		private const double kTimeEpsilon = 1E-4;
-
-		private sealed class InvokeEntry
-		{
-			public MonoBehaviour owner;
-			public string methodName;
-			public double time;
-			public float repeatRate;
-			public bool cancelled;
-		}
 
 		private sealed class DestroyEntry
 		{
@@ -31,9 +21,6 @@ namespace UnityEngine
 		internal static int mFrame;
 		internal static string mPersistentDataPath;
 		internal static string mTemporaryCachePath;
-		internal static string mLoadedLevelName = "";
-		internal static int mLoadedLevel;
-		internal static double mLevelLoadTime;
 
 		private static List<GameObject> mSceneObjects = new List<GameObject>();
 		private static List<GameObject> mAssetObjects = new List<GameObject>();
@@ -44,34 +31,21 @@ namespace UnityEngine
 		private static List<Camera> mCameras = new List<Camera>();
 		private static List<Coroutine> mWaitingCoroutines = new List<Coroutine>();
 		private static List<Coroutine> mEndOfFrameCoroutines = new List<Coroutine>();
-		private static List<InvokeEntry> mInvokes = new List<InvokeEntry>();
 		private static List<DestroyEntry> mPendingDestroys = new List<DestroyEntry>();
 		private static Dictionary<long, Collider[]> mTriggerPairs = new Dictionary<long, Collider[]>();
 		private static Dictionary<string, Object> mAssets = new Dictionary<string, Object>();
 		private static Dictionary<string, Action> mLevels = new Dictionary<string, Action>();
-		private static List<string> mLevelNames = new List<string>();
 		private static HashSet<KeyCode> mQueuedKeys = new HashSet<KeyCode>();
 		private static HashSet<KeyCode> mFrameKeys = new HashSet<KeyCode>();
 		private static bool mNeedsCompact;
-
-		static EngineHost()
-		{
-			string dataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
-			if (string.IsNullOrEmpty(dataPath)) dataPath = Path.Combine(Directory.GetCurrentDirectory(), "run-data");
-			ResetWebCamDevices();
-			mPersistentDataPath = dataPath;
-			mTemporaryCachePath = dataPath + "/cache";
-			PlayerPrefs.Load();
-		}
 
 		#endregion
 
 		#region Host entry
 
-		public static bool QuitRequested { get; set; }
+		public static bool QuitRequested { get; internal set; }
 		public static List<string> OpenedUrls { get; } = new List<string>();
 		public static List<string> Log { get; } = new List<string>();
-		public static List<WebCamDevice> WebCamDevices { get; } = new List<WebCamDevice>();
 
 		public static void Reset(string pDataPath)
 		{
@@ -86,32 +60,26 @@ namespace UnityEngine
 			mCameras.Clear();
 			mWaitingCoroutines.Clear();
 			mEndOfFrameCoroutines.Clear();
-			mInvokes.Clear();
 			mPendingDestroys.Clear();
 			mTriggerPairs.Clear();
 			mAssets.Clear();
 			mLevels.Clear();
-			mLevelNames.Clear();
 			mQueuedKeys.Clear();
 			mFrameKeys.Clear();
 			mNeedsCompact = false;
 
 			mFrame = 0;
-			mLoadedLevelName = "";
-			mLoadedLevel = 0;
-			mLevelLoadTime = 0;
 			Object.ResetInstanceIds();
 			Random.seed = 0;
-			Time.timeScale = 1f;
-			Screen.orientation = ScreenOrientation.LandscapeLeft;
 			Resources.ResetCache();
-			Shader.ResetCache();
 
 			QuitRequested = false;
 			OpenedUrls.Clear();
 			Log.Clear();
-			ResetWebCamDevices();
-			SetDataPath(pDataPath);
+			mPersistentDataPath = pDataPath;
+			mTemporaryCachePath = pDataPath + "/cache";
+			EnsureDataPaths();
+			PlayerPrefs.Load();
 		}
 
 		public static GameObject CreatePrefab(string pName)
@@ -129,7 +97,6 @@ namespace UnityEngine
 		public static void RegisterLevel(string pName, Action pBuild)
 		{
 			mLevels[pName] = pBuild;
-			if (!mLevelNames.Contains(pName)) mLevelNames.Add(pName);
 		}
 
 		public static void Step()
@@ -143,7 +110,6 @@ namespace UnityEngine
 			RunUpdates(true);
 			CheckTriggers();
 			RunTickers();
-			RunInvokes();
 			RunDestroys();
 			RunEndOfFrame();
 			RunDestroys();
@@ -162,8 +128,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in mBehaviours.ToArray())
 			{
-				if (b.mEngineDestroyed || !b.mEngineAwoken || b.mEngineGameObject.mIsAsset || !b.mEngineGameObject.activeInHierarchy) continue;
-				MessageTable.Call(b, Messages.OnApplicationPause, pPaused);
+				if (b.mEngineGameObject.activeInHierarchy) MessageTable.Call(b, Messages.OnApplicationPause, pPaused);
 			}
 		}
 
@@ -176,26 +141,11 @@ namespace UnityEngine
 			get { return mFrame / 30.0; }
 		}
 
-		private static void SetDataPath(string pDataPath)
-		{
-			mPersistentDataPath = pDataPath;
-			mTemporaryCachePath = pDataPath + "/cache";
-			EnsureDataPaths();
-			PlayerPrefs.Load();
-		}
-
 		// the folders exist once the scripts ask for them
 		internal static void EnsureDataPaths()
 		{
 			Directory.CreateDirectory(mPersistentDataPath);
 			Directory.CreateDirectory(mTemporaryCachePath);
-		}
-
-		private static void ResetWebCamDevices()
-		{
-			WebCamDevices.Clear();
-			WebCamDevices.Add(new WebCamDevice("Back Camera", false));
-			WebCamDevices.Add(new WebCamDevice("Front Camera", true));
 		}
 
 		internal static void WriteLog(string pMessage)
@@ -211,13 +161,7 @@ namespace UnityEngine
 
 		internal static bool TryGetAsset(string pName, out Object pAsset)
 		{
-			return mAssets.TryGetValue(pName, out pAsset) && !Object.IsNull(pAsset);
-		}
-
-		// an asset GameObject made by the engine itself (placeholders)
-		internal static GameObject NewAssetObject(string pName)
-		{
-			return CreatePrefab(pName);
+			return mAssets.TryGetValue(pName, out pAsset);
 		}
 
 		#endregion
@@ -277,14 +221,12 @@ namespace UnityEngine
 		internal static void RefreshComponent(Component pComponent)
 		{
 			GameObject go = pComponent.mEngineGameObject;
-			if (pComponent.mEngineDestroyed || go is null || go.mIsAsset) return;
 			bool active = go.activeInHierarchy && !go.mEngineDying && !pComponent.mEngineDying;
 			if (!pComponent.mEngineAwoken)
 			{
 				if (!active) return;
 				pComponent.mEngineAwoken = true;
 				pComponent.EngineAwake();
-				if (pComponent.mEngineDestroyed) return;
 				active = go.activeInHierarchy && !go.mEngineDying && !pComponent.mEngineDying;
 			}
 			bool live = active && pComponent.EngineEnabled;
@@ -323,11 +265,7 @@ namespace UnityEngine
 				mAssetObjects.Add(go);
 				foreach (Component c in go.ComponentList)
 				{
-					if (c is MonoBehaviour)
-					{
-						((MonoBehaviour)c).StopAllCoroutines();
-						CancelInvokes((MonoBehaviour)c, null);
-					}
+					if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
 					c.mEngineLive = false;
 				}
 			}
@@ -346,11 +284,6 @@ namespace UnityEngine
 				foreach (Component c in go.ComponentList) AddSceneComponent(c);
 			}
 			RefreshHierarchy(pRoot);
-		}
-
-		internal static void KeepOnLoad(GameObject pRoot)
-		{
-			pRoot.mKeptOnLoad = true;
 		}
 
 		private static void MarkDestroyed(GameObject pObject)
@@ -402,17 +335,11 @@ namespace UnityEngine
 			else
 			{
 				pTarget.mEngineDestroyed = true;
-				pTarget.OnEngineDestroyed();
 			}
 		}
 
 		private static void DestroyGameObject(GameObject pObject)
 		{
-			if (pObject.mIsAsset)
-			{
-				Debug.LogError("Destroying assets is not permitted to avoid data loss (" + pObject.name + ").");
-				return;
-			}
 			List<GameObject> objects = new List<GameObject>();
 			pObject.CollectHierarchy(objects);
 			foreach (GameObject go in objects) go.mEngineDying = true;
@@ -431,20 +358,10 @@ namespace UnityEngine
 
 		private static void DestroyComponent(Component pComponent)
 		{
-			if (pComponent is Transform)
-			{
-				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-				return;
-			}
-			if (pComponent.mEngineGameObject.mIsAsset)
-			{
-				Debug.LogError("Destroying assets is not permitted to avoid data loss (" + pComponent.name + ").");
-				return;
-			}
 			pComponent.mEngineDying = true;
 			RefreshComponent(pComponent);
 			pComponent.EngineDestroy();
-			pComponent.mEngineGameObject.RemoveComponent(pComponent);
+			pComponent.mEngineGameObject.ComponentList.Remove(pComponent);
 			pComponent.mEngineDestroyed = true;
 			mNeedsCompact = true;
 		}
@@ -466,34 +383,13 @@ namespace UnityEngine
 
 		#region Levels
 
-		internal static void LoadLevel(string pName, bool pAdditive)
+		internal static void LoadLevel(string pName)
 		{
-			Action build;
-			if (pName == null || !mLevels.TryGetValue(pName, out build))
+			foreach (GameObject go in mSceneObjects.ToArray())
 			{
-				Debug.LogError("Level '" + pName + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				return;
+				if (!go.mEngineDestroyed && !go.mIsAsset && go.transform.ParentRaw is null && !go.mKeptOnLoad) DestroyNow(go);
 			}
-			if (!pAdditive)
-			{
-				foreach (GameObject go in mSceneObjects.ToArray())
-				{
-					if (!go.mEngineDestroyed && !go.mIsAsset && go.transform.ParentRaw is null && !go.mKeptOnLoad) DestroyNow(go);
-				}
-				mLoadedLevelName = pName;
-				mLoadedLevel = mLevelNames.IndexOf(pName);
-				mLevelLoadTime = Now;
-			}
-			build();
-			foreach (MonoBehaviour b in mBehaviours.ToArray())
-			{
-				if (b.mEngineLive && !b.mEngineDestroyed) MessageTable.Call(b, Messages.OnLevelWasLoaded, mLevelNames.IndexOf(pName));
-			}
-		}
-
-		internal static string LevelName(int pIndex)
-		{
-			return (pIndex >= 0 && pIndex < mLevelNames.Count) ? mLevelNames[pIndex] : null;
+			mLevels[pName]();
 		}
 
 		#endregion
@@ -538,7 +434,7 @@ namespace UnityEngine
 				}
 				catch (Exception e)
 				{
-					Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+					Debug.LogException(e);
 				}
 			}
 		}
@@ -597,7 +493,6 @@ namespace UnityEngine
 					Collider a = colliders[Math.Min(i, j)];
 					Collider b = colliders[Math.Max(i, j)];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					if (ReferenceEquals(a.mEngineGameObject, b.mEngineGameObject)) continue;
 					if (lows[i].y > highs[j].y || lows[j].y > highs[i].y || lows[i].z > highs[j].z || lows[j].z > highs[i].z) continue;
 					long key = ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
 					current.Add(key);
@@ -664,7 +559,6 @@ namespace UnityEngine
 
 		internal static void AdvanceCoroutine(Coroutine pCoroutine)
 		{
-			if (pCoroutine.mDone) return;
 			bool moved;
 			try
 			{
@@ -675,7 +569,6 @@ namespace UnityEngine
 				Debug.LogException(e);
 				moved = false;
 			}
-			if (pCoroutine.mDone) return;
 			if (!moved)
 			{
 				FinishCoroutine(pCoroutine);
@@ -704,10 +597,6 @@ namespace UnityEngine
 		{
 			pCoroutine.mYieldFrame = mFrame;
 			pCoroutine.mResumeTime = 0;
-			if (pYield is IEnumerator)
-			{
-				pYield = pCoroutine.mOwner.StartCoroutine((IEnumerator)pYield);
-			}
 			if (pYield is Coroutine)
 			{
 				Coroutine child = (Coroutine)pYield;
@@ -727,64 +616,6 @@ namespace UnityEngine
 				return;
 			}
 			mWaitingCoroutines.Add(pCoroutine);
-		}
-
-		#endregion
-
-		#region Invoke
-
-		internal static void AddInvoke(MonoBehaviour pOwner, string pMethodName, float pTime, float pRepeatRate)
-		{
-			InvokeEntry entry = new InvokeEntry();
-			entry.owner = pOwner;
-			entry.methodName = pMethodName;
-			entry.time = Now + pTime;
-			entry.repeatRate = pRepeatRate;
-			mInvokes.Add(entry);
-		}
-
-		internal static void CancelInvokes(MonoBehaviour pOwner, string pMethodName)
-		{
-			foreach (InvokeEntry entry in mInvokes)
-			{
-				if (ReferenceEquals(entry.owner, pOwner) && (pMethodName == null || entry.methodName == pMethodName)) entry.cancelled = true;
-			}
-			mInvokes.RemoveAll(e => e.cancelled);
-		}
-
-		internal static bool HasInvokes(MonoBehaviour pOwner, string pMethodName)
-		{
-			foreach (InvokeEntry entry in mInvokes)
-			{
-				if (!entry.cancelled && ReferenceEquals(entry.owner, pOwner) && (pMethodName == null || entry.methodName == pMethodName)) return true;
-			}
-			return false;
-		}
-
-		private static void RunInvokes()
-		{
-			if (mInvokes.Count == 0) return;
-			double now = Now + kTimeEpsilon;
-			foreach (InvokeEntry entry in mInvokes.ToArray())
-			{
-				if (entry.cancelled) continue;
-				if (entry.owner.mEngineDestroyed)
-				{
-					entry.cancelled = true;
-					continue;
-				}
-				if (entry.time > now || !entry.owner.mEngineGameObject.activeInHierarchy) continue;
-				if (entry.repeatRate > 0f) entry.time += entry.repeatRate;
-				else entry.cancelled = true;
-				System.Reflection.MethodInfo method = MessageTable.FindMethod(entry.owner.GetType(), entry.methodName, false);
-				if (method == null || method.GetParameters().Length != 0)
-				{
-					Debug.LogError("Trying to Invoke method: " + entry.owner.GetType().Name + "." + entry.methodName + " couldn't be called.");
-					continue;
-				}
-				MessageTable.Invoke(method, entry.owner, null);
-			}
-			mInvokes.RemoveAll(e => e.cancelled);
 		}
 
 		#endregion

@@ -6,15 +6,11 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions
 	{
-		RequireReceiver = 0,
 		DontRequireReceiver = 1,
 	}
 
 	public sealed class GameObject : Object
 	{
-		[ThreadStatic]
-		internal static GameObject mConstructing;
-
 		private List<Component> mComponents = new List<Component>();
 		private Transform mTransform;
 		private bool mActiveSelf = true;
@@ -25,17 +21,8 @@ namespace UnityEngine
 		internal bool mKeptOnLoad;
 		internal bool mEngineDying;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type type in components) AddComponent(type);
 		}
 
 		internal GameObject(string pName, bool pIsAsset)
@@ -50,7 +37,8 @@ namespace UnityEngine
 		#region Properties
 
 		public Transform transform { get { return mTransform; } }
-		public GameObject gameObject { get { return this; } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public bool activeSelf { get { return mActiveSelf; } }
 
 		public bool activeInHierarchy
@@ -75,31 +63,13 @@ namespace UnityEngine
 			set { mTag = value; }
 		}
 
-		public bool isStatic { get; set; }
-
-		public bool CompareTag(string tag)
-		{
-			return mTag == tag;
-		}
-
 		public void SetActive(bool value)
 		{
-			if (mActiveSelf == value || mEngineDestroyed) return;
+			if (mActiveSelf == value) return;
 			bool wasActive = activeInHierarchy;
 			mActiveSelf = value;
-			if (!mIsAsset && wasActive != activeInHierarchy) EngineHost.RefreshHierarchy(this);
+			if (wasActive != activeInHierarchy) EngineHost.RefreshHierarchy(this);
 		}
-
-		#endregion
-
-		#region Shortcuts
-
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		#endregion
 
@@ -114,15 +84,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			if (mEngineDestroyed) throw new InvalidOperationException("AddComponent on a destroyed GameObject");
-			if (componentType == typeof(Transform)) return mTransform;
-			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type required in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-				{
-					if (required != null && GetComponent(required) == null) AddComponent(required);
-				}
-			}
 			Component component = CreateComponent(componentType);
 			mComponents.Add(component);
 			if (!mIsAsset)
@@ -136,23 +97,9 @@ namespace UnityEngine
 		// creates a component for this object without any message
 		internal Component CreateComponent(Type pType)
 		{
-			GameObject previous = mConstructing;
-			mConstructing = this;
-			try
-			{
-				Component component = (Component)Activator.CreateInstance(pType, true);
-				component.mEngineGameObject = this;
-				return component;
-			}
-			finally
-			{
-				mConstructing = previous;
-			}
-		}
-
-		internal void RemoveComponent(Component pComponent)
-		{
-			mComponents.Remove(pComponent);
+			Component component = (Component)Activator.CreateInstance(pType, true);
+			component.mEngineGameObject = this;
+			return component;
 		}
 
 		public T GetComponent<T>()
@@ -173,15 +120,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in mComponents)
-			{
-				if (c.GetType().Name == type) return c;
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();
@@ -192,26 +130,10 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return FindComponents(type, false, false).ToArray();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
-			return GetComponentInChildren<T>(false);
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			T[] found = GetComponentsInChildren<T>(includeInactive);
+			T[] found = GetComponentsInChildren<T>(false);
 			return found.Length > 0 ? found[0] : default(T);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			List<Component> found = FindComponents(type, true, false);
-			return found.Count > 0 ? found[0] : null;
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -221,62 +143,21 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
-			List<Component> found = FindComponents(typeof(T), true, includeInactive);
-			T[] result = new T[found.Count];
-			for (int i = 0; i < result.Length; ++i) result[i] = (T)(object)found[i];
-			return result;
+			List<T> found = new List<T>();
+			CollectComponents(includeInactive, found);
+			return found.ToArray();
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
+		private void CollectComponents<T>(bool pIncludeInactive, List<T> pFound)
 		{
-			return FindComponents(type, true, false).ToArray();
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return FindComponents(type, true, includeInactive).ToArray();
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = mTransform; !(t is null); t = t.ParentRaw)
-			{
-				if (!t.gameObject.activeInHierarchy) continue;
-				T found = t.gameObject.GetComponent<T>();
-				if (found != null) return found;
-			}
-			return default(T);
-		}
-
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = mTransform; !(t is null); t = t.ParentRaw)
-			{
-				if (!t.gameObject.activeInHierarchy) continue;
-				Component found = t.gameObject.GetComponent(type);
-				if (!(found is null)) return found;
-			}
-			return null;
-		}
-
-		private List<Component> FindComponents(Type pType, bool pInChildren, bool pIncludeInactive)
-		{
-			List<Component> found = new List<Component>();
-			CollectComponents(pType, pInChildren, pIncludeInactive, found);
-			return found;
-		}
-
-		private void CollectComponents(Type pType, bool pInChildren, bool pIncludeInactive, List<Component> pFound)
-		{
-			if (pInChildren && !pIncludeInactive && !activeInHierarchy) return;
+			if (!pIncludeInactive && !activeInHierarchy) return;
 			foreach (Component c in mComponents)
 			{
-				if (pType.IsInstanceOfType(c)) pFound.Add(c);
+				if (c is T) pFound.Add((T)(object)c);
 			}
-			if (!pInChildren) return;
 			foreach (Transform child in mTransform.ChildList)
 			{
-				child.gameObject.CollectComponents(pType, true, pIncludeInactive, pFound);
+				child.gameObject.CollectComponents(pIncludeInactive, pFound);
 			}
 		}
 
@@ -286,69 +167,22 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			MessageTable.Send(this, methodName, false, null, SendMessageOptions.RequireReceiver);
+			MessageTable.Send(this, methodName, false, null);
 		}
 
 		public void SendMessage(string methodName, object value)
 		{
-			MessageTable.Send(this, methodName, true, value, SendMessageOptions.RequireReceiver);
+			MessageTable.Send(this, methodName, true, value);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
-			MessageTable.Send(this, methodName, false, null, options);
+			SendMessage(methodName);
 		}
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			MessageTable.Send(this, methodName, true, value, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			List<GameObject> targets = new List<GameObject>();
-			CollectHierarchy(targets);
-			bool received = false;
-			foreach (GameObject go in targets)
-			{
-				received |= MessageTable.Send(go, methodName, true, parameter, SendMessageOptions.DontRequireReceiver);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards(string methodName)
-		{
-			SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = mTransform; !(t is null); t = t.ParentRaw)
-			{
-				received |= MessageTable.Send(t.gameObject, methodName, true, value, SendMessageOptions.DontRequireReceiver);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			SendMessage(methodName, value);
 		}
 
 		// this object and its descendants, parents first
@@ -364,22 +198,14 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			if (string.IsNullOrEmpty(name)) return null;
-			bool fromRoot = name.StartsWith("/");
-			string[] parts = name.Trim('/').Split('/');
 			foreach (GameObject go in EngineHost.ActiveSceneObjects())
 			{
-				if (MatchesPath(go, parts, fromRoot)) return go;
+				if (go.name == name) return go;
 			}
 			return null;
 		}
 
 		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in EngineHost.ActiveSceneObjects())
 			{
@@ -396,17 +222,6 @@ namespace UnityEngine
 				if (go.mTag == tag) found.Add(go);
 			}
 			return found.ToArray();
-		}
-
-		private static bool MatchesPath(GameObject pObject, string[] pParts, bool pFromRoot)
-		{
-			Transform t = pObject.mTransform;
-			for (int i = pParts.Length - 1; i >= 0; --i)
-			{
-				if (t is null || t.gameObject.name != pParts[i]) return false;
-				t = t.ParentRaw;
-			}
-			return !pFromRoot || t is null;
 		}
 
 		#endregion

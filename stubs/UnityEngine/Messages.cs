@@ -18,7 +18,6 @@ namespace UnityEngine
 		OnApplicationPause,
 		OnTriggerEnter,
 		OnTriggerExit,
-		OnLevelWasLoaded,
 	}
 
 	internal sealed class MessageTable
@@ -36,40 +35,22 @@ namespace UnityEngine
 			mMethods = new MethodInfo[names.Length];
 			for (int i = 0; i < names.Length; ++i)
 			{
-				int paramCount = (i >= (int)Messages.OnApplicationPause) ? 1 : 0;
-				foreach (MethodInfo method in Lookup(pType, names[i]))
-				{
-					if (method.GetParameters().Length == paramCount)
-					{
-						mMethods[i] = method;
-						break;
-					}
-				}
+				MethodInfo[] methods = Lookup(pType, names[i]);
+				if (methods.Length > 0) mMethods[i] = methods[0];
 			}
 		}
 
 		#region Engine messages
 
-		internal static MessageTable Get(Type pType)
-		{
-			MessageTable table;
-			if (!mTables.TryGetValue(pType, out table))
-			{
-				table = new MessageTable(pType);
-				mTables.Add(pType, table);
-			}
-			return table;
-		}
-
-		internal bool Has(Messages pMessage)
-		{
-			return mMethods[(int)pMessage] != null;
-		}
-
-		// prepares the per-object calls of Update and LateUpdate
+		// prepares the object's messages and its calls of Update and LateUpdate
 		internal static void Bind(MonoBehaviour pBehaviour)
 		{
-			MessageTable table = Get(pBehaviour.GetType());
+			MessageTable table;
+			if (!mTables.TryGetValue(pBehaviour.GetType(), out table))
+			{
+				table = new MessageTable(pBehaviour.GetType());
+				mTables.Add(pBehaviour.GetType(), table);
+			}
 			pBehaviour.mEngineMessages = table;
 			pBehaviour.mEngineUpdate = CreateCall(pBehaviour, table.mMethods[(int)Messages.Update]);
 			pBehaviour.mEngineLateUpdate = CreateCall(pBehaviour, table.mMethods[(int)Messages.LateUpdate]);
@@ -82,8 +63,7 @@ namespace UnityEngine
 
 		internal static void Call(MonoBehaviour pBehaviour, Messages pMessage, object pArg)
 		{
-			MessageTable table = pBehaviour.mEngineMessages ?? Get(pBehaviour.GetType());
-			MethodInfo method = table.mMethods[(int)pMessage];
+			MethodInfo method = pBehaviour.mEngineMessages.mMethods[(int)pMessage];
 			if (method == null) return;
 			object result = Invoke(method, pBehaviour, method.GetParameters().Length == 0 ? null : new object[] { pArg });
 			if (pMessage == Messages.Start && result is IEnumerator) pBehaviour.StartCoroutine((IEnumerator)result);
@@ -92,80 +72,33 @@ namespace UnityEngine
 		private static Action CreateCall(MonoBehaviour pBehaviour, MethodInfo pMethod)
 		{
 			if (pMethod == null) return null;
-			if (pMethod.ReturnType == typeof(void))
-			{
-				Action call = (Action)Delegate.CreateDelegate(typeof(Action), pBehaviour, pMethod, false);
-				if (call != null) return call;
-			}
-			return () => pMethod.Invoke(pBehaviour, null);
+			return (Action)Delegate.CreateDelegate(typeof(Action), pBehaviour, pMethod);
 		}
 
 		#endregion
 
 		#region SendMessage
 
-		// calls pMethodName on every script of the object; true when some script has it
-		internal static bool Send(GameObject pObject, string pMethodName, bool pHasArg, object pArg, SendMessageOptions pOptions)
+		// calls pMethodName on every script of the object that has it
+		internal static void Send(GameObject pObject, string pMethodName, bool pHasArg, object pArg)
 		{
-			bool received = false;
-			if (!Object.IsNull(pObject) && pObject.activeInHierarchy)
+			if (!pObject.activeInHierarchy) return;
+			foreach (Component c in pObject.ComponentList.ToArray())
 			{
-				foreach (Component c in pObject.ComponentList.ToArray())
-				{
-					MonoBehaviour behaviour = c as MonoBehaviour;
-					if (behaviour is null || behaviour.mEngineDestroyed) continue;
-					MethodInfo method = FindMethod(behaviour.GetType(), pMethodName, pHasArg, pArg);
-					if (method == null) continue;
-					received = true;
-					if (method.GetParameters().Length == 0)
-					{
-						Invoke(method, behaviour, null);
-					}
-					else if (pHasArg)
-					{
-						Invoke(method, behaviour, new object[] { pArg });
-					}
-					else
-					{
-						Debug.LogError("Failed to call function " + pMethodName + " of class " + behaviour.GetType().Name + "\nCalling function " + pMethodName + " with no parameters but the function requires 1.");
-					}
-				}
+				MonoBehaviour behaviour = c as MonoBehaviour;
+				if (behaviour is null || behaviour.mEngineDestroyed) continue;
+				MethodInfo method = FindMethod(behaviour.GetType(), pMethodName, pHasArg, pArg);
+				if (method != null) Invoke(method, behaviour, method.GetParameters().Length == 0 ? null : new object[] { pArg });
 			}
-			if (!received && pOptions == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("SendMessage " + pMethodName + " has no receiver!");
-			}
-			return received;
 		}
 
-		internal static MethodInfo FindMethod(Type pType, string pMethodName, bool pHasArg)
-		{
-			return FindMethod(pType, pMethodName, pHasArg, null);
-		}
-
+		// a method without parameters, or with one taking the argument
 		private static MethodInfo FindMethod(Type pType, string pMethodName, bool pHasArg, object pArg)
 		{
-			MethodInfo[] methods = Lookup(pType, pMethodName);
-			if (pHasArg)
+			foreach (MethodInfo method in Lookup(pType, pMethodName))
 			{
-				foreach (MethodInfo method in methods)
-				{
-					ParameterInfo[] parameters = method.GetParameters();
-					if (parameters.Length != 1) continue;
-					Type paramType = parameters[0].ParameterType;
-					if (pArg == null ? (!paramType.IsValueType || Nullable.GetUnderlyingType(paramType) != null) : paramType.IsInstanceOfType(pArg)) return method;
-				}
-			}
-			foreach (MethodInfo method in methods)
-			{
-				if (method.GetParameters().Length == 0) return method;
-			}
-			if (!pHasArg)
-			{
-				foreach (MethodInfo method in methods)
-				{
-					if (method.GetParameters().Length == 1) return method;
-				}
+				ParameterInfo[] parameters = method.GetParameters();
+				if (parameters.Length == 0 || (pHasArg && parameters[0].ParameterType.IsInstanceOfType(pArg))) return method;
 			}
 			return null;
 		}

@@ -1,5 +1,4 @@
 // Stand-in for the engine (UnityEngine): the base of every engine object, with the fake null of destroyed objects, Instantiate, Destroy and the object searches.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -59,19 +58,12 @@ namespace UnityEngine
 
 		public override bool Equals(object other)
 		{
-			if (other != null && !(other is Object)) return false;
 			return this == (other as Object);
 		}
 
 		public override int GetHashCode()
 		{
 			return mInstanceId;
-		}
-
-		public override string ToString()
-		{
-			if (mEngineDestroyed) return "null";
-			return name + " (" + GetType().FullName + ")";
 		}
 
 		#endregion
@@ -99,60 +91,35 @@ namespace UnityEngine
 			EngineHost.QueueDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj)) return;
-			EngineHost.DestroyNow(obj);
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			DestroyImmediate(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
 			if (target is Component) go = ((Component)target).gameObject;
-			if (IsNull(go)) return;
-			EngineHost.KeepOnLoad(go.transform.root.gameObject);
+			go.transform.root.gameObject.mKeptOnLoad = true;
 		}
 
 		#endregion
 
 		#region Searches
 
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] found = FindObjectsOfType(type);
-			return found.Length > 0 ? found[0] : null;
-		}
-
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> found = new List<Object>();
-			foreach (GameObject go in EngineHost.ActiveSceneObjects())
-			{
-				if (type.IsInstanceOfType(go)) found.Add(go);
-				foreach (Component c in go.ComponentList)
-				{
-					if (type.IsInstanceOfType(c)) found.Add(c);
-				}
-			}
-			return found.ToArray();
+			T[] found = FindObjectsOfType<T>();
+			return found.Length > 0 ? found[0] : null;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			Object[] found = FindObjectsOfType(typeof(T));
-			T[] result = new T[found.Length];
-			for (int i = 0; i < found.Length; ++i) result[i] = (T)found[i];
-			return result;
+			List<T> found = new List<T>();
+			foreach (GameObject go in EngineHost.ActiveSceneObjects())
+			{
+				if (go is T) found.Add((T)(Object)go);
+				foreach (Component c in go.ComponentList)
+				{
+					if (c is T) found.Add((T)(Object)c);
+				}
+			}
+			return found.ToArray();
 		}
 
 		#endregion
@@ -162,20 +129,6 @@ namespace UnityEngine
 		internal static void ResetInstanceIds()
 		{
 			mNextInstanceId = 0;
-		}
-
-		// a copy of a plain asset (texture, material, clip ...) with its own identity
-		internal Object CloneAsset()
-		{
-			Object copy = (Object)MemberwiseClone();
-			copy.mInstanceId = ++mNextInstanceId;
-			copy.mEngineDestroyed = false;
-			return copy;
-		}
-
-		// called once when the object is destroyed
-		internal virtual void OnEngineDestroyed()
-		{
 		}
 
 		#endregion

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -16,17 +15,7 @@ namespace UnityEngine
 
 		internal static Object Clone(Object pOriginal, bool pPlace, Vector3 pPosition, Quaternion pRotation)
 		{
-			if (Object.IsNull(pOriginal)) throw new ArgumentException("The thing you want to instantiate is null.");
-
-			GameObject originalObject = pOriginal as GameObject;
-			if (pOriginal is Component) originalObject = ((Component)pOriginal).gameObject;
-			if (originalObject is null)
-			{
-				Object copy = pOriginal.CloneAsset();
-				copy.name = pOriginal.name + "(Clone)";
-				return copy;
-			}
-
+			GameObject originalObject = (GameObject)pOriginal;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<Component> sources = new List<Component>();
 			GameObject root = CopyObject(originalObject, map, sources);
@@ -42,7 +31,7 @@ namespace UnityEngine
 			rootTransform.localScale = originalObject.transform.localScale;
 
 			EngineHost.MoveToScene(root);
-			return (Object)map[pOriginal];
+			return root;
 		}
 
 		#region Hierarchy
@@ -53,7 +42,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject(pSource.name, true);
 			copy.layer = pSource.layer;
 			copy.tag = pSource.tag;
-			copy.isStatic = pSource.isStatic;
 			copy.SetActiveRaw(pSource.activeSelf);
 			pMap[pSource] = copy;
 
@@ -89,11 +77,11 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo field in SerializedFields(pType, pStopType))
 			{
-				field.SetValue(pTarget, CopyValue(field.GetValue(pSource), field.FieldType, pMap));
+				field.SetValue(pTarget, CopyValue(field.GetValue(pSource), pMap));
 			}
 		}
 
-		private static object CopyValue(object pValue, Type pFieldType, Dictionary<object, object> pMap)
+		private static object CopyValue(object pValue, Dictionary<object, object> pMap)
 		{
 			if (pValue == null) return null;
 			Type type = pValue.GetType();
@@ -112,36 +100,26 @@ namespace UnityEngine
 				Type elementType = type.GetElementType();
 				Array copy = Array.CreateInstance(elementType, source.Length);
 				pMap[pValue] = copy;
-				for (int i = 0; i < source.Length; ++i) copy.SetValue(CopyValue(source.GetValue(i), elementType, pMap), i);
+				for (int i = 0; i < source.Length; ++i) copy.SetValue(CopyValue(source.GetValue(i), pMap), i);
 				return copy;
 			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList source = (IList)pValue;
-				Type elementType = type.GetGenericArguments()[0];
 				IList copy = (IList)Activator.CreateInstance(type, source.Count);
 				pMap[pValue] = copy;
-				foreach (object item in source) copy.Add(CopyValue(item, elementType, pMap));
+				foreach (object item in source) copy.Add(CopyValue(item, pMap));
 				return copy;
 			}
 
 			// a [Serializable] plain class
-			object instance = CreateInstance(type);
+			object instance = Activator.CreateInstance(type, true);
 			pMap[pValue] = instance;
 			CopyFields(pValue, instance, type, typeof(object), pMap);
 			return instance;
 		}
 
-		private static object CreateInstance(Type pType)
-		{
-			if (pType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-			{
-				return Activator.CreateInstance(pType, true);
-			}
-			return RuntimeHelpers.GetUninitializedObject(pType);
-		}
-
-		// fields the engine serializes: public or [SerializeField], not [NonSerialized], of a serializable type
+		// fields the engine serializes: public or [SerializeField], of a serializable type
 		private static FieldInfo[] SerializedFields(Type pType, Type pStopType)
 		{
 			FieldInfo[] fields;
@@ -151,7 +129,6 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo field in t.GetFields(kFieldFlags))
 				{
-					if (field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) continue;
 					if (!IsSerializable(field.FieldType)) continue;
 					found.Add(field);

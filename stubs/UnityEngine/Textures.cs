@@ -1,74 +1,30 @@
-// Stand-in for the engine (UnityEngine): textures with a size only (blank pixels), PNG writing and reading of the size, WebCamTexture with the host's devices.
+// Stand-in for the engine (UnityEngine): textures with a size only (blank pixels), PNG writing and reading of the size, WebCamTexture with a back and a front camera.
 using System.IO;
 using System.IO.Compression;
 
 namespace UnityEngine
 {
-	#region Enums
-
-	public enum TextureFormat
-	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5,
-		RGB565 = 7,
-	}
-
-	public enum FilterMode
-	{
-		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2,
-	}
-
-	public enum TextureWrapMode
-	{
-		Repeat = 0,
-		Clamp = 1,
-	}
-
-	#endregion
-
 	public class Texture : Object
 	{
 		internal int mEngineWidth;
 		internal int mEngineHeight;
 
-		public virtual int width { get { return mEngineWidth; } set { mEngineWidth = value; } }
-		public virtual int height { get { return mEngineHeight; } set { mEngineHeight = value; } }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; } = 1;
+		public virtual int width { get { return mEngineWidth; } }
+		public virtual int height { get { return mEngineHeight; } }
 	}
 
 	public sealed class Texture2D : Texture
 	{
 		private static uint[] mCrcTable;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true)
-		{
-		}
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		public Texture2D(int width, int height)
 		{
 			mEngineWidth = width;
 			mEngineHeight = height;
-			this.format = format;
 		}
 
-		public TextureFormat format { get; private set; }
-		public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
-		public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
-
-		#region Pixels
-
+		// nothing is drawn, so there are no pixels to read or apply
 		public void ReadPixels(Rect source, int destX, int destY)
-		{
-		}
-
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
 		{
 		}
 
@@ -76,45 +32,20 @@ namespace UnityEngine
 		{
 		}
 
-		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
-		{
-		}
-
-		public bool Resize(int width, int height)
-		{
-			mEngineWidth = width;
-			mEngineHeight = height;
-			return true;
-		}
-
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-		{
-			this.format = format;
-			return Resize(width, height);
-		}
-
-		#endregion
-
 		#region PNG
 
-		// a real PNG of the texture's size with blank pixels
+		// a real PNG (8-bit RGBA) of the texture's size with blank pixels
 		public byte[] EncodeToPNG()
 		{
-			bool alpha = format != TextureFormat.RGB24 && format != TextureFormat.RGB565;
-			int bytesPerPixel = alpha ? 4 : 3;
-			int w = mEngineWidth > 0 ? mEngineWidth : 1;
-			int h = mEngineHeight > 0 ? mEngineHeight : 1;
+			int w = mEngineWidth;
+			int h = mEngineHeight;
 
 			byte[] compressed;
 			using (MemoryStream raw = new MemoryStream())
 			{
 				using (ZLibStream zlib = new ZLibStream(raw, CompressionLevel.Fastest, true))
 				{
-					byte[] row = new byte[1 + w * bytesPerPixel];
+					byte[] row = new byte[1 + w * 4];
 					for (int y = 0; y < h; ++y) zlib.Write(row, 0, row.Length);
 				}
 				compressed = raw.ToArray();
@@ -124,7 +55,7 @@ namespace UnityEngine
 			WriteInt(header, 0, w);
 			WriteInt(header, 4, h);
 			header[8] = 8;
-			header[9] = (byte)(alpha ? 6 : 2);
+			header[9] = 6;
 
 			using (MemoryStream png = new MemoryStream())
 			{
@@ -136,19 +67,12 @@ namespace UnityEngine
 			}
 		}
 
-		// takes the size from a PNG header; other data leaves an 8 x 8 texture and returns false
+		// takes the size from the PNG header
 		public bool LoadImage(byte[] data)
 		{
-			if (data != null && data.Length >= 24 && data[0] == 137 && data[1] == 80 && data[2] == 78 && data[3] == 71
-				&& data[12] == 'I' && data[13] == 'H' && data[14] == 'D' && data[15] == 'R')
-			{
-				mEngineWidth = ReadInt(data, 16);
-				mEngineHeight = ReadInt(data, 20);
-				return true;
-			}
-			mEngineWidth = 8;
-			mEngineHeight = 8;
-			return false;
+			mEngineWidth = ReadInt(data, 16);
+			mEngineHeight = ReadInt(data, 20);
+			return true;
 		}
 
 		private static void WriteChunk(Stream pStream, string pType, byte[] pData)
@@ -205,8 +129,7 @@ namespace UnityEngine
 		private string mName;
 		private bool mIsFrontFacing;
 
-		// for the host, which names the devices of the simulated phone
-		public WebCamDevice(string pName, bool pIsFrontFacing)
+		internal WebCamDevice(string pName, bool pIsFrontFacing)
 		{
 			mName = pName;
 			mIsFrontFacing = pIsFrontFacing;
@@ -218,81 +141,44 @@ namespace UnityEngine
 
 	public sealed class WebCamTexture : Texture
 	{
-		private bool mIsPlaying;
+		private int mRequestedWidth;
+		private int mRequestedHeight;
 		private bool mHasPlayed;
-
-		public WebCamTexture() : this("", 0, 0, 0)
-		{
-		}
-
-		public WebCamTexture(string deviceName) : this(deviceName, 0, 0, 0)
-		{
-		}
-
-		public WebCamTexture(int requestedWidth, int requestedHeight) : this("", requestedWidth, requestedHeight, 0)
-		{
-		}
-
-		public WebCamTexture(int requestedWidth, int requestedHeight, int requestedFPS) : this("", requestedWidth, requestedHeight, requestedFPS)
-		{
-		}
-
-		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName, requestedWidth, requestedHeight, 0)
-		{
-		}
 
 		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
 		{
-			this.deviceName = deviceName;
-			this.requestedWidth = requestedWidth;
-			this.requestedHeight = requestedHeight;
-			this.requestedFPS = requestedFPS;
+			mRequestedWidth = requestedWidth;
+			mRequestedHeight = requestedHeight;
 		}
 
-		public static WebCamDevice[] devices { get { return EngineHost.WebCamDevices.ToArray(); } }
-
-		public string deviceName { get; set; }
-		public int requestedWidth { get; set; }
-		public int requestedHeight { get; set; }
-		public float requestedFPS { get; set; }
-		public bool isPlaying { get { return mIsPlaying; } }
-		public bool isReadable { get { return true; } }
-		public bool didUpdateThisFrame { get { return mIsPlaying; } }
-		public int videoRotationAngle { get { return 0; } }
-		public bool videoVerticallyMirrored { get { return false; } }
+		// the simulated phone's cameras
+		public static WebCamDevice[] devices
+		{
+			get { return new WebCamDevice[] { new WebCamDevice("Back Camera", false), new WebCamDevice("Front Camera", true) }; }
+		}
 
 		// 16 x 16 until the camera has started, then the requested size
 		public override int width
 		{
-			get { return mHasPlayed ? (requestedWidth > 0 ? requestedWidth : 640) : 16; }
-			set { }
+			get { return mHasPlayed ? mRequestedWidth : 16; }
 		}
 
 		public override int height
 		{
-			get { return mHasPlayed ? (requestedHeight > 0 ? requestedHeight : 480) : 16; }
-			set { }
+			get { return mHasPlayed ? mRequestedHeight : 16; }
 		}
 
 		public void Play()
 		{
-			mIsPlaying = true;
 			mHasPlayed = true;
 		}
 
 		public void Pause()
 		{
-			mIsPlaying = false;
 		}
 
 		public void Stop()
 		{
-			mIsPlaying = false;
-		}
-
-		internal override void OnEngineDestroyed()
-		{
-			Stop();
 		}
 	}
 
