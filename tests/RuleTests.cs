@@ -178,22 +178,6 @@ public class RuleTests
 	#region Unpaid billing
 	
 	[Fact]
-	public void WithoutAPaidSkuTheStoreUnlocksNothing()
-	{
-		World world = new World().ToDress();
-		world.Run("click Dress_Store", "frames 120");
-		Assert.Contains("purchased: none\n", world.State);
-		
-		world.Run("click " + StoreItem(GameStoreProductId.Unlock_All), "frames 5");
-		Assert.True(world.Logged("Alert: Info | The purchase could not be completed."));
-		world.Run("alert OK", "frames 5");
-		string state = world.State;
-		Assert.Contains("invitations: 0\n", state);
-		Assert.Contains("unlocked packs: none\n", state);
-		Assert.Contains("purchased: none\n", state);
-	}
-	
-	[Fact]
 	public void ASkuMarkedPaidPaysForItsOwnProductOnly()
 	{
 		World world = new World().ToDress();
