@@ -142,7 +142,9 @@ public static class GameWorld
 		Child(player, "Bip002").transform.localPosition = new Vector3(0.0f, 1.0f, 0.0f);
 		Child(player, "Shadow", typeof(TallenorSceneObjectShadow)).transform.localPosition = new Vector3(0.0f, 0.01f, 0.0f);
 		
-		Child(characterRoot, "Suit Effect", typeof(ParticleSystem)).tag = "Scene_Character_ParticleEffect";
+		GameObject suitEffect = Child(characterRoot, "Suit Effect", typeof(ParticleSystem));
+		suitEffect.tag = "Scene_Character_ParticleEffect";
+		suitEffect.particleSystem.playOnAwake = false;
 	}
 	
 	#endregion

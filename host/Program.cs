@@ -24,5 +24,6 @@ internal static class Program
 				Console.WriteLine("> " + line.Trim());
 			Console.Write(HostCommands.Run(line));
 		}
+		Application.Quit();
 	}
 }

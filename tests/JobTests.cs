@@ -180,8 +180,12 @@ public class JobTests
 		Assert.True(root.localScale.x > 1.1f);
 		Assert.NotEqual(0.0f, GameMainController.SharedController.SceneCharacterTrans.localEulerAngles.y);
 		
+		ParticleSystem effect = GameObject.FindWithTag("Scene_Character_ParticleEffect").particleSystem;
+		Assert.False(effect.isPlaying);
 		world.Run("click Photo_Effect");
-		Assert.True(GameObject.FindWithTag("Scene_Character_ParticleEffect").particleSystem.isPlaying);
+		Assert.True(effect.isPlaying);
+		world.Run("click Photo_Effect");
+		Assert.False(effect.isPlaying);
 		world.AssertNoException();
 	}
 	
@@ -265,6 +269,7 @@ public class JobTests
 		World world = new World().ToDress().PastDressSteps();
 		world.Run("frames 30", "click Common_Next", "frames 100");
 		Assert.Contains("scene: Yingpeng", world.State);
+		world.Run("click Common_Shoot", "frames 10", "click Button_Album", "frames 5", "back");
 		
 		Animation character = GameMainController.SharedController.SceneCharacterTrans.animation;
 		Assert.True(world.RunUntil(() => character.IsPlaying("yingpeng_tingzhu1"), 600));

@@ -46,6 +46,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (mClip == null) return;
 			mPlaying = true;
 			mTime = 0f;
 		}

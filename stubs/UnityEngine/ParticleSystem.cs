@@ -7,11 +7,13 @@ namespace UnityEngine
 		private const float kPlayTime = 10f;
 
 		[SerializeField] private bool mLoop = true;
+		[SerializeField] private bool mPlayOnAwake = true;
 
 		private bool mPlaying;
 		private float mTime;
 
 		public bool loop { set { mLoop = value; } }
+		public bool playOnAwake { set { mPlayOnAwake = value; } }
 		public float emissionRate { get; set; }
 		public bool isPlaying { get { return mPlaying; } }
 
@@ -37,7 +39,7 @@ namespace UnityEngine
 
 		internal override void EngineEnable()
 		{
-			SetPlaying(true);
+			SetPlaying(mPlayOnAwake);
 		}
 
 		internal override void EngineDisable()
