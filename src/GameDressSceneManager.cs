@@ -1070,11 +1070,6 @@ public class GameDressSceneManager : GameSceneManagerBase
                 iconButton.onWidgetClicked += OnDressIconItemClicked;
                 iconButton.onWidgetPressed += OnDressIconItemPressed;
                 iconButton.ItemData = iconItemData;
-                // The name sets alphabetic grid order, so unlocked items, prefixed with "_", sort
-                // apart from locked ones. Locked is read here before it is set below, so the
-                // prefix follows the button's state before this item's lock check.
-                iconButton.name = (iconButton.Locked ? string.Empty : "_") + iconItemData.itemInfo.name;
-                
                 if (iconItemData is TallenorDressStyleCategoryItemData)
                 {
                     var styleIconItemData = (TallenorDressStyleCategoryItemData)iconItemData;
@@ -1087,6 +1082,9 @@ public class GameDressSceneManager : GameSceneManagerBase
                 {
                     iconButton.Selected = mDressController.StyleItemIsSkinned(iconItemData.itemInfo.name);
                 }
+                // The name sets alphabetic grid order, so unlocked items, prefixed with "_", sort
+                // apart from locked ones.
+                iconButton.name = (iconButton.Locked ? string.Empty : "_") + iconItemData.itemInfo.name;
                 var uiPlaySound = iconButton.GetComponent<UIPlaySound>();
                 if (uiPlaySound != null)
                 {
@@ -1208,8 +1206,12 @@ public class GameDressSceneManager : GameSceneManagerBase
         }
         else
         {
-            // Going back reuses the step data built on the way forward, so it is not rebuilt.
-            mCurrDressUICategoryStepIndex--;
+            // Going back reuses the step data built on the way forward, so it is not rebuilt; steps
+            // skipped forward for having no items are skipped again.
+            do
+            {
+                mCurrDressUICategoryStepIndex--;
+            } while (mCurrDressUICategoryStepIndex >= 0 && !mDressUICategoryStepDatas[mCurrDressUICategoryStepIndex].HasAvailableIconItemData);
             if (mCurrDressUICategoryStepIndex < 0)
             {
                 mGameMainController.WillSwitchNextScene(GameSceneId.Main);
@@ -1219,8 +1221,8 @@ public class GameDressSceneManager : GameSceneManagerBase
         }
         
         var availableUICategoryDatas = mDressUICategoryStepDatas[mCurrDressUICategoryStepIndex].AvailableUICategoryDatas;
-        // The first available category is chosen by default. This relies on InitUICategoryStepData
-        // having kept only steps with items; a step with no categories would throw here.
+        // The first available category is chosen by default. Steps with no items are skipped both
+        // ways, so the step here has a category.
         mCurrUICategoryData = availableUICategoryDatas[0];
         // The old button is about to be destroyed, so the reference is cleared without deselecting
         // it. SwitchDressUiCategoryButtons selects the new button again by matching

@@ -359,13 +359,13 @@ public class GameImageCameraPhotoSceneManager : GamePhotoSceneManagerBase
 			mImageBackgroundScrollTime = 0.0f;
 			// Prev and Next add or subtract exactly one spacing from the target, so repeated taps
 			// queue up extra pages.
-			mImageBackgroundScrollTargetDistance -= mImageBackgroundSpacingX;
+			mImageBackgroundScrollTargetDistance += mImageBackgroundSpacingX;
 			break;
 		case GameButtonId.Photo_ImageNext:
 			mImageBackgroundIsMoving = true;
 			mImageBackgroundScrollTotalTime = 3.0f;
 			mImageBackgroundScrollTime = 0.0f;
-			mImageBackgroundScrollTargetDistance += mImageBackgroundSpacingX;
+			mImageBackgroundScrollTargetDistance -= mImageBackgroundSpacingX;
 			break;
 		case GameButtonId.Photo_CameraSwitch:
 			// The first half of the duration flips the old feed away and the second half flips the
@@ -439,7 +439,7 @@ public class GameImageCameraPhotoSceneManager : GamePhotoSceneManagerBase
 		switch(pDragGesture.Phase)
 		{
 		case ContinuousGesturePhase.Started:
-			mImageBackgroundIsMoving = true;
+			mImageBackgroundIsMoving = false;
 			mImageBackgroundScrollTotalTime = 3.0f;
 			mImageBackgroundScrollTime = 0.0f;
 			

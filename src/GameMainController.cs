@@ -781,7 +781,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 			} else if (audio.loop) {	// && !pIsLooped
 				audio.loop = false;
 			} else {
-				audio.loop = true;
+				audio.loop = pIsLooped;
 				if (!audio.isPlaying && MusicIsOn) audio.Play();
 			}
 			

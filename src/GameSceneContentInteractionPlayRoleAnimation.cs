@@ -50,9 +50,8 @@ public class GameSceneContentInteractionPlayRoleAnimation : GameSceneContentInte
 		
 		if (playWithMainCharacter) {
 			Vector3 targetPos = TargetTriggerPosition;
-			// The trigger height is added to the character's current height. For example, trigger
-			// y 0.5 plus character y 1 gives 1.5.
-			targetPos.y += targetTrans.position.y;
+			// The character keeps its current height; only its ground position moves to the trigger.
+			targetPos.y = targetTrans.position.y;
 			targetTrans.position = targetPos;
 			
 			Vector3 targetEulerAngles = transform.eulerAngles;

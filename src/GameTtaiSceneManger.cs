@@ -1195,7 +1195,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		
 		// Up to four distinct poses are drawn without repetition. Each pick is removed from the
 		// copied list, so with 6 poses available 4 differ; with 3 available all 3 play.
-		for(int i = 0; i < 4 && i < allTShowPoseAnimDatas.Count; i++)
+		for(int i = 0; i < 4 && allTShowPoseAnimDatas.Count > 0; i++)
 		{
 			int randomIndex = UnityEngine.Random.Range(0, allTShowPoseAnimDatas.Count);
 		
@@ -1745,7 +1745,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 
 		// The target uses the root's own height so the look rotation stays horizontal and the
 		// character does not tilt toward the tap point.
-		Vector3 delta = new Vector3(pPos.x, mCharacterRootTrans.position.y, pPos.z) - mCharacterTrans.position;
+		Vector3 delta = new Vector3(pPos.x, mCharacterRootTrans.position.y, pPos.z) - mCharacterRootTrans.position;
 		Quaternion targetDirection = Quaternion.LookRotation(delta);
 		
 		iTween.RotateTo(mCharacterRootTrans.gameObject, iTween.Hash("rotation", targetDirection.eulerAngles, "speed", 300.0f));

@@ -84,7 +84,7 @@ public class JobTests
 		world.Run("click __Clear", "frames 10");
 		Assert.DoesNotContain("xianglian_jewelry01_1", world.State);
 		
-		world.Run("click _xianglian_jewelry02_1", "frames 150");
+		world.Run("click xianglian_jewelry02_1", "frames 150");
 		Assert.Contains("scene: Store", world.State);
 		
 		world.Run("back", "frames 150");
@@ -161,6 +161,11 @@ public class JobTests
 			world.Run(change, "frames 120");
 			Assert.True(!ReferenceEquals(shown, CenterBackground()), change);
 		}
+		// a finger held on the strip while it still eases to the next picture moves it alone
+		float moveAtRest = HeldDragMove(world);
+		world.Run("frames 120", "click Photo_ImageNext", "frames 10");
+		Assert.Equal(moveAtRest, HeldDragMove(world), 3);
+		world.Run("frames 120");
 		
 		string picture = Path.Combine(world.DataPath, "picture.png");
 		File.WriteAllBytes(picture, new Texture2D(64, 48).EncodeToPNG());
@@ -218,6 +223,21 @@ public class JobTests
 		world.AssertNoException();
 	}
 	
+	// how far the picture nearest the centre moves while a finger drags across the strip and stays down
+	private static float HeldDragMove(World pWorld)
+	{
+		Transform picture = null;
+		foreach (UITexture texture in GameObject.FindWithTag("Scene_Background_Root").GetComponentsInChildren<UITexture>())
+		{
+			if (picture == null || Mathf.Abs(texture.transform.localPosition.x) < Mathf.Abs(picture.localPosition.x))
+				picture = texture.transform;
+		}
+		float start = picture.localPosition.x;
+		FingerGestures.Drag(new Vector2(100.0f, 300.0f), new Vector2(400.0f, 300.0f), 1);
+		pWorld.Run("frames 6");
+		return picture.localPosition.x - start;
+	}
+	
 	private static Texture CenterBackground()
 	{
 		foreach (UITexture texture in GameObject.FindWithTag("Scene_Background_Root").GetComponentsInChildren<UITexture>())
@@ -237,10 +257,13 @@ public class JobTests
 	{
 		World world = new World().ToDress().PastDressSteps();
 		Assert.True(world.RunUntil(() => GameObject.Find("Sprite_effect") != null));
+		// a raised stage
+		GameObject.FindWithTag("Environment").transform.position += Vector3.up * 0.5f;
 		
 		Transform root = GameMainController.SharedController.SceneCharacterRootTrans;
 		world.Run("tap 683 450", "frames 30");
 		Assert.NotEqual(Vector3.zero, root.position);
+		float stageHeight = root.position.y;
 		
 		AudioSource music = GameMainController.SharedController.audio;
 		world.Tap(Object.FindObjectOfType<GameSceneContentInteractionPlayAudio>());
@@ -248,6 +271,7 @@ public class JobTests
 		AudioSource roleSound = Object.FindObjectOfType<GameSceneContentInteractionPlayRoleAnimation>().audio;
 		world.Tap(roleSound);
 		Assert.True(world.RunUntil(() => roleSound.isPlaying, 300));
+		Assert.Equal(stageHeight, root.position.y, 3);
 		world.Run("frames 60");
 		world.Tap(Object.FindObjectOfType<GameSceneContentInteractionInstantiatePrefabObject>());
 		Assert.True(world.RunUntil(() => GameObject.Find(Levels.PropObjectName + "(Clone)") != null, 300));
