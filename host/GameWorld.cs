@@ -11,9 +11,9 @@ using System.Reflection;
 /// </summary>
 public static class GameWorld
 {
-	public const int UILayer = 5;
-	public const float UIScale = 2.0f / 768.0f;
-	public static readonly Vector3 UIRootPosition = new Vector3(0.0f, 50.0f, 0.0f);
+	private const int UILayer = 5;
+	private const float UIScale = 2.0f / 768.0f;
+	private static readonly Vector3 UIRootPosition = new Vector3(0.0f, 50.0f, 0.0f);
 	
 	// each static field of the game, the stand-ins and the host with its value before the first world
 	private static readonly Dictionary<FieldInfo, object> mFirstStaticValues = new Dictionary<FieldInfo, object>();
@@ -92,7 +92,7 @@ public static class GameWorld
 		
 		GameObject gestureIcons = Child(uiRoot, "Gesture Icons");
 		gestureIcons.tag = "UIPanel_GestureIcon";
-		foreach (TallenorGestureType type in new TallenorGestureType[] { TallenorGestureType.Tap, TallenorGestureType.Drag, TallenorGestureType.TwoFingerDrag, TallenorGestureType.Pinch, TallenorGestureType.Swipe })
+		foreach (TallenorGestureType type in new TallenorGestureType[] { TallenorGestureType.Drag, TallenorGestureType.TwoFingerDrag, TallenorGestureType.Pinch })
 			Child(gestureIcons, type.ToString());
 		gestureIcons.AddComponent<GameGesturePanel>();
 		
@@ -232,11 +232,9 @@ public static class GameWorld
 		return button;
 	}
 	
-	public static GameUISwitchSpriteIDButton SwitchButton(GameObject pParent, GameButtonId pId)
+	public static void SwitchButton(GameObject pParent, GameButtonId pId)
 	{
-		GameUISwitchSpriteIDButton button = Button<GameUISwitchSpriteIDButton>(pParent, pId.ToString()).GetComponent<GameUISwitchSpriteIDButton>();
-		button.buttonId = pId;
-		return button;
+		Button<GameUISwitchSpriteIDButton>(pParent, pId.ToString()).GetComponent<GameUISwitchSpriteIDButton>().buttonId = pId;
 	}
 	
 	/// <summary>
@@ -262,13 +260,12 @@ public static class GameWorld
 		SwitchButton(container, GameButtonId.Common_Music);
 	}
 	
-	public static GameObject Grid(GameObject pParent, string pName, int pMaxPerLine, float pCellSize)
+	public static void Grid(GameObject pParent, string pName, int pMaxPerLine, float pCellSize)
 	{
 		UIGrid grid = Child(pParent, pName, typeof(UIGrid)).GetComponent<UIGrid>();
 		grid.maxPerLine = pMaxPerLine;
 		grid.cellWidth = pCellSize;
 		grid.cellHeight = pCellSize;
-		return grid.gameObject;
 	}
 	
 	public static void Clipped(GameObject pObject, float pWidth, float pHeight)
@@ -279,7 +276,7 @@ public static class GameWorld
 	/// <summary>
 	/// An Animation with a clip of pLength seconds for each name.
 	/// </summary>
-	public static Animation Clips(GameObject pObject, float pLength, params string[] pNames)
+	public static void Clips(GameObject pObject, float pLength, params string[] pNames)
 	{
 		Animation anim = pObject.GetComponent<Animation>() ?? pObject.AddComponent<Animation>();
 		foreach (string name in pNames)
@@ -289,12 +286,11 @@ public static class GameWorld
 			clip.length = pLength;
 			anim.AddClip(clip, name);
 		}
-		return anim;
 	}
 	
-	public static Animation Clips(GameObject pObject, params string[] pNames)
+	public static void Clips(GameObject pObject, params string[] pNames)
 	{
-		return Clips(pObject, 1.0f, pNames);
+		Clips(pObject, 1.0f, pNames);
 	}
 	
 	/// <summary>

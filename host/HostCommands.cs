@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 
 /// <summary>
@@ -257,7 +258,7 @@ public static class HostCommands
 	// the first name declared for the id: Share and Info are other names of Ttai and Photo_ImageCamera
 	private static string SceneName(GameSceneId pId)
 	{
-		foreach (System.Reflection.FieldInfo field in typeof(GameSceneId).GetFields())
+		foreach (FieldInfo field in typeof(GameSceneId).GetFields())
 		{
 			if (field.IsLiteral && (GameSceneId)field.GetValue(null) == pId)
 				return field.Name;
@@ -311,7 +312,7 @@ public static class HostCommands
 	
 	private static void BuildInventory()
 	{
-		GameObject root = GameWorld.OnUIRoot(new GameObject("Inventory Example"));
+		GameObject root = new GameObject("Inventory Example");
 		
 		InvDatabase database = GameWorld.Child(root, "Item Database").AddComponent<InvDatabase>();
 		database.databaseID = 0;
@@ -338,7 +339,7 @@ public static class HostCommands
 		
 		foreach (InvBaseItem.Slot slot in slots)
 		{
-			UIEquipmentSlot equipmentSlot = GameWorld.Child(root, "Slot " + slot, typeof(UISprite), typeof(BoxCollider)).AddComponent<UIEquipmentSlot>();
+			UIEquipmentSlot equipmentSlot = GameWorld.Child(root, "Slot " + slot).AddComponent<UIEquipmentSlot>();
 			equipmentSlot.equipment = mInventoryEquipment;
 			equipmentSlot.slot = slot;
 			equipmentSlot.label = GameWorld.Child(equipmentSlot.gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
@@ -348,12 +349,12 @@ public static class HostCommands
 		mInventoryStorage.maxItemCount = 4;
 		for (int i = 0; i < mInventoryStorage.maxItemCount; i++)
 		{
-			UIStorageSlot storageSlot = GameWorld.Child(mInventoryStorage.gameObject, "Storage " + i, typeof(UISprite), typeof(BoxCollider)).AddComponent<UIStorageSlot>();
+			UIStorageSlot storageSlot = GameWorld.Child(mInventoryStorage.gameObject, "Storage " + i).AddComponent<UIStorageSlot>();
 			storageSlot.storage = mInventoryStorage;
 			storageSlot.slot = i;
 		}
 		
-		GameWorld.Child(root, "Random Item", typeof(UISprite), typeof(BoxCollider)).AddComponent<EquipRandomItem>().equipment = mInventoryEquipment;
+		GameWorld.Child(root, "Random Item").AddComponent<EquipRandomItem>().equipment = mInventoryEquipment;
 	}
 	
 	#endregion

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class Levels
 {
-	public const int FloorLayer = 13;
+	private const int FloorLayer = 13;
 	public const string RoleAnimationName = "groom_wave";
 	public const string PropMusicName = "ttai_prop_music";
 	public const string PropObjectName = "ttai_prop_balloons";
@@ -47,7 +47,7 @@ public static class Levels
 		GameObject environment = Environment();
 		Floor(environment, "Ttai_02");
 		
-		// the stage lights move around; the main ones 4 and 5 go on the high-end devices only
+		// the stage lights move around; mid-range devices lose the main ones 4 and 5
 		foreach (string light in new string[] { "1", "2", "3", "4", "5", "bottom" })
 		{
 			GameObject lightObject = GameWorld.At(GameWorld.Child(environment, "Ttai_deng_main_" + light), 0.0f, 3.0f, 0.0f);
@@ -92,7 +92,7 @@ public static class Levels
 		areaBox.isTrigger = true;
 		areaBox.center = new Vector3(0.0f, 0.5f, 0.0f);
 		areaBox.size = new Vector3(0.5f, 1.0f, 0.5f);
-		area.AddComponent<GameSceneContentInteractionArea>().contentInteraction = interaction;
+		area.AddComponent<GameSceneContentInteractionArea>();
 		interaction.triggerArea = areaBox;
 		return interaction;
 	}

@@ -11,7 +11,7 @@ public class GameGesturePanel : MonoBehaviour
 	{
 		foreach (Transform icon in transform)
 		{
-			icon.gameObject.SetActive(pTypes != null && System.Array.Exists(pTypes, pType => pType != TallenorGestureType.None && pType.ToString() == icon.name));
+			icon.gameObject.SetActive(pTypes != null && System.Array.Exists(pTypes, pType => pType.ToString() == icon.name));
 		}
 	}
 	

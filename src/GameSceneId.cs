@@ -8,7 +8,7 @@ public enum GameSceneId
 	Yingpeng,
 	Photo_ImageCamera,
 
-	// The dress steps end on these; no scene is registered under them.
+	// The dress steps end on these: Share is the runway's scene and Info the photo booth's.
 	Share = Ttai,
 	Info = Photo_ImageCamera,
 }

@@ -46,7 +46,7 @@ public class SceneImageBackground
 		CleanBackground();
 		mLinkedAssetDataNode = pAssetDataNode;
 		mUiBackground.mainTexture = mLinkedAssetDataNode.Value.LoadAsset() as Texture;
-		TallenorGlobalDefs.NormalizeUITextureUVRect(mUiBackground, false);
+		TallenorGlobalDefs.NormalizeUITextureUVRect(mUiBackground);
 		mBackgroundIsUpdated = true;
 	}
 	

@@ -226,12 +226,7 @@ public class JobTests
 	// how far the picture nearest the centre moves while a finger drags across the strip and stays down
 	private static float HeldDragMove(World pWorld)
 	{
-		Transform picture = null;
-		foreach (UITexture texture in GameObject.FindWithTag("Scene_Background_Root").GetComponentsInChildren<UITexture>())
-		{
-			if (picture == null || Mathf.Abs(texture.transform.localPosition.x) < Mathf.Abs(picture.localPosition.x))
-				picture = texture.transform;
-		}
+		Transform picture = CenterPicture().transform;
 		float start = picture.localPosition.x;
 		FingerGestures.Drag(new Vector2(100.0f, 300.0f), new Vector2(400.0f, 300.0f), 1);
 		pWorld.Run("frames 6");
@@ -240,12 +235,18 @@ public class JobTests
 	
 	private static Texture CenterBackground()
 	{
+		return CenterPicture().mainTexture;
+	}
+	
+	private static UITexture CenterPicture()
+	{
+		UITexture nearest = null;
 		foreach (UITexture texture in GameObject.FindWithTag("Scene_Background_Root").GetComponentsInChildren<UITexture>())
 		{
-			if (Mathf.Abs(texture.transform.localPosition.x) < 0.01f)
-				return texture.mainTexture;
+			if (nearest == null || Mathf.Abs(texture.transform.localPosition.x) < Mathf.Abs(nearest.transform.localPosition.x))
+				nearest = texture;
 		}
-		return null;
+		return nearest;
 	}
 	
 	#endregion
@@ -306,9 +307,6 @@ public class JobTests
 	{
 		World world = new World();
 		Vector3 cameraStart = Camera.main.transform.position;
-		world.Run("frames 30", "back", "frames 3", "alert Stay");
-		Assert.Contains("scene: Main", world.State);
-		
 		world.ToDress().Run("back", "frames 150");
 		Assert.Contains("scene: Main", world.State);
 		

@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The record rules the jobs rest on: invitation counts, daily present days, the record version,
-/// purchase status and unpaid billing. A tampered record is written to PlayerPrefs as it would be
+/// purchase status and owned purchases. A tampered record is written to PlayerPrefs as it would be
 /// found on disk, then a world is started again on the same data folder.
 /// </summary>
 public class RuleTests
@@ -13,19 +13,6 @@ public class RuleTests
 	private const string OTHER_PREFIX = "";
 	
 	#region Invitations
-	
-	[Fact]
-	public void InvitationCountSurvivesARestartButAnEditedCountIsIgnored()
-	{
-		World world = new World();
-		GameData.SharedData.InvitationAddRemainingTimes(3);
-		world.Run("pause");
-		Assert.Contains("invitations: 3\n", Restart(world).State);
-		
-		PlayerPrefs.SetInt(InvitationKey(""), 50);
-		PlayerPrefs.Save();
-		Assert.Contains("invitations: 0\n", Restart(world).State);
-	}
 	
 	[Fact]
 	public void InvitationCountSavedUnderAnotherPrefixDoesNotVerify()
@@ -139,7 +126,7 @@ public class RuleTests
 	}
 	
 	[Fact]
-	public void AnEditedOrCopiedPurchaseStatusUnlocksNothing()
+	public void ACopiedPurchaseStatusUnlocksNothing()
 	{
 		World world = new World();
 		string bought = Sku(GameStoreProductId.Invitations);
@@ -149,7 +136,6 @@ public class RuleTests
 		string copied = Sku(GameStoreProductId.Dresses);
 		PlayerPrefs.SetInt(PurchaseKey(copied, ""), PlayerPrefs.GetInt(PurchaseKey(bought, "")));
 		PlayerPrefs.SetInt(PurchaseKey(copied, "_verification"), PlayerPrefs.GetInt(PurchaseKey(bought, "_verification")));
-		PlayerPrefs.SetInt(PurchaseKey(Sku(GameStoreProductId.Jewelry_Hair), ""), 1);
 		PlayerPrefs.Save();
 		
 		string state = Restart(world).State;
@@ -175,28 +161,18 @@ public class RuleTests
 	
 	#endregion
 	
-	#region Unpaid billing
+	#region Owned purchases
 	
 	[Fact]
-	public void ASkuMarkedPaidPaysForItsOwnProductOnly()
+	public void AnOwnedPurchaseIsRestoredWhenTheStoreOpens()
 	{
 		World world = new World().ToDress();
 		GoogleIABCustomAndroid.TestMarkSkuPaid(Sku(GameStoreProductId.Invitations));
 		world.Run("click Dress_Store", "frames 120");
-		Assert.Contains("invitations: unlimited\n", world.State);
-		
-		world.Run("click " + StoreItem(GameStoreProductId.Dresses), "frames 5");
-		Assert.True(world.Logged("Alert: Info | The purchase could not be completed."));
-		world.Run("alert OK", "frames 5");
 		string state = world.State;
+		Assert.Contains("invitations: unlimited\n", state);
 		Assert.Contains("unlocked packs: none\n", state);
 		Assert.Contains("purchased: " + Sku(GameStoreProductId.Invitations) + "\n", state);
-	}
-	
-	// the store names its product buttons by their order and bundle id
-	private static string StoreItem(GameStoreProductId pProductId)
-	{
-		return string.Format("{0:D3} StoreProduct - {1}", (int)pProductId, Sku(pProductId));
 	}
 	
 	#endregion

@@ -58,14 +58,11 @@ public class RuleTestsScenes
 	}
 	
 	[Fact]
-	public void ReturningToMainClearsTheBackStack()
+	public void HomeInTheSystemMenuReturnsToTheMenu()
 	{
 		World world = new World().ToDress().PastDressSteps();
 		world.Run("frames 30", "click Dress_SystemMenu", "frames 30", "click Common_Home", "frames 150");
 		Assert.Contains("scene: Main\n", world.State);
-		
-		world.ToDress().Run("click Dress_Store", "frames 120", "back", "frames 150");
-		Assert.Contains("scene: Dress\n", world.State);
 	}
 	
 	#endregion

@@ -94,20 +94,19 @@ public class TallenorDressAssetManager
 	// packs configured locked and packs missing from the configuration stay locked until unlocked
 	public bool DressModelPackIsLocked(string pModelPack)
 	{
-		TallenorDressModelPackConfigurationData lData;
-		if (mModelPackConfigurationDatas.TryGetValue(pModelPack, out lData) && !lData.IsLocked)
-		{
-			return false;
-		}
-
-		return !ModelPackIsUnlocked(pModelPack);
+		return ModelPackFlagHolds(pModelPack, pData => pData.IsLocked);
 	}
 
 	// the same for hidden packs
 	public bool DressModelPackIsHidden(string pModelPack)
 	{
+		return ModelPackFlagHolds(pModelPack, pData => pData.IsHidden);
+	}
+
+	private bool ModelPackFlagHolds(string pModelPack, System.Predicate<TallenorDressModelPackConfigurationData> pFlag)
+	{
 		TallenorDressModelPackConfigurationData lData;
-		if (mModelPackConfigurationDatas.TryGetValue(pModelPack, out lData) && !lData.IsHidden)
+		if (mModelPackConfigurationDatas.TryGetValue(pModelPack, out lData) && !pFlag(lData))
 		{
 			return false;
 		}

@@ -8,7 +8,19 @@ public static class TallenorGlobalDefs
 
 	#region Settings
 
-	public static bool Settings_MusicIsOn { get; set; } = true;
+	private static bool mSettingsMusicIsOn = true;
+
+	public static bool Settings_MusicIsOn
+	{
+		get
+		{
+			return mSettingsMusicIsOn;
+		}
+		set
+		{
+			mSettingsMusicIsOn = value;
+		}
+	}
 
 	#endregion
 

@@ -48,7 +48,7 @@ public class TallenorSceneObjectFollow : MonoBehaviour
 		
 		float lDistance = mDistance;
 		RaycastHit lHit;
-		if (obstructionLayerMask != 0 && Physics.Raycast(new Ray(lFocusPos, lDirection), out lHit, mDistance, obstructionLayerMask))
+		if (Physics.Raycast(new Ray(lFocusPos, lDirection), out lHit, mDistance, obstructionLayerMask))
 		{
 			lDistance = Mathf.Max(0.0f, Vector3.Distance(lFocusPos, lHit.point) - OBSTRUCTION_MARGIN);
 		}

@@ -92,7 +92,7 @@ public class TallenorUITransitionPlayer : MonoBehaviour
 	
 	private void PlayTransition(bool pIsAppear)
 	{
-		// a transition started over a running one goes on from where that one was
+		// the built-in scaling started over a running one goes on from where that one was
 		float startTime = pIsAppear ? mProgress : 1.0f - mProgress;
 		
 		StopAllCoroutines();

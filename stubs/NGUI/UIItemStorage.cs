@@ -1,4 +1,4 @@
-// Stand-in for the UI library's inventory example (UIItemStorage): a fixed number of item slots.
+// Stand-in for the UI library's inventory example (UIItemStorage): items by slot index; maxItemCount is how many slots the UI shows.
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -4,7 +4,7 @@ using System.IO;
 
 internal static class PluginOutbox
 {
-	// Files are numbered in order: 001_mail.txt, 001_mail.png, 002_share ...
+	// Files are numbered in order: 001_mail.txt, 001_mail.png, 002_share_social.txt ...
 	public static void Write(string pKind, string pText, string pAttachmentPath)
 	{
 		string _tFolder = Application.persistentDataPath + "/outbox";

@@ -73,8 +73,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		[SerializeField]
-		private bool mEnabled = true;
+		[SerializeField] private bool mEnabled = true;
 
 		public bool enabled
 		{

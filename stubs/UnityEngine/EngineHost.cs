@@ -141,7 +141,7 @@ namespace UnityEngine
 			get { return mFrame / 30.0; }
 		}
 
-		// the folders exist once the scripts ask for them
+		// made when a world starts, and again wherever the scripts ask for them
 		internal static void EnsureDataPaths()
 		{
 			Directory.CreateDirectory(mPersistentDataPath);
@@ -586,10 +586,8 @@ namespace UnityEngine
 
 		private static void FinishCoroutine(Coroutine pCoroutine)
 		{
-			pCoroutine.mDone = true;
-			pCoroutine.mOwner.mEngineCoroutines.Remove(pCoroutine);
 			Coroutine parent = pCoroutine.mWaitingParent;
-			pCoroutine.mWaitingParent = null;
+			StopCoroutine(pCoroutine);
 			if (parent != null && !parent.mDone) AdvanceCoroutine(parent);
 		}
 

@@ -27,7 +27,7 @@ namespace UnityEngine
 
 		internal GameObject(string pName, bool pIsAsset)
 		{
-			this.name = pName;
+			name = pName;
 			mIsAsset = pIsAsset;
 			mTransform = (Transform)CreateComponent(typeof(Transform));
 			mComponents.Add(mTransform);

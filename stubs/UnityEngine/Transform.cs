@@ -122,9 +122,8 @@ namespace UnityEngine
 				Quaternion worldRotation = rotation;
 				Vector3 worldScale = lossyScale;
 
-				if (!(mParent is null)) mParent.mChildren.Remove(this);
-				mParent = value;
-				if (!(value is null)) value.mChildren.Add(this);
+				DetachRaw();
+				if (!(value is null)) AttachRaw(value);
 
 				position = worldPosition;
 				rotation = worldRotation;
