@@ -19,7 +19,7 @@ public static class Localization
 		{
 			dictionary = new Dictionary<string, string>();
 			TextAsset asset = Resources.Load(language, typeof(TextAsset)) as TextAsset;
-			if (asset != null && asset.text != null)
+			if (asset != null)
 			{
 				foreach (string line in asset.text.Split('\n'))
 				{

@@ -28,8 +28,11 @@ namespace UnityEngine
 			if (EngineHost.TryGetAsset(path, out asset)) return asset;
 			if (systemTypeInstance == typeof(TextAsset))
 			{
+				// as in the engine, a missing resource is null
+				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+				if (!File.Exists(file)) return null;
 				TextAsset text = new TextAsset();
-				text.text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt"));
+				text.text = File.ReadAllText(file);
 				text.name = path;
 				return text;
 			}
