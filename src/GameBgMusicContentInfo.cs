@@ -6,12 +6,12 @@ public class GameBgMusicContentInfo
 	/// <summary>
 	/// Volume defaults to 0.7 when the caller does not pass one.
 	/// </summary>
-	private float mBgMusicVolum = 0.7f;
+	private float mBgMusicVolume = 0.7f;
 	
-	public GameBgMusicContentInfo( string pBgMusicName , float pBgMusicVolum = 0.7f)
+	public GameBgMusicContentInfo( string pBgMusicName , float pBgMusicVolume = 0.7f)
 	{
 		mBgMusicName = pBgMusicName;
-		mBgMusicVolum = pBgMusicVolum;
+		mBgMusicVolume = pBgMusicVolume;
 	}
 	
 	public string BgMusicName
@@ -19,8 +19,8 @@ public class GameBgMusicContentInfo
 		get { return mBgMusicName; }
 	}
 	
-	public float BgMusicVolum
+	public float BgMusicVolume
 	{
-		get { return mBgMusicVolum; }	
+		get { return mBgMusicVolume; }	
 	}
 }

@@ -52,7 +52,7 @@ public class GameData
     private HashSet<string> mDressAllowCleanUICategories;
 
 
-    private Dictionary<GameBgMusicType, GameBgMusicContentInfo[]> mBgMusicResNamess;
+    private Dictionary<GameBgMusicType, GameBgMusicContentInfo[]> mBgMusicContentInfos;
 
     private Dictionary<GameTtaiFlowClipType, List<TallenorSceneRoleAnimFlowClipInfo[]>> mTtaiFlowInfos;
 
@@ -88,7 +88,7 @@ public class GameData
         InitBgMusicInfos();
         // Must run before InitDressConfigurationInfos, which passes the dress pose player data
         // built here to the asset manager; otherwise that call receives null.
-        InitMainCharacerInfos();
+        InitMainCharacterInfos();
         // Must run before InitDressConfigurationInfos, which reads category names from the
         // dictionaries filled here.
         InitDressUICategoryInfos();
@@ -127,7 +127,7 @@ public class GameData
 
         // The loaded version must be read before UpdateRecordVersion overwrites the stored one, or
         // a changed or fresh record could not be detected.
-        LoadRecrodVersion();
+        LoadRecordVersion();
         UpdateRecordVersion();
 
         InvitationLoadRemainingTimes();
@@ -189,7 +189,7 @@ public class GameData
 
     }
 
-    private void LoadRecrodVersion()
+    private void LoadRecordVersion()
     {
 
         if (PlayerPrefs.HasKey(mRecordVersionKey))
@@ -259,8 +259,8 @@ public class GameData
         mDressCategoryStepInfos.Add(GameDressMainCategory.Makeup, lCategoryNames);
 
         lCategoryNames = new Dictionary<GameDressSubCategory, string>();
-        // The wrist-accessory slot uses the name "xianglian", so the UI category name differs from
-        // the enum member name.
+        // The jewellery category uses the necklace name "xianglian", so the UI category name differs
+        // from the enum member name.
         lCategoryNames.Add(GameDressSubCategory.Shoushi, "xianglian");
         lCategoryNames.Add(GameDressSubCategory.maozi, "maozi");
         lCategoryNames.Add(GameDressSubCategory.Weijin, "weijin");
@@ -456,7 +456,7 @@ public class GameData
         lAssetManager.InitLightEffectCategoryConfigurationDatas(lLightEffectCategoryConfigurationDatas,
             lLightEffectMaterialCategories);
 
-        // Depends on InitMainCharacerInfos having run first; see Init.
+        // Depends on InitMainCharacterInfos having run first; see Init.
         lAssetManager.InitRoleAnimationConfigurationDatas(mCharacterDressPoseAnimPlayerData);
 
     }
@@ -465,17 +465,17 @@ public class GameData
 
     #region Bg music
 
-    public GameBgMusicContentInfo BgMusicResourceName(GameBgMusicType pMusicType)
+    public GameBgMusicContentInfo BgMusicContentInfo(GameBgMusicType pMusicType)
     {
 
-        if (!mBgMusicResNamess.ContainsKey(pMusicType))
+        if (!mBgMusicContentInfos.ContainsKey(pMusicType))
         {
 
             return null;
 
         }
 
-        GameBgMusicContentInfo[] lContentInfos = mBgMusicResNamess[pMusicType];
+        GameBgMusicContentInfo[] lContentInfos = mBgMusicContentInfos[pMusicType];
         if (lContentInfos == null || lContentInfos.Length <= 0)
         {
 
@@ -500,14 +500,14 @@ public class GameData
     private void InitBgMusicInfos()
     {
 
-        mBgMusicResNamess = new Dictionary<GameBgMusicType, GameBgMusicContentInfo[]>();
+        mBgMusicContentInfos = new Dictionary<GameBgMusicType, GameBgMusicContentInfo[]>();
 
-        mBgMusicResNamess.Add(GameBgMusicType.Default, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("5.1", 0.6f) });
+        mBgMusicContentInfos.Add(GameBgMusicType.Default, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("5.1", 0.6f) });
 
-        mBgMusicResNamess.Add(GameBgMusicType.TtaiFlow, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("Ttai_animation_1", 1.0f) });
-        mBgMusicResNamess.Add(GameBgMusicType.TtaiFreeWalk, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("yingpeng_lefthanded", 1.0f) });
+        mBgMusicContentInfos.Add(GameBgMusicType.TtaiFlow, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("Ttai_animation_1", 1.0f) });
+        mBgMusicContentInfos.Add(GameBgMusicType.TtaiFreeWalk, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("yingpeng_lefthanded", 1.0f) });
 
-        mBgMusicResNamess.Add(GameBgMusicType.YingpengFlow, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("yingpeng_animation_1", 1.0f) });
+        mBgMusicContentInfos.Add(GameBgMusicType.YingpengFlow, new GameBgMusicContentInfo[] { new GameBgMusicContentInfo("yingpeng_animation_1", 1.0f) });
 
     }
 
@@ -594,8 +594,7 @@ public class GameData
     {
 
         // Storage keys are string hashes of readable names rather than the names themselves; the
-        // same GetHashCode result must come back on every launch or saved values are no longer
-        // found.
+        // same StableHashCode result comes back on every launch, so saved values are found again.
         string lKey = TallenorGlobalDefs.StableHashCode(mInvitationRemainngTimesKey).ToString();
         PlayerPrefs.SetInt(lKey, mInvitationRemainingTimes);
 
@@ -969,7 +968,7 @@ public class GameData
 
     }
 
-    private void InitMainCharacerInfos()
+    private void InitMainCharacterInfos()
     {
 
 
@@ -1059,7 +1058,7 @@ public class GameData
 
     #region Ttai flow clips
 
-    public string TtaifreeWalkAudioResourceName
+    public string TtaiFreeWalkAudioResourceName
     {
 
         get
@@ -1299,7 +1298,7 @@ public class GameData
 
     }
 
-    public List<TallenorSceneRoleAnimFlowClipInfo[]> AvailabelRoleAnimFlowClipInfos(GameTtaiFlowClipType pClipType)
+    public List<TallenorSceneRoleAnimFlowClipInfo[]> AvailableRoleAnimFlowClipInfos(GameTtaiFlowClipType pClipType)
     {
 
         // Unknown clip types return null, so callers must check before use.
@@ -1317,7 +1316,7 @@ public class GameData
     /// <summary>
     /// Same lookup as above but for the studio flow table.
     /// </summary>
-    public List<TallenorSceneRoleAnimFlowClipInfo[]> AvailabelRoleAnimFlowClipInfo(GameYingpengFlowClipType pClipType)
+    public List<TallenorSceneRoleAnimFlowClipInfo[]> AvailableRoleAnimFlowClipInfo(GameYingpengFlowClipType pClipType)
     {
 
         if (mYingpengFlowInfos.ContainsKey(pClipType))

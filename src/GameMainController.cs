@@ -78,7 +78,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 	private static GameMainController mSharedController = null;
 	
 	private string mCurrBgMusicName = null;
-	private GameBgMusicContentInfo mGameBgMusinContentInfo = null;
+	private GameBgMusicContentInfo mGameBgMusicContentInfo = null;
 	private bool mGameQuitIsProcessing = false;
 	#endregion
 
@@ -225,7 +225,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 	
 	void Start ()
 	{
-		InitGlobalRefences();
+		InitGlobalReferences();
 		
 		_screenMask.MaskColor = Color.white;
 		_screenMask.ColliderEnabled = true;
@@ -322,7 +322,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 	public bool ScreenPopupIsShowing { get; set; }
 
 	public bool IsLowEndDevice { get; set; }
-	public bool IsHeighEndDevice { get; set; }
+	public bool IsHighEndDevice { get; set; }
 	
 	public bool HaveEnteredTtaiScene {
 		get {
@@ -347,7 +347,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 		mGameStatus = GameStatus.Play;
 	}
 	
-	private void InitGlobalRefences()
+	private void InitGlobalReferences()
 	{
 		_screenRootTrans = GameObject.FindWithTag("Screen_Root").transform;
 		_uiRoot = GameObject.FindWithTag("UI_Root").transform;
@@ -364,7 +364,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 		_gesturePanel = GameObject.FindWithTag("UIPanel_GestureIcon").GetComponent<GameGesturePanel>();
 		
 		IsLowEndDevice = TallenorPlatformSpecialSettings.IsLowEndDevice;
-		IsHeighEndDevice = TallenorPlatformSpecialSettings.IsHighEndDevice;
+		IsHighEndDevice = TallenorPlatformSpecialSettings.IsHighEndDevice;
 
 		_screenMask = _screenRootTrans.GetComponentInChildren<TallenorUIScreenMask>();
 				
@@ -586,7 +586,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 	
 	private IEnumerator SceneSwitchTransition()
 	{
-		GameTransitionData pData = null;
+		GameTransitionData transitionData = null;
 		GameObject transitionObj = null;
 		Animation[] transAnims = null;
 		
@@ -596,13 +596,13 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 		
 		if (!TallenorPlatformSpecialSettings.IsLowEndDevice) {
 			// 预载转场画面
-			pData = mSceneTransitionDatas[UnityEngine.Random.Range(0, mSceneTransitionDatas.Count)];
-			transitionObj = Instantiate(Resources.Load(pData.nameInResources)) as GameObject;
+			transitionData = mSceneTransitionDatas[UnityEngine.Random.Range(0, mSceneTransitionDatas.Count)];
+			transitionObj = Instantiate(Resources.Load(transitionData.nameInResources)) as GameObject;
 			DontDestroyOnLoad(transitionObj);
 			
 			transAnims = transitionObj.GetComponentsInChildren<Animation>();
 			foreach (Animation anim in transAnims)	{
-				anim.Play(pData.inAnimationName);
+				anim.Play(transitionData.inAnimationName);
 			}
 			
 			while (animsIsPlaying)
@@ -611,7 +611,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 				foreach (Animation anim in transAnims)	if (!anim.isPlaying)	animsIsPlaying = false;
 			}
 			
-			foreach (Animation anim in transAnims)	anim.Play(pData.idleAnimationName);
+			foreach (Animation anim in transAnims)	anim.Play(transitionData.idleAnimationName);
 		} else {
 			mPluginManager.StartActivityIndicator(Localization.Get("txt_loading_info_processing"));
 			_screenMask.ColliderEnabled = true;
@@ -666,7 +666,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 		
 		if (!TallenorPlatformSpecialSettings.IsLowEndDevice) {
 			foreach (Animation anim in transAnims)	{
-				anim.Play(pData.outAnimationName);
+				anim.Play(transitionData.outAnimationName);
 			}
 			
 			animsIsPlaying = true;
@@ -771,7 +771,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 
 		if (!audio.enabled) return;
 		
-		audio.volume = pGameBgMusicContentInfo.BgMusicVolum;
+		audio.volume = pGameBgMusicContentInfo.BgMusicVolume;
 		
 		//1
 		if (mCurrBgMusicName == pGameBgMusicContentInfo.BgMusicName) {
@@ -794,7 +794,7 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 			audio.clip = null;
 		}
 		
-		mGameBgMusinContentInfo = pGameBgMusicContentInfo;
+		mGameBgMusicContentInfo = pGameBgMusicContentInfo;
 		mCurrBgMusicName = pGameBgMusicContentInfo.BgMusicName;
 		var clip = Resources.Load(mCurrBgMusicName, typeof(AudioClip)) as AudioClip;
 		if (clip != null) {
@@ -812,19 +812,19 @@ public class GameMainController : MonoBehaviour, ITallenorSceneManagerController
 	
 	public void ResumeBgMusic()
 	{
-		PlayBgMusic(mGameBgMusinContentInfo, true);
+		PlayBgMusic(mGameBgMusicContentInfo, true);
 	}
 	
-	public GameBgMusicContentInfo BgMusicName {
+	public GameBgMusicContentInfo BgMusicContentInfo {
 		get {
-			return mGameBgMusinContentInfo;
+			return mGameBgMusicContentInfo;
 		}
 	}
 
-	public bool BgMusicIsPlaying(GameBgMusicContentInfo pBgMusicName)
+	public bool BgMusicIsPlaying(GameBgMusicContentInfo pBgMusicContentInfo)
 	{
 		if (audio == null || audio.clip == null)	return false;
-		if (audio.clip.name != pBgMusicName.BgMusicName)
+		if (audio.clip.name != pBgMusicContentInfo.BgMusicName)
 		    return false;
 		return audio.isPlaying;
 	}

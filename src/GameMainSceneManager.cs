@@ -201,7 +201,7 @@ public class GameMainSceneManager : GameSceneManagerBase {
         base.PlayStart();
         mPlayStatus = PlayStatus.Play;
 
-        GameMainController.SharedController.PlayBgMusic(GameData.SharedData.BgMusicResourceName(GameBgMusicType.Default));
+        GameMainController.SharedController.PlayBgMusic(GameData.SharedData.BgMusicContentInfo(GameBgMusicType.Default));
         GamePluginManager.ShareManager.ShowMoreApps(true);
 
         // 开始按钮要保留动画
@@ -245,8 +245,8 @@ public class GameMainSceneManager : GameSceneManagerBase {
             return;
         }
         
-        GameUISwitchSpriteIDButton gamePButton = (GameUISwitchSpriteIDButton)pButton;
-        switch (gamePButton.buttonId) {
+        GameUISwitchSpriteIDButton gameButton = (GameUISwitchSpriteIDButton)pButton;
+        switch (gameButton.buttonId) {
             case GameButtonId.Main_Music: {
                 mMainController.MusicIsOn = !mMainController.MusicIsOn;
                 break;
@@ -266,8 +266,8 @@ public class GameMainSceneManager : GameSceneManagerBase {
             return;
         }
         
-        GameUISpriteIDButton gamePButton = (GameUISpriteIDButton)pButton;
-        switch (gamePButton.buttonId) {
+        GameUISpriteIDButton gameButton = (GameUISpriteIDButton)pButton;
+        switch (gameButton.buttonId) {
             case GameButtonId.Main_Start: {
                 // The next scene is requested before PlayEnd so the exit knows where to go.
                 GameMainController.SharedController.WillSwitchNextScene(GameSceneId.Dress);
@@ -312,13 +312,13 @@ public class GameMainSceneManager : GameSceneManagerBase {
         // Moving out of Play blocks other button presses until the check finishes.
         mPlayStatus = PlayStatus.VerifyParentalGate;
         // With the gate disabled, verification counts as passed and the action runs at once.
-        bool isVerifyed = !GamePluginManager.ShareManager.IsParentalGateEnabled;
-        if (!isVerifyed) {
-            yield return StartCoroutine(GamePluginManager.ShareManager.ShowParentalGate((bool pIsverified) => {
-                isVerifyed = pIsverified;
+        bool isVerified = !GamePluginManager.ShareManager.IsParentalGateEnabled;
+        if (!isVerified) {
+            yield return StartCoroutine(GamePluginManager.ShareManager.ShowParentalGate((bool pIsVerified) => {
+                isVerified = pIsVerified;
             }));
         }
-        if (isVerifyed) {
+        if (isVerified) {
             pAction();
         }
         // The state returns to Play whether or not the check passed, even if PlayEnd ran

@@ -34,9 +34,9 @@ public class GameSceneContentInteractionPlayAudio : GameSceneContentInteraction
 			yield return new WaitForEndOfFrame();
 		}
 		// Default music is restored only if nothing else has replaced this clip in the meantime.
-		if (GameMainController.SharedController.BgMusicName == gameAudioClipResourceName)
+		if (GameMainController.SharedController.BgMusicContentInfo == gameAudioClipResourceName)
 		{
-			GameMainController.SharedController.PlayBgMusic(GameData.SharedData.BgMusicResourceName(GameBgMusicType.Default), true);
+			GameMainController.SharedController.PlayBgMusic(GameData.SharedData.BgMusicContentInfo(GameBgMusicType.Default), true);
 		}
 	}
 }

@@ -65,7 +65,7 @@ public abstract class GameSceneManagerBase : TallenorSceneManagerBase
     protected IEnumerator UpdateProductInfosAndEnterStore(Action pFailureAction = null)
     {
         mStoreProductInfoIsProcessing = true;
-        bool canEntered = false;
+        bool canEnter = false;
         
         GamePluginManager pluginManager = GamePluginManager.ShareManager;
         if (!pluginManager.StoreKitIsSupported)
@@ -82,13 +82,13 @@ public abstract class GameSceneManagerBase : TallenorSceneManagerBase
         {
             // With the parental gate disabled, verification counts as passed without showing
             // anything.
-            bool isVerifyed = (!pluginManager.IsParentalGateEnabled);
-            if (!isVerifyed)
+            bool isVerified = (!pluginManager.IsParentalGateEnabled);
+            if (!isVerified)
             {
-                yield return StartCoroutine(pluginManager.ShowParentalGate(pIsverified => {isVerifyed = pIsverified;}));
+                yield return StartCoroutine(pluginManager.ShowParentalGate(pIsVerified => {isVerified = pIsVerified;}));
             }
             
-            if (isVerifyed)
+            if (isVerified)
             {
                 // Product info is fetched only once; later entries reuse it.
                 if (!pluginManager.StoreProductInfoIsUpdated)
@@ -96,7 +96,7 @@ public abstract class GameSceneManagerBase : TallenorSceneManagerBase
                     yield return StartCoroutine(pluginManager.StoreKitUpdateProductInfos());
                 }
                 
-                canEntered = true;
+                canEnter = true;
             }
         }
         
@@ -104,7 +104,7 @@ public abstract class GameSceneManagerBase : TallenorSceneManagerBase
         // either way.
         mStoreProductInfoIsProcessing = false;
         
-        if (canEntered)
+        if (canEnter)
         {
             mGameMainController.WillSwitchNextScene(GameSceneId.Store);
             PlayEnd();

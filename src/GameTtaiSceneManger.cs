@@ -190,7 +190,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         base.InitContent();
 		
 		IsNewEnterTtai = mGameMainController.HaveEnteredTtaiScene;
-		mGameMainController.PlayBgMusic(mData.BgMusicResourceName(GameBgMusicType.TtaiFreeWalk), true);
+		mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.TtaiFreeWalk), true);
      
  		mCharacterRootTrans.gameObject.SetActive(true);
 		// The character sits one unit below the root here; the flow start resets it to the origin.
@@ -224,7 +224,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			string resourceName = mLightResourceName[0];
 			Instantiate(Resources.Load(resourceName, typeof(GameObject)), new Vector3(0.25f, 0.00f, -1.32f), Quaternion.identity);
 			
-			if(!mGameMainController.IsHeighEndDevice)
+			if(!mGameMainController.IsHighEndDevice)
 			{
 				Destroy(GameObject.Find("Ttai_deng_main_4"));
 				Destroy(GameObject.Find("Ttai_deng_main_5"));
@@ -374,7 +374,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			// default music and silence.
 			if(IsNewEnterTtai)
 			{
-				mGameMainController.PlayBgMusic(mData.BgMusicResourceName(GameBgMusicType.Default), true);
+				mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.Default), true);
 			}
 			else
 			{
@@ -585,7 +585,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 							GameObject flsh = Instantiate(mFlasherPrefab, mCharacterMainBoneTrans.position, Quaternion.identity) as GameObject;
 							flsh.transform.parent = mSceneRotTrans;
 
-							PlayAnimFlowAudio(mData.TtaifreeWalkAudioResourceName, false, true);
+							PlayAnimFlowAudio(mData.TtaiFreeWalkAudioResourceName, false, true);
 				
 							Destroy (flsh, 0.28f);
 							isFlasher = false;
@@ -900,16 +900,16 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	{
 		GamePluginManager pluginManager = GamePluginManager.ShareManager;
 		
-		bool isVerifyed = !pluginManager.IsParentalGateEnabled;
+		bool isVerified = !pluginManager.IsParentalGateEnabled;
 		
-		if(!isVerifyed)
+		if(!isVerified)
 		{
 			TallenorAdController.AdPaused = true;
-			yield return StartCoroutine(pluginManager.ShowParentalGate(pIsverified => { isVerifyed = pIsverified; }));
+			yield return StartCoroutine(pluginManager.ShowParentalGate(pIsVerified => { isVerified = pIsVerified; }));
 			TallenorAdController.AdPaused = false;
 		}
 		
-		if(isVerifyed)
+		if(isVerified)
 		{
 			TallenorAdController.TouchAd();
 		}
@@ -1139,12 +1139,12 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	private void AnimFlowStart(GameTtaiFlowClipType pAnimFlowClipType)
 	{
         mCurrFlowClipType = pAnimFlowClipType;
-        mCurrAnimFlowInfos = mData.AvailabelRoleAnimFlowClipInfos(mCurrFlowClipType);
+        mCurrAnimFlowInfos = mData.AvailableRoleAnimFlowClipInfos(mCurrFlowClipType);
 
         switch(mCurrFlowClipType)
         {
             case GameTtaiFlowClipType.Ttai_flow:
-                mGameMainController.PlayBgMusic(mData.BgMusicResourceName(GameBgMusicType.TtaiFlow), true);
+                mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.TtaiFlow), true);
                 break;
             case GameTtaiFlowClipType.Ttai_xuanzhuan:
 				break;
@@ -1720,7 +1720,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			mGameMainController.ScreenFadeMask(new Color(1.0f, 1.0f, 1.0f, 0.0f), 1.0f);
 		}
 		
-		mGameMainController.PlayBgMusic(mData.BgMusicResourceName(GameBgMusicType.TtaiFreeWalk), true);
+		mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.TtaiFreeWalk), true);
 		
 		mPlayStatus = PlayStatus.FreeWalk;
 	}

@@ -243,7 +243,7 @@ public class GameYingpengSceneManger : GameSceneManagerBase
 		if (mGameMainController != null)
 		{
 			// Default music is looped again because the flow's music was started without looping.
-			mGameMainController.PlayBgMusic(mData.BgMusicResourceName(GameBgMusicType.Default), true);
+			mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.Default), true);
 		}
 		
 		mCurrFlowClipType = GameYingpengFlowClipType.None;
@@ -585,12 +585,12 @@ public class GameYingpengSceneManger : GameSceneManagerBase
 	private void AnimFlowStart(GameYingpengFlowClipType pAnimFlowClipType)
 	{
 		mCurrFlowClipType = pAnimFlowClipType;
-		mCurrAnimFlowInfos = mData.AvailabelRoleAnimFlowClipInfo(mCurrFlowClipType);
+		mCurrAnimFlowInfos = mData.AvailableRoleAnimFlowClipInfo(mCurrFlowClipType);
 		
 		switch(mCurrFlowClipType)
 		{
 		case GameYingpengFlowClipType.Yingpeng:
-			mGameMainController.PlayBgMusic(mData.BgMusicResourceName(GameBgMusicType.YingpengFlow), false);
+			mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.YingpengFlow), false);
 			break;
 		}
 		
