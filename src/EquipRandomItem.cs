@@ -22,11 +22,11 @@ public class EquipRandomItem : MonoBehaviour
 
 		int maxQuality = 12;
 
-		// Random item ID
-		var itemID = Random.Range(0, list.Count);
-		var bi = list[itemID];
+		// Random item index
+		var index = Random.Range(0, list.Count);
+		var bi = list[index];
 
-		var gi = new InvGameItem(itemID, bi);
+		var gi = new InvGameItem(index, bi);
 		// Quality runs from 0 to 11.
 		gi.quality = (InvGameItem.Quality)Random.Range(0, maxQuality);
 		gi.itemLevel = NGUITools.RandomRange(bi.minItemLevel, bi.maxItemLevel);

@@ -382,8 +382,8 @@ public class GameDressSceneManager : GameSceneManagerBase
     {
         switch (mPlayStatus)
         {
-        // The icon panel is rebuilt only after its atlases are loaded and both panels are fully
-        // hidden, so no button is swapped while still on screen. Until then this case breaks and
+        // The icon panel is rebuilt only after its atlases are loaded and it is fully hidden, with
+        // the category panel too when that one changes, so no button is swapped while on screen. Until then this case breaks and
         // is tried again next frame.
         case PlayStatus.DressIconPrepare:
             // wait until assets are prepared
@@ -764,8 +764,7 @@ public class GameDressSceneManager : GameSceneManagerBase
         
         if (pItem is GameUIDressIconSpriteButton)
         {
-            var iconItemButton = (GameUIDressIconSpriteButton)pItem;
-            iconItemButton.Pressed = pIsDown;
+            pItem.Pressed = pIsDown;
         }
     }
 
@@ -777,8 +776,7 @@ public class GameDressSceneManager : GameSceneManagerBase
         
         if (pItem is GameUIDressIconSpriteButton)
         {
-            var iconItemButton = (GameUIDressIconSpriteButton)pItem;
-            iconItemButton.Pressed = pIsDown;
+            pItem.Pressed = pIsDown;
         }
     }
     
@@ -1073,7 +1071,7 @@ public class GameDressSceneManager : GameSceneManagerBase
                 if (iconItemData is TallenorDressStyleCategoryItemData)
                 {
                     var styleIconItemData = (TallenorDressStyleCategoryItemData)iconItemData;
-                    var styleItemInfo = ((TallenorDressStyleCategoryItemData)iconItemData).StyleItemInfo;
+                    var styleItemInfo = styleIconItemData.StyleItemInfo;
                     iconButton.Selected = mDressController.StyleItemIsDressed(iconItemData.itemInfo.name);
                     iconButton.Locked = mDressAssetManager.DressModelPackIsLocked(styleItemInfo.modelPack);
                     iconButton.IsNew = !iconButton.Locked && mDressAssetManager.DressStylePackIsItemNewUnlocked(styleIconItemData.linkedIconPackBundleData.IconPackInfo, styleItemInfo.id);
@@ -1334,8 +1332,8 @@ public class GameDressSceneManager : GameSceneManagerBase
         float angle = TallenorGlobalDefs.WrapAngle(pCharacterAngle - characterEulerAngles.y);
         
         // With no duration given, time comes from the distance, e.g. a move of 2 gives 0.5, a
-        // scale change of 0.3 gives 0.3, and 45 degrees gives 0.5. The 1.3 total is then clamped
-        // to between 1 and 2 seconds.
+        // uniform scale change of 0.3 gives about 0.52, and 45 degrees gives 0.5. The total of
+        // about 1.52 is then clamped to between 1 and 2 seconds.
         if (pDuration < 0)
         {
             pDuration = Vector3.Distance(pPosition, mContentRootTrans.localPosition) / 4f;

@@ -84,8 +84,8 @@ internal class GameDressUICategoryStepData{
 		LastStepDressedSlotInfo.AddSlotItemInfo(pOtherSlotInfo);
 	}
 
-	public bool IsCompatibleWithCategoryData(TallenorDressCategoryItemPackData pCategoryData){
-		return LastStepDressedSlotInfo.IsCompatible( pCategoryData.LinkedSlotItemInfo );
+	public bool IsCompatibleWithCategoryData(TallenorDressCategoryItemPackData pItemPackData){
+		return LastStepDressedSlotInfo.IsCompatible( pItemPackData.LinkedSlotItemInfo );
 	}
 	
 	public bool IsCompatibleWithIconItemData(TallenorDressIconCategoryItemData pItemData){
@@ -101,9 +101,9 @@ internal class GameDressUICategoryStepData{
 			}
 
 			TallenorDressSlotItemInfo totalInfo = null;
-			TallenorDressController pController = TallenorDressController.SharedController;
+			TallenorDressController dressController = TallenorDressController.SharedController;
 			foreach(TallenorUIDressCategoryData loopData in AvailableIconItemDatas.Keys){
-				TallenorDressSlotItemInfo loopUIInfo = pController.CollectDressedUICategorySlotInfo(loopData);
+				TallenorDressSlotItemInfo loopUIInfo = dressController.CollectDressedUICategorySlotInfo(loopData);
 				if(totalInfo == null){
 					// The first category's info becomes the accumulator, so later categories are
 					// merged into that object itself rather than into a fresh copy.

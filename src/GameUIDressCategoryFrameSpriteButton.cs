@@ -28,9 +28,8 @@ public class GameUIDressCategoryFrameSpriteButton : TallenorUIFrameSpriteButton,
 		set {
 			mUICategoryData = value;
 			
-			// UIItemData must be a TallenorUIFrameSpriteButtonData or the cast throws. A null
-			// value throws too.
-			TallenorUIFrameSpriteButtonData uiData = (TallenorUIFrameSpriteButtonData)mUICategoryData.UIItemData;
+			// A null value throws here.
+			TallenorUIFrameSpriteButtonData uiData = mUICategoryData.UIItemData;
 			
 			contentData.sprite = uiData.sprite;
 			contentData.frameNormalSprite = uiData.frameNormalSprite;

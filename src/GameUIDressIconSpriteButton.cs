@@ -67,8 +67,8 @@ public class GameUIDressIconSpriteButton : TallenorUISpriteButton, ITallenorUIDr
 		// wins. Inactive children are included because hidden overlays are deactivated. A name
 		// matching several words fills only the first of select, lock, new.
 		if (selectTarget == null || lockTarget == null || newTarget == null) {
-			UISprite[] spritel = GetComponentsInChildren<UISprite>(true);
-			foreach (UISprite sprite in spritel) {
+			UISprite[] sprites = GetComponentsInChildren<UISprite>(true);
+			foreach (UISprite sprite in sprites) {
 				if (sprite == this.target) {
 					continue;
 				}

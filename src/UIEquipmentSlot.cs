@@ -17,7 +17,7 @@ public class UIEquipmentSlot : UIItemSlot
 
 	protected override InvGameItem Replace (InvGameItem item)
 	{
-		// The observed item is the one we've equipped in this slot
+		// Without equipment, the item comes back unchanged.
 		return (equipment != null) ? equipment.Replace(slot, item) : item;
 	}
 }
