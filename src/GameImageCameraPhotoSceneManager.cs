@@ -178,7 +178,7 @@ public class GameImageCameraPhotoSceneManager : GamePhotoSceneManagerBase
 				// point it snaps to the target. For example, at 3 s total with 60 fps, each frame
 				// covers roughly t/3 of the remaining gap.
 				float distance = Mathf.Lerp(mImageBackgroundScrollDistance, mImageBackgroundScrollTargetDistance, mImageBackgroundScrollTime / mImageBackgroundScrollTotalTime);
-				// Only the change since the last frame is applied, because MoveImagBackground
+				// Only the change since the last frame is applied, because MoveImageBackground
 				// moves the pictures relative to where they are.
 				Vector3 moveVec = new Vector3(distance - mImageBackgroundScrollDistance, 0.0f, 0.0f);
 				mImageBackgroundScrollDistance = distance;
@@ -188,7 +188,7 @@ public class GameImageCameraPhotoSceneManager : GamePhotoSceneManagerBase
 
 				mMoveBackgroundTips.SetActive(false);
 
-				MoveImagBackground(moveVec);
+				MoveImageBackground(moveVec);
 			}
 			else
 			{
@@ -458,7 +458,7 @@ public class GameImageCameraPhotoSceneManager : GamePhotoSceneManagerBase
 			mImageBackgroundScrollDistance += mHitPointOffset.x;
 			mHitPointPos = newHitPoint;
 			
-			MoveImagBackground(mHitPointOffset);
+			MoveImageBackground(mHitPointOffset);
 			
 			//最多只能拖动到两个界限距离
 			if (mImageBackgroundScrollDistance >= mImageBackgroundSpacingX / 2.0f) {
@@ -623,8 +623,7 @@ public class GameImageCameraPhotoSceneManager : GamePhotoSceneManagerBase
 			pBackgroundTrans.localEulerAngles = pFromEulerAngle;
 		}
 		
-		// The exact end angle is set here, because the loop can stop short of it when the frame
-		// times land unevenly.
+		// The whole end angle is set here, because the loop turns x alone.
 		pBackgroundTrans.localEulerAngles = pToEulerAngle;
 	}
 	
@@ -804,7 +803,7 @@ public class GameImageCameraPhotoSceneManager : GamePhotoSceneManagerBase
 		return new SceneImageBackground(uiTexture, pAssetDataNode);
 	}
 	
-	private void MoveImagBackground(Vector3 pDeltaPos)
+	private void MoveImageBackground(Vector3 pDeltaPos)
 	{
 		for (LinkedListNode<SceneImageBackground> current = mShowedImageBackgrounds.First; current != null; current = current.Next) {
 			current.Value.UiBackground.transform.localPosition += pDeltaPos;

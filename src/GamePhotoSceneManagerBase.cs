@@ -76,10 +76,10 @@ public abstract class GamePhotoSceneManagerBase : GameSceneManagerBase {
 
         // 读取“移动背景形象提示”。
         mMoveBackgroundTips = GameObject.FindWithTag("Tips_MoveBackground");
-        int fromDressMove = PlayerPrefs.GetInt("moveBackgroundTip");
+        int moveBackgroundFlag = PlayerPrefs.GetInt("moveBackgroundTip");
         // A stored value of 1 hides the move-background tip; any other value, including the
         // missing-key default 0, keeps it.
-        if (fromDressMove == 1)
+        if (moveBackgroundFlag == 1)
         {
             mMoveBackgroundTips.SetActive(false);
         }
@@ -141,7 +141,7 @@ public abstract class GamePhotoSceneManagerBase : GameSceneManagerBase {
             return true;
         }
         
-        // Both paths return false, so this scene consumes back only when the base class does.
+        // Both remaining paths return false: outside a screenshot, back is left unhandled here.
         if (mSceneStatus != TallenorSceneManagerBase.SceneStatus.ScenePlay ) {
             return false;
         }

@@ -41,7 +41,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	private TallenorSceneObjectFollow mCameraFollow = null;
 	private NavMeshAgent mCharacterRootAgent = null;
 	private bool mCharacterIsWalking = false;
-	private bool mCharacterIsStoping = false;
+	private bool mCharacterIsStopping = false;
 	
 	private Vector3 mMainCameraOriginPos;
 	private Quaternion mMainCameraOriginRotation;
@@ -595,7 +595,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 				
                 //walking is stoping 
                 if(!mInteractionIsProcessing 
-					&& !mCharacterIsStoping
+					&& !mCharacterIsStopping
                     && mExpectedInteraction != null 
                     && mExpectedInteraction.IsTriggerLocationReached)
                 {
@@ -606,7 +606,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
                     }
                     else
                     {
-                        mCharacterIsStoping = true;
+                        mCharacterIsStopping = true;
                         mCharacterRootAgent.Stop();
                     }
                 }
@@ -617,10 +617,10 @@ public class GameTtaiSceneManger : GameSceneManagerBase
                 {
                     //is arriver
                     if((mCharacterRootAgent.remainingDistance <= 0.0f) ||
-                        (mCharacterIsStoping && mCharacterRootAgent.velocity == Vector3.zero))
+                        (mCharacterIsStopping && mCharacterRootAgent.velocity == Vector3.zero))
                     {
                         mCharacterIsWalking = false;
-                        mCharacterIsStoping = false;
+                        mCharacterIsStopping = false;
                         
 						Debug.LogWarning (" main update probability");
                         
@@ -1541,7 +1541,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		iTween.RotateTo(pAnimRole.RoleObject, iTween.Hash());
 	}
 	
-	private void PlayAnimFlowAudio(string pAudioResName, bool pIsLooped = false, bool pIsOnece = false, float pAudioVolum = 0.7f)
+	private void PlayAnimFlowAudio(string pAudioResName, bool pIsLooped = false, bool pIsOnece = false, float pAudioVolume = 0.7f)
 	{
 		// Audio is skipped entirely while music is off, including the free-walk shutter sound.
 		if(!mGameMainController.MusicIsOn)

@@ -26,7 +26,7 @@ public class GameUIPopupPhotoContent : MonoBehaviour
 			
 			// Texture aspect divided by widget aspect. A 400x300 widget showing a 1024x512 texture
 			// gives 1.5, so the width becomes 600. A null texture uses the screen's aspect.
-			StretchPopup(((float)mUITexture.height * width) / ((float)mUITexture.width * height));
+			StretchPopup((mUITexture.height * width) / (mUITexture.width * height));
 		}
 	}
 	

@@ -41,7 +41,7 @@ public class GameYingpengSceneManger : GameSceneManagerBase
 	
 	private bool mCharacterIsWalking;
 	
-	private bool mCharacterIsStoping;
+	private bool mCharacterIsStopping;
 	
 	private Vector3 mMainCameraOriginPos;
 	
@@ -462,9 +462,9 @@ public class GameYingpengSceneManger : GameSceneManagerBase
 		}
 		
 		Ray pickRay = mMainCamera.ScreenPointToRay(pTapGesture.Position);
-		RaycastHit pickObj;
+		RaycastHit pickHit;
 		// A hit on layer 12 or 13 consumes the tap; a miss is passed on to the caller.
-		if (Physics.Raycast(pickRay, out pickObj, mMainCamera.farClipPlane, (1 << 12) | (1 << 13)))
+		if (Physics.Raycast(pickRay, out pickHit, mMainCamera.farClipPlane, (1 << 12) | (1 << 13)))
 		{
 			return true;
 		}
@@ -618,7 +618,7 @@ public class GameYingpengSceneManger : GameSceneManagerBase
 		}
 	}
 	
-	private void PlayAnimFlowAudio(string pAudioResName, bool pIsLooped = false, float pAudioVolum = 0.7f)
+	private void PlayAnimFlowAudio(string pAudioResName, bool pIsLooped = false, float pAudioVolume = 0.7f)
 	{
 		if (!mMainController.MusicIsOn)
 		{
@@ -636,7 +636,7 @@ public class GameYingpengSceneManger : GameSceneManagerBase
 			return;
 		}
 		
-		audioSource.volume = pAudioVolum;
+		audioSource.volume = pAudioVolume;
 		audioSource.clip = audioClip;
 		audioSource.loop = pIsLooped;
 		audioSource.Play();
