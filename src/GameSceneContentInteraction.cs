@@ -13,8 +13,8 @@ public abstract class GameSceneContentInteraction : MonoBehaviour
 	{
 		get
 		{
-			// InArea takes priority when both flags are set; the other case needs exact Vector3
-			// equality with the point.
+			// InArea takes priority when both flags are set; the other case needs Vector3 equality
+			// with the point, within the engine's tolerance.
 			if ((triggerType & GameSceneInteractTriggerType.InArea) == GameSceneInteractTriggerType.InArea)
 			{
 				return mIsInTriggerArea;
@@ -42,7 +42,7 @@ public abstract class GameSceneContentInteraction : MonoBehaviour
 
 	private bool mIsProcessing = false;
 
-	protected bool mWantInterrputed = false;
+	protected bool mWantInterrupted = false;
 	protected bool mIsInterrupted = false;
 
 	public System.Action<GameSceneContentInteraction, bool> onInteractionFinished;
@@ -53,11 +53,11 @@ public abstract class GameSceneContentInteraction : MonoBehaviour
 	}
 	public void InterruptInteraction()
 	{
-		// Only sets a request flag; subclasses must check mWantInterrputed and set mIsInterrupted
+		// Only sets a request flag; subclasses must check mWantInterrupted and set mIsInterrupted
 		// themselves.
-		if (mIsProcessing && !mWantInterrputed && !mIsInterrupted)
+		if (mIsProcessing && !mWantInterrupted && !mIsInterrupted)
 		{
-			mWantInterrputed = true;
+			mWantInterrupted = true;
 		}
 	}
 	private IEnumerator LaunchInteraction()

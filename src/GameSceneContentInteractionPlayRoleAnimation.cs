@@ -78,8 +78,8 @@ public class GameSceneContentInteractionPlayRoleAnimation : GameSceneContentInte
 			
 			// Stopping the clips makes IsPlaying false, so the loop ends and the restore steps
 			// below still run.
-			if (mWantInterrputed) {
-				mWantInterrputed = false;
+			if (mWantInterrupted) {
+				mWantInterrupted = false;
 				
 				if (playWithMainCharacter) {
 					mainCharacterAnim.Stop(mainCharacterAnimName);

@@ -21,7 +21,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	private Transform mCharacterRootTrans = null;
 	private Transform mCharacterTrans = null;
 	private Transform mCharacterMainBoneTrans = null;
-	private Transform mSceneRotTrans = null;
+	private Transform mSceneRootTrans = null;
 	private TallenorSceneObjectShadow mCharacterShadow = null;
 	private TallenorRoleIdleAnimationPlayer mCharacterAnimationPlayer = null;
 	private TallenorDressController dressController;
@@ -80,9 +80,9 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	bool isProjectLookat = false;
 	
 	private GameObject mMainCharacterFootTrans;
-	private float mTimes = 0f;
-	private float mAnimTime = 0f;
-	bool isFlasher = false;
+	private float mNextFlashTime = 0f;
+	private float mFlashWindowEndTime = 0f;
+	bool mFlashIsPending = false;
 
 	private GameObject mScreenShotButton;
 	
@@ -104,7 +104,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
             {
                 mCharacterRootTrans = mGameMainController.SceneCharacterRootTrans;
                 mCharacterTrans = mGameMainController.SceneCharacterTrans;
-                mSceneRotTrans = mGameMainController.SceneRootTrans;
+                mSceneRootTrans = mGameMainController.SceneRootTrans;
                 mCharacterAnimationPlayer = mCharacterTrans.GetComponent<TallenorRoleIdleAnimationPlayer>();
                 if (mCharacterAnimationPlayer == null)
                 {
@@ -184,12 +184,12 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         }
     }
 	
-	private bool IsNewEnterTtai = false;
+	private bool mHadEnteredTtaiBefore = false;
     protected override void InitContent()
     {
         base.InitContent();
 		
-		IsNewEnterTtai = mGameMainController.HaveEnteredTtaiScene;
+		mHadEnteredTtaiBefore = mGameMainController.HaveEnteredTtaiScene;
 		mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.TtaiFreeWalk), true);
      
  		mCharacterRootTrans.gameObject.SetActive(true);
@@ -311,19 +311,18 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		mEnvironmentRootObj = GameObject.FindWithTag("Environment");
 		
 		mSceneInteractions = mEnvironmentRootObj.GetComponentsInChildren<GameSceneContentInteraction>();		
-		mSceneInteractions = mEnvironmentRootObj.GetComponentsInChildren<GameSceneContentInteraction>();		
-		foreach(GameSceneContentInteraction hitInteraction in mSceneInteractions)
+		foreach(GameSceneContentInteraction sceneInteraction in mSceneInteractions)
 		{
-			// Each interaction reports back through OnSceneInteractionFnished and is pointed at
+			// Each interaction reports back through OnSceneInteractionFinished and is pointed at
 			// the character root as its actor; CleanContent unsubscribes again.
-			hitInteraction.onInteractionFinished += OnSceneInteractionFnished;
-			hitInteraction.targetTrans = mCharacterRootTrans;
+			sceneInteraction.onInteractionFinished += OnSceneInteractionFinished;
+			sceneInteraction.targetTrans = mCharacterRootTrans;
 			
-			if(hitInteraction is GameSceneContentInteractionPlayRoleAnimation)
+			if(sceneInteraction is GameSceneContentInteractionPlayRoleAnimation)
 			{
-				GameSceneContentInteractionPlayRoleAnimation itn = (GameSceneContentInteractionPlayRoleAnimation)hitInteraction;
-				itn.roleAnim = mRoleObjects[itn.targetRoleType].animation;
-				itn.mainCharacterAnim = mCharacterTrans.animation;
+				GameSceneContentInteractionPlayRoleAnimation roleAnimInteraction = (GameSceneContentInteractionPlayRoleAnimation)sceneInteraction;
+				roleAnimInteraction.roleAnim = mRoleObjects[roleAnimInteraction.targetRoleType].animation;
+				roleAnimInteraction.mainCharacterAnim = mCharacterTrans.animation;
 			}
 		}
 
@@ -346,11 +345,11 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		//interaction
 		if(mSceneInteractions != null)
 		{
-			foreach(GameSceneContentInteraction hitInteraction in mSceneInteractions)
+			foreach(GameSceneContentInteraction sceneInteraction in mSceneInteractions)
 			{
-				if(hitInteraction != null)
+				if(sceneInteraction != null)
 				{
-					hitInteraction.onInteractionFinished -= OnSceneInteractionFnished;
+					sceneInteraction.onInteractionFinished -= OnSceneInteractionFinished;
 				}
 			}
 		}
@@ -372,7 +371,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	    {
 			// The stored flag reflects entry before this visit and chooses between restoring
 			// default music and silence.
-			if(IsNewEnterTtai)
+			if(mHadEnteredTtaiBefore)
 			{
 				mGameMainController.PlayBgMusic(mData.BgMusicContentInfo(GameBgMusicType.Default), true);
 			}
@@ -411,14 +410,14 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		{
 			// Stooge outfits are cleaned from the dress controller before the objects are
 			// destroyed.
-			foreach(TallenorAnimationFlowRole anf in mAnimRoles)
+			foreach(TallenorAnimationFlowRole stooge in mAnimRoles)
 			{
 				if(TallenorDressController.SharedController != null)
 				{
-					TallenorDressController.SharedController.CleanDressCharacter(anf.RoleObject.transform);
+					TallenorDressController.SharedController.CleanDressCharacter(stooge.RoleObject.transform);
 				}
 					
-				Destroy(anf.RoleObject);
+				Destroy(stooge.RoleObject);
 			}
 			mAnimRoles = null;
 		}
@@ -537,32 +536,31 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         case PlayStatus.TtaiFlow:
 				if(!mIsScreenshotCapturing)
 				{
-					// While mAnimTime lies in the past, no flashes fire and FlasherDelay is
-					// started. Once FlasherDelay sets mAnimTime 15.5 s ahead (0.9 s later),
+					// While mFlashWindowEndTime lies in the past, no flashes fire and FlasherDelay is
+					// started. Once FlasherDelay sets mFlashWindowEndTime 15.5 s ahead (0.9 s later),
 					// flashes run for that window.
-					if(mAnimTime < Time.time)
+					if(mFlashWindowEndTime < Time.time)
 					{
 						StartCoroutine(FlasherDelay());
 					}
-					else if(mTimes < Time.time)
+					else if(mNextFlashTime < Time.time)
 					{
 						// The next flash is scheduled 0.6 to 1.1 s ahead. The flag is only raised
 						// here; the flash itself is spawned on a later frame in the else branch.
-						float timeCount = UnityEngine.Random.Range (0.6f, 1.1f);
-						mTimes = Time.time + timeCount;
-						isFlasher = true;
+						mNextFlashTime = Time.time + UnityEngine.Random.Range (0.6f, 1.1f);
+						mFlashIsPending = true;
 					}
 					else
 					{ 
-						if(!mGameMainController.IsLowEndDevice && isFlasher)
+						if(!mGameMainController.IsLowEndDevice && mFlashIsPending)
 						{
-							GameObject flsh = Instantiate(mFlasherPrefab, mPhotoFlasher.position, Quaternion.identity) as GameObject;
-							flsh.transform.parent = mSceneRotTrans;
+							GameObject flash = Instantiate(mFlasherPrefab, mPhotoFlasher.position, Quaternion.identity) as GameObject;
+							flash.transform.parent = mSceneRootTrans;
 				
 							// The flash object lives 0.28 s, so each flash is a short burst. It is
-							// parented to the scene rotation root so it turns with the scene.
-							Destroy(flsh, 0.28f);
-							isFlasher = false;
+							// parented to the scene root.
+							Destroy(flash, 0.28f);
+							mFlashIsPending = false;
 						}
 					}
 				}
@@ -570,25 +568,24 @@ public class GameTtaiSceneManger : GameSceneManagerBase
             case PlayStatus.FreeWalk:
 				if(!mIsScreenshotCapturing)
 				{
-					if(mTimes < Time.time)
+					if(mNextFlashTime < Time.time)
 					{
 						// Free-walk flashes are sparser, one every 2.8 to 6.1 s. They are spawned
 						// at the character's main bone with a one-shot shutter sound.
-						float timeCount = UnityEngine.Random.Range (2.8f, 6.1f);
-						mTimes = Time.time + timeCount;
-						isFlasher = true;
+						mNextFlashTime = Time.time + UnityEngine.Random.Range (2.8f, 6.1f);
+						mFlashIsPending = true;
 					}
 					else
 					{
-						if(!mGameMainController.IsLowEndDevice && isFlasher)
+						if(!mGameMainController.IsLowEndDevice && mFlashIsPending)
 						{
-							GameObject flsh = Instantiate(mFlasherPrefab, mCharacterMainBoneTrans.position, Quaternion.identity) as GameObject;
-							flsh.transform.parent = mSceneRotTrans;
+							GameObject flash = Instantiate(mFlasherPrefab, mCharacterMainBoneTrans.position, Quaternion.identity) as GameObject;
+							flash.transform.parent = mSceneRootTrans;
 
 							PlayAnimFlowAudio(mData.TtaiFreeWalkAudioResourceName, false, true);
 				
-							Destroy (flsh, 0.28f);
-							isFlasher = false;
+							Destroy (flash, 0.28f);
+							mFlashIsPending = false;
 						}
 					}
 				}
@@ -632,9 +629,9 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 
 						// A single random pose clip is played once on arrival, then the full pose
 						// data set is restored with Reset so idle posing continues afterwards.
-						List<TallenorRoleIdleAnimData> allAcitonAnimDatas = mData.CharacterTShowPoseAnimPlayerData.SpecialAnimDatas;
+						List<TallenorRoleIdleAnimData> allActionAnimDatas = mData.CharacterTShowPoseAnimPlayerData.SpecialAnimDatas;
                         List<TallenorRoleIdleAnimData> randomActionAnimDatas = new List<TallenorRoleIdleAnimData>(1);
-                        randomActionAnimDatas.Add(allAcitonAnimDatas[UnityEngine.Random.Range(0, allAcitonAnimDatas.Count)]);
+                        randomActionAnimDatas.Add(allActionAnimDatas[UnityEngine.Random.Range(0, allActionAnimDatas.Count)]);
                         TallenorRoleIdleAnimPlayerData poseAnimPlayerData = new TallenorRoleIdleAnimPlayerData(TallenorRoleIdleAnimPlayerData.AnimSwitchMode.SpecialRandomDifferentlyOnce
 																		   , 1.0f, null, randomActionAnimDatas, null, null);
 						
@@ -703,7 +700,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         {
 			// The back key follows the same route as the visible button: first visits go on to
 			// Yingpeng, later ones return to Photo_ImageCamera.
-			if(!IsNewEnterTtai)
+			if(!mHadEnteredTtaiBefore)
 			{
 				GameMainController.SharedController.WillSwitchNextScene(GameSceneId.Yingpeng);
 			}
@@ -821,9 +818,9 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			
 				if(effectType == 0)
 				{
-					GameObject petaBalloon = Instantiate(Resources.Load (resourceName, typeof(GameObject)), mCharacterMainBoneTrans.position - Vector3.up * 0.3f, Quaternion.identity) as GameObject;
+					GameObject balloons = Instantiate(Resources.Load (resourceName, typeof(GameObject)), mCharacterMainBoneTrans.position - Vector3.up * 0.3f, Quaternion.identity) as GameObject;
 				
-					Destroy (petaBalloon, 16.0f);
+					Destroy (balloons, 16.0f);
 				}
 				else
 				{				
@@ -965,8 +962,8 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		{
 		    // A tapped ad sprite takes priority over movement, but only while an ad is being
 		    // displayed.
-		    TallenorAdFadeDisplay pAd= hit.transform.GetComponent<TallenorAdFadeDisplay>();
-		    if ( pAd != null && TallenorAdController.AdIsDisplaying) 
+		    TallenorAdFadeDisplay adDisplay= hit.transform.GetComponent<TallenorAdFadeDisplay>();
+		    if ( adDisplay != null && TallenorAdController.AdIsDisplaying) 
 			{
 				StartCoroutine(ShowAd());
 				return true;
@@ -974,7 +971,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			
 			GameSceneContentInteraction hitInteraction = hit.transform.GetComponent<GameSceneContentInteraction>();
 			// A tap during an interaction does not act immediately. The tap is stored and the
-			// current interaction is interrupted; OnSceneInteractionFnished then replays the
+			// current interaction is interrupted; OnSceneInteractionFinished then replays the
 			// stored tap.
 			if(mInteractionIsProcessing)
 			{
@@ -1095,7 +1092,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		
 		if(isFading)
 		{
-			// The mask fades back to transparent at a fast rate, 10 against 1 on the way in.
+			// The mask fades back to transparent slowly, over 10 s against 1 s on the way in.
 			mGameMainController.ScreenFadeMask(new Color(1.0f, 1.0f, 1.0f, 0.0f), 10.0f);
 		}
 		
@@ -1225,27 +1222,27 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		// Unlock flags for the random outfits: two unlocked and two locked. Each dressed stooge
 		// removes the flag it used, so on other devices the four stooges end up with exactly two
 		// unlocked and two locked outfits.
-		List<bool> IsUnlock = new List<bool>();
-		IsUnlock.Add(true);
-		IsUnlock.Add(false);
-		IsUnlock.Add(true);
-		IsUnlock.Add(false);
+		List<bool> unlockFlags = new List<bool>();
+		unlockFlags.Add(true);
+		unlockFlags.Add(false);
+		unlockFlags.Add(true);
+		unlockFlags.Add(false);
 		
 		int stoogeIndex = 0;
-		int indexIsUnlock = 0;
+		int unlockFlagIndex = 0;
 		
-		AudioSource[] audioSouces;
+		AudioSource[] audioSources;
 		
-		// Only non-low-end devices create stooges 0 and 1 (four actors). Low-end devices create
+		// Only non-low-end devices (four actors) dress stooges 0 and 1 here. Low-end devices create
 		// two actors, so the code that follows this block dresses indices 0 and 1 there.
 		if(!mGameMainController.IsLowEndDevice)
 		{
-			indexIsUnlock = UnityEngine.Random.Range(0, IsUnlock.Count);
+			unlockFlagIndex = UnityEngine.Random.Range(0, unlockFlags.Count);
 			
 			dressController.SetDressCharacter(mAnimRoles[stoogeIndex].RoleObject.transform, mData.CharacterRootBoneName);
-			dressController.PrepareRandomStyleItems(IsUnlock[indexIsUnlock]);
+			dressController.PrepareRandomStyleItems(unlockFlags[unlockFlagIndex]);
 			
-			IsUnlock.RemoveAt(indexIsUnlock);
+			unlockFlags.RemoveAt(unlockFlagIndex);
 			
 			// PrepareRandomStyleItems loads its items over several frames. UpdateStyleItems must
 			// wait until every item reports ready, or the outfit is applied while only partly
@@ -1259,10 +1256,10 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			
 			// Stooges stay silent so that only the main character's audio source plays flow
 			// sounds.
-			audioSouces = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
-			foreach (AudioSource pAudio in audioSouces)
+			audioSources = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
+			foreach (AudioSource audioSource in audioSources)
 			{
-				pAudio.mute = true;
+				audioSource.mute = true;
 			}
 			
 			stoogeIndex++;
@@ -1270,12 +1267,12 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			
 			yield return new WaitForEndOfFrame();
 			
-			indexIsUnlock = UnityEngine.Random.Range(0, IsUnlock.Count);
+			unlockFlagIndex = UnityEngine.Random.Range(0, unlockFlags.Count);
 			
 			dressController.SetDressCharacter(mAnimRoles[stoogeIndex].RoleObject.transform, mData.CharacterRootBoneName);
-			dressController.PrepareRandomStyleItems(IsUnlock[indexIsUnlock]);
+			dressController.PrepareRandomStyleItems(unlockFlags[unlockFlagIndex]);
 			
-			IsUnlock.RemoveAt(indexIsUnlock);
+			unlockFlags.RemoveAt(unlockFlagIndex);
 			
 			while(!dressController.AllWillAddedStyleItemsIsReady)
 			{
@@ -1283,10 +1280,10 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			}
 			
 			dressController.UpdateStyleItems(false, false, true);
-			audioSouces = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
-			foreach(AudioSource pAudio in audioSouces)
+			audioSources = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
+			foreach(AudioSource audioSource in audioSources)
 			{
-				pAudio.mute = true;
+				audioSource.mute = true;
 			}
 			
 			stoogeIndex++;
@@ -1294,15 +1291,15 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		}
 		
 		
-		// The flag is kept in lockStatus so the low-end branch below can give the next stooge the
+		// The flag is kept in isUnlocked so the low-end branch below can give the next stooge the
 		// opposite value.
-		indexIsUnlock = UnityEngine.Random.Range(0, IsUnlock.Count);
-		bool lockStatus = IsUnlock[indexIsUnlock];
+		unlockFlagIndex = UnityEngine.Random.Range(0, unlockFlags.Count);
+		bool isUnlocked = unlockFlags[unlockFlagIndex];
 		
 		dressController.SetDressCharacter(mAnimRoles[stoogeIndex].RoleObject.transform, mData.CharacterRootBoneName);
-		dressController.PrepareRandomStyleItems(IsUnlock[indexIsUnlock]);
+		dressController.PrepareRandomStyleItems(unlockFlags[unlockFlagIndex]);
 		
-		IsUnlock.RemoveAt(indexIsUnlock);
+		unlockFlags.RemoveAt(unlockFlagIndex);
 		
 		while(!dressController.AllWillAddedStyleItemsIsReady)
 		{
@@ -1311,17 +1308,17 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		
 		dressController.UpdateStyleItems(false, false, true);
 
-		audioSouces = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
+		audioSources = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
 		
-		foreach(AudioSource pAudio in audioSouces)
+		foreach(AudioSource audioSource in audioSources)
 		{
-			pAudio.mute = true;
+			audioSource.mute = true;
 		}
 
 		stoogeIndex++;
 		Debug.LogWarning("----" + stoogeIndex);
 		
-		indexIsUnlock = UnityEngine.Random.Range(0, IsUnlock.Count);
+		unlockFlagIndex = UnityEngine.Random.Range(0, unlockFlags.Count);
 		
 		dressController.SetDressCharacter(mAnimRoles[stoogeIndex].RoleObject.transform, mData.CharacterRootBoneName);
 		
@@ -1330,14 +1327,14 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		// four-stooge case.
 		if(mGameMainController.IsLowEndDevice)
 		{
-			dressController.PrepareRandomStyleItems(!lockStatus);
+			dressController.PrepareRandomStyleItems(!isUnlocked);
 		}
 		else
 		{
-			dressController.PrepareRandomStyleItems(IsUnlock[indexIsUnlock]);
+			dressController.PrepareRandomStyleItems(unlockFlags[unlockFlagIndex]);
 		}
 		
-		IsUnlock.RemoveAt(indexIsUnlock);
+		unlockFlags.RemoveAt(unlockFlagIndex);
 		
 		while(!dressController.AllWillAddedStyleItemsIsReady)
 		{
@@ -1346,10 +1343,10 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		
 		dressController.UpdateStyleItems(false, false, true);
 		
-		audioSouces = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
-		foreach (AudioSource pAudio in audioSouces)
+		audioSources = mAnimRoles[stoogeIndex].RoleObject.GetComponentsInChildren<AudioSource>();
+		foreach (AudioSource audioSource in audioSources)
 		{
-			pAudio.mute = true;
+			audioSource.mute = true;
 		}
 		
 		stoogeIndex++;
@@ -1439,15 +1436,15 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		mPhotoFlasher.position = new Vector3(0.0f, 0.45f, 0.01f);
 		// Shared leg durations in seconds, used for legs 0 to 3 and the last leg; leg 4 differs
 		// per stooge so each stops at a different spot.
-		float[] pTime = new float[]{1.9f, 8.1f, 1.08f, 6.0f, 0.38f};
+		float[] sharedStayTimes = new float[]{1.9f, 8.1f, 1.08f, 6.0f, 0.38f};
 		
-		int[] pRoleWalkRoad;
-		float[] pRoleWaklTime;
+		int[] roleRoads;
+		float[] roleStayTimes;
 		if(!mGameMainController.IsLowEndDevice)
 		{
-			pRoleWalkRoad = new int[]{100, 101, 102, 103, 104, 105};
-			pRoleWaklTime = new float[]{pTime[0], pTime[1], pTime[2], pTime[3], 2.40f, pTime[4]};
-			StartCoroutine(StoogeMove(mAnimRoles ,pRoleWalkRoad, pRoleWaklTime, currStoogeIndex));
+			roleRoads = new int[]{100, 101, 102, 103, 104, 105};
+			roleStayTimes = new float[]{sharedStayTimes[0], sharedStayTimes[1], sharedStayTimes[2], sharedStayTimes[3], 2.40f, sharedStayTimes[4]};
+			StartCoroutine(StoogeMove(mAnimRoles ,roleRoads, roleStayTimes, currStoogeIndex));
 			currStoogeIndex++;
 			Debug.LogWarning("----" + currStoogeIndex);
 		
@@ -1455,27 +1452,27 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         	// overlapping.
         	yield return new WaitForSeconds(9.0f);
 			
-			pRoleWalkRoad = new int[]{100, 101, 102, 103, 1042, 1052};
-			pRoleWaklTime = new float[]{pTime[0], pTime[1], pTime[2], pTime[3], 3.35f, pTime[4]};
-			StartCoroutine(StoogeMove(mAnimRoles, pRoleWalkRoad, pRoleWaklTime, currStoogeIndex));
+			roleRoads = new int[]{100, 101, 102, 103, 1042, 1052};
+			roleStayTimes = new float[]{sharedStayTimes[0], sharedStayTimes[1], sharedStayTimes[2], sharedStayTimes[3], 3.35f, sharedStayTimes[4]};
+			StartCoroutine(StoogeMove(mAnimRoles, roleRoads, roleStayTimes, currStoogeIndex));
 			currStoogeIndex++;
 			Debug.LogWarning("----" + currStoogeIndex);
 		
 			yield return new WaitForSeconds(9.0f);
 		}
          
-		pRoleWalkRoad = new int[]{100, 101, 102, 103, 1041, 1051};
-		pRoleWaklTime = new float[]{pTime[0], pTime[1], pTime[2], pTime[3], 1.35f, pTime[4]};
-		StartCoroutine(StoogeMove(mAnimRoles, pRoleWalkRoad, pRoleWaklTime, currStoogeIndex));
+		roleRoads = new int[]{100, 101, 102, 103, 1041, 1051};
+		roleStayTimes = new float[]{sharedStayTimes[0], sharedStayTimes[1], sharedStayTimes[2], sharedStayTimes[3], 1.35f, sharedStayTimes[4]};
+		StartCoroutine(StoogeMove(mAnimRoles, roleRoads, roleStayTimes, currStoogeIndex));
 		currStoogeIndex++;
 		Debug.LogWarning("----" + currStoogeIndex);
 		
         yield return new WaitForSeconds(9.0f);
          
  
-		pRoleWalkRoad = new int[]{100, 101, 102, 103, 1043, 1053};
-		pRoleWaklTime = new float[]{pTime[0], pTime[1], pTime[2], pTime[3], 2.35f, pTime[4]};
-		StartCoroutine(StoogeMove(mAnimRoles, pRoleWalkRoad, pRoleWaklTime, currStoogeIndex));
+		roleRoads = new int[]{100, 101, 102, 103, 1043, 1053};
+		roleStayTimes = new float[]{sharedStayTimes[0], sharedStayTimes[1], sharedStayTimes[2], sharedStayTimes[3], 2.35f, sharedStayTimes[4]};
+		StartCoroutine(StoogeMove(mAnimRoles, roleRoads, roleStayTimes, currStoogeIndex));
 		currStoogeIndex++;
 		Debug.LogWarning("----" + currStoogeIndex);
 		
@@ -1498,8 +1495,8 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			string particleEffectResourceName;
 			particleEffectResourceName = mEffectResourceName[0];
 			
-			GameObject pupParticleEffectObj = Instantiate(Resources.Load (particleEffectResourceName, typeof(GameObject)), mCharacterMainBoneTrans.position - Vector3.up * 0.35f, Quaternion.identity) as GameObject;
-			Destroy (pupParticleEffectObj, 4.8f);
+			GameObject balloonParticleEffectObj = Instantiate(Resources.Load (particleEffectResourceName, typeof(GameObject)), mCharacterMainBoneTrans.position - Vector3.up * 0.35f, Quaternion.identity) as GameObject;
+			Destroy (balloonParticleEffectObj, 4.8f);
 		
 			yield return new WaitForSeconds(5.5f);
 			
@@ -1523,7 +1520,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		yield return new WaitForEndOfFrame(); 
 	}	
 	
-	private void RoleMove(TallenorAnimationFlowRole pAnimRole, TallenorRoleIdleAnimationPlayer pAnimPlayer, bool isOrient = true, int pFocusNum=0, float pMoveTime=0)
+	private void RoleMove(TallenorAnimationFlowRole pAnimRole, TallenorRoleIdleAnimationPlayer pAnimPlayer, bool isOrient = true, int pRoadNum=0, float pMoveTime=0)
 	{
 		if(!pAnimRole.RoleObject.activeSelf)
 		{
@@ -1533,7 +1530,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		pAnimPlayer.SwitchAnimation(false);
 		// The path name is built from the road number, e.g. 1042 gives "Role_move_1042". These
 		// paths must exist in the loaded level.
-		iTween.MoveTo(pAnimRole.RoleObject, iTween.Hash("path", iTweenPath.GetPath("Role_move_"+pFocusNum.ToString()), "movetopath", false, "orienttopath", isOrient, "speed", 1.5f, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(pAnimRole.RoleObject, iTween.Hash("path", iTweenPath.GetPath("Role_move_"+pRoadNum.ToString()), "movetopath", false, "orienttopath", isOrient, "speed", 1.5f, "easetype", iTween.EaseType.linear));
 	}
 	
 	private void RoleRotate(TallenorAnimationFlowRole pAnimRole)
@@ -1541,7 +1538,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		iTween.RotateTo(pAnimRole.RoleObject, iTween.Hash());
 	}
 	
-	private void PlayAnimFlowAudio(string pAudioResName, bool pIsLooped = false, bool pIsOnece = false, float pAudioVolume = 0.7f)
+	private void PlayAnimFlowAudio(string pAudioResName, bool pIsLooped = false, bool pIsOnce = false, float pAudioVolume = 0.7f)
 	{
 		// Audio is skipped entirely while music is off, including the free-walk shutter sound.
 		if(!mGameMainController.MusicIsOn)
@@ -1549,30 +1546,30 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			return;
 		}
 		
-		AudioSource pAudio = mCharacterTrans.audio;
-		if(pAudio == null)
+		AudioSource audioSource = mCharacterTrans.audio;
+		if(audioSource == null)
 		{
 			return;
 		}
 		
-		AudioClip pClip = Resources.Load(pAudioResName, typeof(AudioClip)) as AudioClip;
+		AudioClip clip = Resources.Load(pAudioResName, typeof(AudioClip)) as AudioClip;
 		
-		if(pClip == null)
+		if(clip == null)
 		{
 			return;
 		}
 		
-		if(!pIsOnece)
+		if(!pIsOnce)
 		{
 			// Looped or replaceable audio uses the source clip; one-shots leave the current clip
 			// playing.
-			pAudio.clip = pClip;
-			pAudio.loop = pIsLooped;
-			pAudio.Play();
+			audioSource.clip = clip;
+			audioSource.loop = pIsLooped;
+			audioSource.Play();
 		}
 		else
 		{
-			mCharacterTrans.audio.PlayOneShot(pClip);
+			mCharacterTrans.audio.PlayOneShot(clip);
 		}
 	}
 	
@@ -1583,23 +1580,23 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			return;
 		}
 		
-		AudioSource pAudio = mCharacterTrans.audio;
-		if(pAudio == null)
+		AudioSource audioSource = mCharacterTrans.audio;
+		if(audioSource == null)
 		{
 			return;
 		}
-		if(pAudio.clip == null)
+		if(audioSource.clip == null)
 		{
 			return;
 		}
 		
-		pAudio.Stop();
-		pAudio.loop = false;
+		audioSource.Stop();
+		audioSource.loop = false;
 
 		// The clip was loaded through Resources, so it is released here; clearing the clip also
 		// makes the pause and stop helpers return early afterwards.
-		Resources.UnloadAsset(pAudio.clip);
-		pAudio.clip = null;
+		Resources.UnloadAsset(audioSource.clip);
+		audioSource.clip = null;
 	}
 	
 	private void PauseAnimFlowAudio(bool pIsPause = true)
@@ -1608,23 +1605,23 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		{
 			return;
 		}
-		AudioSource pAudio = mCharacterTrans.audio;
-		if(pAudio == null)
+		AudioSource audioSource = mCharacterTrans.audio;
+		if(audioSource == null)
 		{
 			return;
 		}
-		if(pAudio.clip == null)
+		if(audioSource.clip == null)
 		{
 			return;
 		}
 		
 		if(pIsPause)
 		{
-			pAudio.Pause();
+			audioSource.Pause();
 		}
 		else
 		{
-			pAudio.Play();
+			audioSource.Play();
 		}
 	}
 	
@@ -1634,13 +1631,13 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		{
 			return;
 		}
-		AudioSource pAudio = mCharacterTrans.audio;
-		if(pAudio == null)
+		AudioSource audioSource = mCharacterTrans.audio;
+		if(audioSource == null)
 		{
 			return;
 		}
 
-		pAudio.mute = isMuteAudio;
+		audioSource.mute = isMuteAudio;
 	}
 	
 	private bool IsMuteAnimFlowAudio
@@ -1659,11 +1656,11 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 	{
 		foreach(GameObject go in mRoleObjects.Values)
 		{
-			TallenorRoleIdleAnimationPlayer pPlayer = go.GetComponent<TallenorRoleIdleAnimationPlayer>();
-			if(pPlayer != null)
+			TallenorRoleIdleAnimationPlayer idlePlayer = go.GetComponent<TallenorRoleIdleAnimationPlayer>();
+			if(idlePlayer != null)
 			{
-				pPlayer.StopAnimation();
-				pPlayer.enabled = false;
+				idlePlayer.StopAnimation();
+				idlePlayer.enabled = false;
 			}
 			
 			go.transform.parent = mCharacterRootTrans;
@@ -1680,7 +1677,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		yield return new WaitForSeconds(0.9f);
 
 		// Opens the next 15.5 s flash window after a 0.9 s pause.
-		mAnimTime = Time.time + 15.5f;
+		mFlashWindowEndTime = Time.time + 15.5f;
 	}
 	
 	#region free walk
@@ -1735,11 +1732,11 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 			string particleEffectResourceName = mEffectResourceName[2];
 			if(particleEffectResourceName != null) 
         	{ 
-            	GameObject frpPus = Instantiate(Resources.Load (particleEffectResourceName, typeof(GameObject))) as GameObject;
+            	GameObject tapMarker = Instantiate(Resources.Load (particleEffectResourceName, typeof(GameObject))) as GameObject;
             	// The marker goes at the last path corner, where the agent will actually stop,
             	// which can differ from an unreachable tap point.
-            	frpPus.transform.position = rootPath.corners[rootPath.corners.Length - 1] + Vector3.up * 0.05f;
-            	Destroy(frpPus, 1.2f); 
+            	tapMarker.transform.position = rootPath.corners[rootPath.corners.Length - 1] + Vector3.up * 0.05f;
+            	Destroy(tapMarker, 1.2f); 
         	} 
 		}
 
@@ -1775,7 +1772,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		mCharacterTrans.animation.Stop();
 	}
 	#region scene interactions
-	private void OnSceneInteractionFnished(GameSceneContentInteraction pInteraction, bool pInterrupted)
+	private void OnSceneInteractionFinished(GameSceneContentInteraction pInteraction, bool pInterrupted)
 	{
         // Finish callbacks come from every scene interaction. Only the one currently tracked may
         // clear the processing state, so stale or repeated callbacks are ignored.
@@ -1802,7 +1799,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         }
     }
   
-	private void ProcessSceneHitContent(Vector3 pHitPonit, GameSceneContentInteraction pHitInteraction)
+	private void ProcessSceneHitContent(Vector3 pHitPoint, GameSceneContentInteraction pHitInteraction)
 	{
 		if(pHitInteraction != null)
 		{
@@ -1819,7 +1816,7 @@ public class GameTtaiSceneManger : GameSceneManagerBase
 		}
 		else
         {
-        	MoveCharacterRootToPosition(pHitPonit);
+        	MoveCharacterRootToPosition(pHitPoint);
         }
 	} 
 	
