@@ -445,8 +445,7 @@ public class GamePluginManager : MonoBehaviour
 	{
 		mLanguage = GameLanguage.English;
 		
-		RuntimePlatform _tPlatform = Application.platform;
-		if (_tPlatform == RuntimePlatform.Android)
+		if (Application.platform == RuntimePlatform.Android)
 		{
 			string _tSystemLanguage = CocoCommonAndroid.GetCurrentLanguage();
 			if (_tSystemLanguage == "zh_CN")

@@ -30,7 +30,7 @@ public class GameStoreSceneManager : GameSceneManagerBase
     public string backgroundResourceName = "fashion_store_bg";
     private UITexture mBackground;
     
-    #region Class Method Override from TallenorGameSceneManagerBase
+    #region Class Method Override from TallenorSceneManagerBase
 
     protected override void InitSceneElementTypes()
     {
@@ -364,9 +364,9 @@ public class GameStoreSceneManager : GameSceneManagerBase
             return;
         }
         
-        foreach (GameUIStoreProductSpriteButton one in mProductButtons)
+        foreach (GameUIStoreProductSpriteButton button in mProductButtons)
         {
-            one.UpdatePriceLabel();
+            button.UpdatePriceLabel();
         }
     }
     #endregion

@@ -19,7 +19,7 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
 	private float mClipTime = 0.0f;
 	private float mClipDuration = 0.0f;
 	
-	// per role: the next clip name to play, when it starts, and the clip playing now
+	// per role: the index of the next clip to play, when it starts, and the clip playing now
 	private int[] mRoleAnimIndexes = null;
 	private float[] mRoleAnimStartTimes = null;
 	private string[] mRoleCurrAnimNames = null;
