@@ -188,7 +188,7 @@ public static class GameWorld
 	/// <summary>
 	/// Places a root object like the UI root: on the UI layer, one unit a pixel.
 	/// </summary>
-	public static GameObject OnUIRoot(GameObject pRoot)
+	public static GameObject AsUIRoot(GameObject pRoot)
 	{
 		pRoot.layer = UILayer;
 		pRoot.transform.position = UIRootPosition;
@@ -198,7 +198,7 @@ public static class GameWorld
 	
 	private static GameObject UIRoot(string pName, string pTag)
 	{
-		GameObject root = OnUIRoot(new GameObject(pName));
+		GameObject root = AsUIRoot(new GameObject(pName));
 		root.tag = pTag;
 		return root;
 	}

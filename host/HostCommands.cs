@@ -11,7 +11,7 @@ using System.Text;
 /// </summary>
 public static class HostCommands
 {
-	// a drag or pinch plays over this many frames
+	// frames run for a drag or pinch: its gestures, one a frame, then one more
 	private const int GESTURE_FRAMES = 8;
 	private const string PACK_UNLOCKED_KEY_PREFIX = "dress_model_pack_unlocked_";
 	
@@ -229,7 +229,7 @@ public static class HostCommands
 					skin = child.name;
 			}
 		}
-		text.Append("worn: ").Append(List(worn)).Append('\n');
+		text.Append("worn: ").Append(ListText(worn)).Append('\n');
 		text.Append("skin: ").Append(skin).Append('\n');
 		
 		// the packs a purchase unlocked: those with a saved unlock that verifies
@@ -240,7 +240,7 @@ public static class HostCommands
 			if (!packs.Contains(pack) && PlayerPrefs.HasKey(PACK_UNLOCKED_KEY_PREFIX + pack) && !dressAssets.DressModelPackIsLocked(pack))
 				packs.Add(pack);
 		}
-		text.Append("unlocked packs: ").Append(List(packs)).Append('\n');
+		text.Append("unlocked packs: ").Append(ListText(packs)).Append('\n');
 		
 		List<string> purchased = new List<string>();
 		if (data.StoreProductDatas != null)
@@ -251,7 +251,7 @@ public static class HostCommands
 					purchased.Add(product.BundleId);
 			}
 		}
-		text.Append("purchased: ").Append(List(purchased)).Append('\n');
+		text.Append("purchased: ").Append(ListText(purchased)).Append('\n');
 		return text.ToString();
 	}
 	
@@ -266,7 +266,7 @@ public static class HostCommands
 		return pId.ToString();
 	}
 	
-	private static string List(List<string> pItems)
+	private static string ListText(List<string> pItems)
 	{
 		return (pItems.Count > 0) ? string.Join(", ", pItems.ToArray()) : "none";
 	}

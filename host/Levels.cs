@@ -7,6 +7,7 @@ using UnityEngine;
 public static class Levels
 {
 	private const int FloorLayer = 13;
+	private const int IgnoreRaycastLayer = 2;
 	public const string RoleAnimationName = "groom_wave";
 	public const string PropMusicName = "ttai_prop_music";
 	public const string PropObjectName = "ttai_prop_balloons";
@@ -87,7 +88,7 @@ public static class Levels
 		T interaction = prop.AddComponent<T>();
 		
 		GameObject area = GameWorld.At(GameWorld.Child(prop, "Area"), -0.4f * Mathf.Sign(pPosition.x), 0.0f, 0.6f);
-		area.layer = Physics.IgnoreRaycastLayer;
+		area.layer = IgnoreRaycastLayer;
 		BoxCollider areaBox = area.AddComponent<BoxCollider>();
 		areaBox.isTrigger = true;
 		areaBox.center = new Vector3(0.0f, 0.5f, 0.0f);

@@ -25,13 +25,13 @@ public static class ScenePrefabs
 	private static void RegisterCommon()
 	{
 		// the scene transition plays its in, idle and out animations
-		GameObject transition = GameWorld.OnUIRoot(GameWorld.Prefab("UI Root (2D) - Transition"));
+		GameObject transition = GameWorld.AsUIRoot(GameWorld.Prefab("UI Root (2D) - Transition"));
 		GameWorld.Clips(transition, 0.5f, "in", "idle", "out");
 		
 		mBackground = GameWorld.Prefab("scene_background", typeof(UITexture));
 		
 		// the screenshot's photo popup with its save and share buttons
-		GameObject capture = GameWorld.OnUIRoot(GameWorld.UIPrefab("common_screenshot_capture"));
+		GameObject capture = GameWorld.AsUIRoot(GameWorld.UIPrefab("common_screenshot_capture"));
 		GameObject popup = GameWorld.TransitionPanel(capture, "Popup");
 		GameWorld.Child(popup, "Photo", typeof(UITexture), typeof(GameUIPopupPhotoContent));
 		GameWorld.Button<TallenorUISpriteButton>(popup, "Button_Album");

@@ -3,7 +3,7 @@ using System;
 using Xunit;
 
 /// <summary>
-/// The record rules the jobs rest on: invitation counts, daily present days, the record version,
+/// The record rules the game rests on: invitation counts, daily present days, the record version,
 /// purchase status and owned purchases. A tampered record is written to PlayerPrefs as it would be
 /// found on disk, then a world is started again on the same data folder.
 /// </summary>

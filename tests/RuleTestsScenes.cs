@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The scene rules the jobs rest on: slot conflicts between worn items, the scene back stack and
+/// The scene rules the game rests on: slot conflicts between worn items, the scene back stack and
 /// the routing of gestures to the scene playing.
 /// </summary>
 public class RuleTestsScenes

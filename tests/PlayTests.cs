@@ -3,9 +3,9 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// One test a job of the guide's list, each driving a world the host builds through its commands.
+/// One test for each thing the player does, each driving a world the host builds through its commands.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	private const string DRESSES_SKU = "com.example.fashionforkids_gp.fashion_clothing";
 	private const string DRESSES_ITEM = "001 StoreProduct - " + DRESSES_SKU;
@@ -13,7 +13,7 @@ public class JobTests
 	#region Menu
 	
 	[Fact]
-	public void Job01_StartUpReachesThePlayingMenuWithMusic()
+	public void StartUpReachesThePlayingMenuWithMusic()
 	{
 		World world = new World();
 		world.Run("frames 30");
@@ -27,7 +27,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job02_MenuButtonsToggleMusicOpenLinksAndStart()
+	public void MenuButtonsToggleMusicOpenLinksAndStart()
 	{
 		World world = new World();
 		world.Run("frames 30", "click Main_Music");
@@ -44,7 +44,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job03_BackOnTheMenuAsksToQuit()
+	public void BackOnTheMenuAsksToQuit()
 	{
 		World world = new World();
 		world.Run("frames 30", "back", "frames 3");
@@ -64,7 +64,7 @@ public class JobTests
 	#region Dress and store
 	
 	[Fact]
-	public void Job04_DressUpStepsItemsSkinLockedItemAndNextScene()
+	public void DressUpStepsItemsSkinLockedItemAndNextScene()
 	{
 		World world = new World().ToDress();
 		Assert.Contains("click: no Common_Back showing", world.Run("click Common_Back"));
@@ -94,7 +94,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job05_DressGesturesTurnPanZoomAndHideTheirPrompts()
+	public void DressGesturesTurnPanZoomAndHideTheirPrompts()
 	{
 		World world = new World().ToDress();
 		Transform character = GameMainController.SharedController.SceneCharacterTrans;
@@ -120,7 +120,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job06_StoreShowsPricesFailsUnpaidAndUnlocksPaid()
+	public void StoreShowsPricesFailsUnpaidAndUnlocksPaid()
 	{
 		World world = new World().ToDress();
 		world.Run("click Dress_Store", "frames 120");
@@ -151,7 +151,7 @@ public class JobTests
 	#region Photo booth
 	
 	[Fact]
-	public void Job07_PhotoBoothBackgroundsAlbumCameraCharacterAndEffect()
+	public void PhotoBoothBackgroundsAlbumCameraCharacterAndEffect()
 	{
 		World world = new World().ToPhotoBooth();
 		world.Run("click Button_Present", "frames 10");
@@ -195,7 +195,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job08_ScreenshotIsSavedAndShared()
+	public void ScreenshotIsSavedAndShared()
 	{
 		World world = new World().ToPhotoBooth();
 		world.Run("click Button_Present", "frames 10", "click Common_Shoot", "frames 30", "click Button_Album", "frames 5");
@@ -209,7 +209,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job09_DailyPresentGivesOneInvitationOnceADay()
+	public void DailyPresentGivesOneInvitationOnceADay()
 	{
 		World world = new World().ToDress().PastDressSteps();
 		Assert.Contains("invitations: 0", world.State);
@@ -254,7 +254,7 @@ public class JobTests
 	#region Runway and studio
 	
 	[Fact]
-	public void Job10_RunwayFlowFreeWalkPropsAndInvitationCost()
+	public void RunwayFlowFreeWalkPropsAndInvitationCost()
 	{
 		World world = new World().ToDress().PastDressSteps();
 		Assert.True(world.RunUntil(() => GameObject.Find("Sprite_effect") != null));
@@ -289,7 +289,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job11_StudioFlowPlaysToItsEndThenThePhotoBooth()
+	public void StudioFlowPlaysToItsEndThenThePhotoBooth()
 	{
 		World world = new World().ToDress().PastDressSteps();
 		world.Run("frames 30", "click Common_Next", "frames 100");
@@ -303,7 +303,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job12_BackKeyInEveryScene()
+	public void BackKeyInEveryScene()
 	{
 		World world = new World();
 		Vector3 cameraStart = Camera.main.transform.position;
@@ -332,7 +332,7 @@ public class JobTests
 	#region Records and the rest
 	
 	[Fact]
-	public void Job13_PauseSavesAndResumeChecksTheDailyPresentAgain()
+	public void PauseSavesAndResumeChecksTheDailyPresentAgain()
 	{
 		World world = new World().ToPhotoBooth();
 		world.Run("click Button_Present", "frames 10");
@@ -352,7 +352,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job14_RecordsPersistAndAnEditedRecordDoesNotVerify()
+	public void RecordsPersistAndAnEditedRecordDoesNotVerify()
 	{
 		World first = new World().ToPhotoBooth();
 		first.Run("click Button_Present", "frames 10");
@@ -370,7 +370,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job15_InventoryExamplesEquipStoreAndRandomItems()
+	public void InventoryExamplesEquipStoreAndRandomItems()
 	{
 		World world = new World();
 		string inventory = world.Run("inventory");
@@ -388,7 +388,7 @@ public class JobTests
 	}
 	
 	[Fact]
-	public void Job16_StageLightsMove()
+	public void StageLightsMove()
 	{
 		World world = new World().ToDress().PastDressSteps();
 		Transform light = GameObject.Find("Ttai_deng_main_1").transform;
