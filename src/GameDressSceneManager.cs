@@ -383,8 +383,8 @@ public class GameDressSceneManager : GameSceneManagerBase
         switch (mPlayStatus)
         {
         // The icon panel is rebuilt only after its atlases are loaded and it is fully hidden, with
-        // the category panel too when that one changes, so no button is swapped while on screen. Until then this case breaks and
-        // is tried again next frame.
+        // the category panel too when that one changes, so no button is swapped while on screen.
+        // Until then this case breaks and is tried again next frame.
         case PlayStatus.DressIconPrepare:
             // wait until assets are prepared
             if (!mDressController.UiCategoryIconUiAtlasesIsReady(mCurrUICategoryData))

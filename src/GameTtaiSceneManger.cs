@@ -536,9 +536,9 @@ public class GameTtaiSceneManger : GameSceneManagerBase
         case PlayStatus.TtaiFlow:
 				if(!mIsScreenshotCapturing)
 				{
-					// While mFlashWindowEndTime lies in the past, no flashes fire and FlasherDelay is
-					// started. Once FlasherDelay sets mFlashWindowEndTime 15.5 s ahead (0.9 s later),
-					// flashes run for that window.
+					// While mFlashWindowEndTime lies in the past, no flashes fire and FlasherDelay
+					// is started. Once FlasherDelay sets mFlashWindowEndTime 15.5 s ahead (0.9 s
+					// later), flashes run for that window.
 					if(mFlashWindowEndTime < Time.time)
 					{
 						StartCoroutine(FlasherDelay());
